@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Axe : MeleeObj
+{
+
+    protected void Start()
+    {
+        base.Start();
+        objtype = GameObjType.Axe;
+    }
+}

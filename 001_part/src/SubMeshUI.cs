@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class SubMeshUI : MonoBehaviour
+{
+	static Rect windowRect;
+	SubMesh submesh;
+	Icons icons;
+
+	public Rect[] rects = new Rect[3];
+	
+	void OnGUI()
+	{
+		GUIHelper.SetMatrix();
+		windowRect = GUI.Window(6,windowRect,WindowFunction,"");
+	}
+	
+	void WindowFunction(int windowID)
+	{
+		if(GUI.Button(rects[0],new GUIContent(icons.icons[6],"Delete")))
+			Destroy(gameObject);
+		
+		GUI.Label(rects[1],Lang.S(Lang.V.Rot));
+		float result = submesh.rotationZ;
+		submesh.rotationZ = GUI.HorizontalSlider(rects[2],result,-180,180);
+		if(result != submesh.rotationZ) 
+			submesh.ResetRotation(submesh.rotationZ);
+		
+		GUI.DragWindow();
+	}
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class BulletObj : MeleeObj {
+	public TeamMember teamMember;
+}
+/// <summary>
+/// The fired cannon ball records its shooter's body.
+/// </summary>
+public class Cannon : Weapon {
+	public override GameObject Fire(Vector3 pos, Quaternion rot) {
+		GameObject bullet = base.Fire(pos, rot);
+		if (bullet) {
+			bullet.GetComponent<CannonBall>().body = FindBody();
+		}
+		return bullet;
+	}
+}

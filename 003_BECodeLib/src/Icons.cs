@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Collections.Generic;
+using BECodeLib;
+
+public class Icons : MonoBehaviour {
+  public List< Texture > icons;
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+/// <summary>
+/// Modal-style message box; Show enables it, and Close disables it again.
+/// </summary>
+public class MessageDlg : MonoBehaviour {
+
+	private Rect menuRect;
+	private string title;
+	private string content;
+	
+	public GUISkin skin;
+	public void Show(string title,string content)
+	{
+		enabled = true;
+		this.title=title;
+		this.content = content;
+	}
+	void OnGUI()
+	{
+		GUIHelper.SetMatrix(skin);
+		GUI.Box(menuRect,title);
+		// Offsets are relative to menuRect, which is never set here, so the box is drawn from the
+		// default rect.
+		Rect showRect = new Rect(menuRect.x+10,menuRect.y+20,480,200);
+		GUI.Label(showRect,content);
+		Rect rect = new Rect(menuRect.x+200,menuRect.y+240,100,50);
+		if(GUI.Button(rect,Lang.S(Lang.V.Close)))
+		{
+			enabled=false;
+		}
+	}
+	
+}

@@ -1,0 +1,52 @@
+using UnityEngine;
+using System;
+using BECodeLib;
+
+public class SelectLevelUI : MonoBehaviour {
+	public delegate void CBOnNext();
+	public delegate void CBOnPre();	
+	
+	public CBOnNext cbOnNext ;
+	public CBOnPre cbOnPre;
+	
+	GroundPlane plane;
+	public Rect boxRect;
+	public GUISkin	skin;
+	public Rect windowRect;
+	public Rect[]	rects;
+	
+	void Awake(){
+		CrossScene.Instance().state=CrossScene.State.SelectLevel;
+		CrossScene.Instance().Call();
+	}
+	void OnGUI(){
+		GUIHelper.SetMatrix(skin);
+		if (GUI.Button(rects[0],Lang.S(Lang.V.Load))){
+			FileDlg fd=GetComponent<FileDlg>();
+			fd.cbOnOK=OnLoadLevel;
+			GetComponent<FileDlg>().SetPath("levels",true);
+		}
+		if(CrossScene.Instance().selectLevel.Length>0&&GUI.Button(rects[1],Lang.S(Lang.V.Play))){
+			if(!CrossScene.Instance().boolOnline){
+				GetComponent<DifficultDlg>().enabled=true;
+			}else{
+				cbOnNext();
+			}
+		}
+		if(GUI.Button(rects[2],Lang.S(Lang.V.Back))){
+			cbOnPre();
+		}
+	}
+	void OnLoadLevel(string path,string filename,string word){
+		if(filename.Length<=0) return;
+		
+		plane.Load(filename);
+		BECode be=GameSave.Instance().be;
+		be.FindNode("/level");
+		string lname=filename.Substring(filename.LastIndexOf("\\")+1);
+		be.focusNode.SetObj<string>(lname);
+		GameSave.Instance().Save();
+		
+		CrossScene.Instance().selectLevel=lname;
+	}
+}
