@@ -148,7 +148,7 @@ public class AttachObj : BasicObj {
 	}
 	public override void OnDrag ()
 	{
-		if(mainUI.state!= MainUI.EditState.select)
+		if(mainUI.state!= MainUI.State.Structure)
 		{
 			//是select状态才让你拖
 			return;

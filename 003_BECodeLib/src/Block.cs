@@ -1,6 +1,5 @@
 using UnityEngine;
 using BECodeLib;
-using Lang;
 
 /// <summary>
 /// Grid cell object. posX/posY/posZ are byte indices into plane.buildings, and placing on top of a

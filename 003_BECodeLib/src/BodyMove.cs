@@ -58,6 +58,12 @@ public partial class BodyMove : MonoBehaviour {
 		}
 	}
 
+	protected virtual void Start () {
+		cam = GameObject.Find("/Main Camera").transform;
+		member = transform.parent.GetComponent<RobotMember>();
+		shoulderJoint = transform.parent.Find("Shoulder").GetComponent<SphereJoint>();
+	}
+
 	public void SetControl(bool active) {
 		boolControl = active;
 	}

@@ -92,7 +92,7 @@ void Start () {
 	
 	public void Load(BECode be){
 		Transform shoulder = transform.Find("Shoulder");
-		BECode subnode = be.GetSon("obj");
+		BECode.Node subnode = be.GetSon("obj");
 		shoulder.GetComponent<BasicObj>().Load(be, null, parts);
 		GetComponent<AnimSet>().Load(be);
 	}
@@ -121,7 +121,7 @@ void Start () {
 		
 		member.team = team;
 		GameObject haloPrefab;
-		if (team == Team.blue)
+		if (team == Team.Blue)
 		{
 			foot.renderer.material.color = new Color(0.3f,0.3f,1);
 			haloPrefab = CommonPrefabs.Instance().blueHalo;

@@ -80,7 +80,7 @@ public class Chat : MonoBehaviour {
 	[RPC]
 	void RPCApplyGlobalChatText(string str, int sender) {
 		ScoreUI.PlayerInfor player = GetComponent<ScoreUI>().GetPlayer(sender);
-		if(player.team ==  PlayerUnit.Team.Blue)
+		if(player.team ==  Team.Blue)
 		{
 			string text = player.name+":"+str;
 			Color color = new Color(0.5f, 0.5f,1);

@@ -32,6 +32,17 @@ public class CrossScene{
 	
 	public State state;
 
+	CrossScene(){
+		// The saved name and net area, read as Lang reads the saved language.
+		BECodeLib.BECode be = GameSave.Instance().be;
+		be.FindNode("/name");
+		be.Read(out yourName);
+		be.FindNode("/netarea");
+		int netarea;
+		be.Read(out netarea);
+		area = (Lang.V)netarea;
+	}
+
 	public static CrossScene Instance(){
 		if (instance == null){
 		

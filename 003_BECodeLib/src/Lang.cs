@@ -188,6 +188,12 @@ public class Lang
 	Gundum,
 	Tank,
 	
+	add_key_frame,
+	US,
+	EU,
+	ASIA,
+	CN,
+	
 	/// <summary>
 	/// Must stay last: its value is the key count that sizes the table, so any key placed after it
 	/// gets no row.
@@ -409,6 +415,12 @@ public class Lang
 	
 	Fill(V.flamethrower,"Flamethrower","喷火器,耗能,可将对方胳膊点燃，被点燃后会持续减少生命,但不会死亡");
 	Fill(V.wrench,"Wrench","扳手,击晕2,伤害3");
+	
+	Fill(V.add_key_frame,"Key frame added","已添加关键帧");
+	Fill(V.US,"US","美国");
+	Fill(V.EU,"EU","欧洲");
+	Fill(V.ASIA,"Asia","亚洲");
+	Fill(V.CN,"China","中国");
     }
     
 

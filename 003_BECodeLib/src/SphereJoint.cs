@@ -16,7 +16,7 @@ public class SphereJoint : MonoBehaviour
 
     public float heatSpeed = 0.04f;
 
-    private void Start()
+    public void Start()
     {
         if (!joint)
         {

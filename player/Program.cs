@@ -1,0 +1,151 @@
+// The start: stands in for the engine's player. It loads the first scene (mainmenu unless one is named), runs
+// the frame loop and reads commands from standard input, one a line; after each it prints the screen.
+using System;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		Console.OutputEncoding = new System.Text.UTF8Encoding(false);
+		foreach (string folder in new[] { "robots", "levels", "MeshSuit" })
+			Directory.CreateDirectory(folder);
+		Engine.SceneLoader = Scenes.Load;
+		Engine.LoadScene(args.Length > 0 ? args[0] : "mainmenu");
+		Engine.Frames(2);
+		PrintScreen();
+		string line;
+		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#"))
+				continue;
+			Console.WriteLine("> " + line);
+			try
+			{
+				if (!Run(line))
+					break;
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine("(" + e.Message + ")");
+			}
+			if (!Engine.QuitRequested)
+				PrintScreen();
+		}
+		return 0;
+	}
+
+	// One command; false ends the player.
+	static bool Run(string line)
+	{
+		string[] words = line.Split(new[] { ' ' }, 2);
+		string arg = words.Length > 1 ? words[1].Trim() : "";
+		string[] args = arg.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		switch (words[0])
+		{
+			case "click":
+				if (!Engine.Click(arg))
+					Console.WriteLine("(no control " + arg + ")");
+				Engine.Frames(2);
+				break;
+			case "type":
+				string[] field = arg.Split(new[] { ' ' }, 2);
+				if (!Engine.Type(field[0], field.Length > 1 ? field[1] : ""))
+					Console.WriteLine("(no control " + field[0] + ")");
+				Engine.Frames(2);
+				break;
+			case "key":
+				Engine.Key(Key(arg), true);
+				Engine.Frame();
+				Engine.Key(Key(arg), false);
+				Engine.Frame();
+				break;
+			case "button":
+				Engine.Button(arg, true);
+				Engine.Frame();
+				Engine.Button(arg, false);
+				Engine.Frame();
+				break;
+			case "hold":
+			case "release":
+				bool pressed = words[0] == "hold";
+				KeyCode key;
+				if (Enum.TryParse(arg, true, out key))
+					Engine.Key(key, pressed);
+				else
+					Engine.Button(arg, pressed);
+				Engine.Frame();
+				break;
+			case "axis":
+				Engine.Axis(arg.Substring(0, arg.LastIndexOf(' ')), Number(arg.Substring(arg.LastIndexOf(' ') + 1)));
+				Engine.Frame();
+				break;
+			case "mouse":
+				Engine.MouseTo(Number(args[0]), Number(args[1]));
+				Engine.Frame();
+				break;
+			case "point":
+				Point(arg);
+				Engine.Frame();
+				break;
+			case "down":
+			case "up":
+				Engine.Key(KeyCode.Mouse0 + (int)Number(arg), words[0] == "down");
+				Engine.Frames(2);
+				break;
+			case "collide":
+			case "trigger":
+				GameObject a = Find(args[0]), b = Find(args[1]);
+				if (words[0] == "collide")
+					Engine.Collide(a, b, args.Length > 2 ? Number(args[2]) : 10);
+				else
+					Engine.Trigger(a, b);
+				Engine.Frame();
+				break;
+			case "frames":
+				Engine.Frames((int)Number(arg));
+				break;
+			case "screen":
+				break;
+			case "objects":
+				Console.Write(Engine.Hierarchy());
+				break;
+			case "quit":
+				return false;
+			default:
+				Console.WriteLine("(commands: click N|TEXT, type N TEXT, key K, button B, hold X, release X, axis NAME V, mouse X Y, point PATH, down N, up N, collide PATH PATH [SPEED], trigger PATH PATH, frames N, screen, objects, quit)");
+				break;
+		}
+		return true;
+	}
+
+	static KeyCode Key(string name) { return (KeyCode)Enum.Parse(typeof(KeyCode), name, true); }
+
+	static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+	static GameObject Find(string path)
+	{
+		GameObject go = GameObject.Find(path);
+		if (go == null)
+			throw new ArgumentException("no object " + path);
+		return go;
+	}
+
+	// The mouse onto an object: its collider's centre, else its position, as the main camera sees it.
+	static void Point(string path)
+	{
+		GameObject go = Find(path);
+		Vector3 at = go.collider != null ? go.collider.bounds.center : go.transform.position;
+		Vector3 screen = Camera.main.WorldToScreenPoint(at);
+		Engine.MouseTo(screen.x, Screen.height - screen.y);
+	}
+
+	static void PrintScreen()
+	{
+		Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "== {0}  t={1:0.00}", Application.loadedLevelName, Time.time));
+		Console.Write(Engine.ScreenText());
+	}
+}

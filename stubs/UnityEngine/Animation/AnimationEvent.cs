@@ -1,0 +1,13 @@
+// Stand-in for the engine's AnimationEvent: a message sent to the animated object at a time in the clip.
+namespace UnityEngine
+{
+	public sealed class AnimationEvent
+	{
+		public float time;
+		public string functionName;
+		public string stringParameter;
+		public float floatParameter;
+		public int intParameter;
+		public Object objectReferenceParameter;
+	}
+}

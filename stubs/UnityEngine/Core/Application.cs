@@ -1,0 +1,21 @@
+// Stand-in for the engine's Application: level loading through the host's scene loader, Quit, and the data folder.
+using System.IO;
+
+namespace UnityEngine
+{
+	public static class Application
+	{
+		public static string loadedLevelName { get; internal set; }
+		public static bool isPlaying { get { return true; } }
+		public static bool isEditor { get { return false; } }
+
+		public static string dataPath
+		{
+			get { return Path.Combine(Directory.GetCurrentDirectory(), "Assets"); }
+		}
+
+		public static void LoadLevel(string name) { Engine.pendingLevel = name; }
+
+		public static void Quit() { Engine.quitRequested = true; }
+	}
+}

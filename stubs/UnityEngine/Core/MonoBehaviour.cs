@@ -1,0 +1,39 @@
+// Stand-in for the engine's MonoBehaviour: the base of every script, with coroutines and delayed calls run by the frame loop.
+using System.Collections;
+
+namespace UnityEngine
+{
+	public class MonoBehaviour : Behaviour
+	{
+		public bool useGUILayout = true;
+
+		public Coroutine StartCoroutine(IEnumerator routine)
+		{
+			return Engine.StartCoroutine(this, routine, null);
+		}
+
+		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+
+		public Coroutine StartCoroutine(string methodName, object value)
+		{
+			IEnumerator routine = Messages.Call(this, methodName, value) as IEnumerator;
+			return routine == null ? null : Engine.StartCoroutine(this, routine, methodName);
+		}
+
+		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
+
+		public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
+
+		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1); }
+
+		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
+
+		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
+
+		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
+
+		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
+
+		public static void print(object message) { Debug.Log(message); }
+	}
+}

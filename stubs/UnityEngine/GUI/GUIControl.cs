@@ -1,0 +1,22 @@
+// Part of the engine stand-in, not an engine class: one control as an OnGUI pass drew it, for the host's screen.
+namespace UnityEngine
+{
+	public class GUIControl
+	{
+		public string kind, text, tooltip, window, value, name;
+		public Rect rect;
+		internal int occurrence;
+
+		internal string Key { get { return kind + "\n" + text + "\n" + tooltip + "\n" + window; } }
+
+		public string Describe()
+		{
+			string s = kind + " \"" + text + "\"";
+			if (value != null)
+				s += " = " + value;
+			if (tooltip.Length > 0)
+				s += " (" + tooltip + ")";
+			return s;
+		}
+	}
+}

@@ -1,0 +1,11 @@
+// Stand-in for the engine's GUIStyle: only holds values.
+namespace UnityEngine
+{
+	[System.Serializable]
+	public sealed class GUIStyle
+	{
+		public string name = "";
+		public int fontSize;
+		public bool wordWrap;
+	}
+}

@@ -1,0 +1,25 @@
+// Stand-in for the engine's NetworkViewID: a view's number and the peer that made it.
+namespace UnityEngine
+{
+	public struct NetworkViewID
+	{
+		internal int id;
+		internal int ownerIndex;
+
+		internal NetworkViewID(int id, int owner)
+		{
+			this.id = id;
+			ownerIndex = owner;
+		}
+
+		public static NetworkViewID unassigned { get { return new NetworkViewID(); } }
+		public bool isMine { get { return ownerIndex == Network.player.index; } }
+		public NetworkPlayer owner { get { return new NetworkPlayer(ownerIndex); } }
+
+		public static bool operator ==(NetworkViewID a, NetworkViewID b) { return a.id == b.id; }
+		public static bool operator !=(NetworkViewID a, NetworkViewID b) { return a.id != b.id; }
+		public override bool Equals(object o) { return o is NetworkViewID && ((NetworkViewID)o).id == id; }
+		public override int GetHashCode() { return id; }
+		public override string ToString() { return "ViewID " + ownerIndex + " " + id; }
+	}
+}

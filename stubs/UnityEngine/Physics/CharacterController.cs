@@ -1,0 +1,40 @@
+// Stand-in for the engine's CharacterController: Move moves its transform; grounded when a collider lies just below.
+namespace UnityEngine
+{
+	public sealed class CharacterController : Collider
+	{
+		public Vector3 center = Vector3.zero;
+		public float radius = 0.5f, height = 2, slopeLimit = 45, stepOffset = 0.3f;
+		[System.NonSerialized] Vector3 lastVelocity;
+		[System.NonSerialized] CollisionFlags flags;
+
+		internal override Bounds LocalBounds { get { return new Bounds(center, new Vector3(radius * 2, Mathf.Max(height, radius * 2), radius * 2)); } }
+
+		public Vector3 velocity { get { return lastVelocity; } }
+		public CollisionFlags collisionFlags { get { return flags; } }
+		public bool isGrounded { get { return (flags & CollisionFlags.Below) != 0; } }
+
+		public CollisionFlags Move(Vector3 motion)
+		{
+			Vector3 start = transform.position;
+			transform.position = start + motion;
+			lastVelocity = Time.deltaTime > 0 ? motion / Time.deltaTime : Vector3.zero;
+			flags = CollisionFlags.None;
+			Bounds b = bounds;
+			float down = b.extents.y;
+			RaycastHit hit;
+			if (motion.y <= 0 && Physics.Raycast(new Ray(b.center, Vector3.down), out hit, down + 0.05f, Physics.DefaultRaycastLayers, this))
+			{
+				transform.position += new Vector3(0, Mathf.Max(0, down - hit.distance), 0);
+				flags |= CollisionFlags.Below;
+			}
+			return flags;
+		}
+
+		public bool SimpleMove(Vector3 speed)
+		{
+			Move((speed + Physics.gravity) * Time.deltaTime);
+			return isGrounded;
+		}
+	}
+}

@@ -1,0 +1,34 @@
+// Stand-in for the engine's Collider: a shape whose world bounds the ray and overlap tests use; nothing is simulated.
+namespace UnityEngine
+{
+	public class Collider : Component
+	{
+		public bool enabled = true;
+		public bool isTrigger;
+		public PhysicMaterial material, sharedMaterial;
+
+		public Rigidbody attachedRigidbody
+		{
+			get
+			{
+				for (Transform t = transform; t != null; t = t.parent)
+				{
+					Rigidbody r = t.GetComponent<Rigidbody>();
+					if (r != null)
+						return r;
+				}
+				return null;
+			}
+		}
+
+		// The shape's box in its own space.
+		internal virtual Bounds LocalBounds { get { return new Bounds(Vector3.zero, Vector3.one); } }
+
+		public Bounds bounds { get { return Physics.WorldBounds(transform, LocalBounds); } }
+
+		public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
+		{
+			return Physics.RaycastCollider(this, ray, distance, out hitInfo);
+		}
+	}
+}

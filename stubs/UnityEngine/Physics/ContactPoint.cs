@@ -1,0 +1,9 @@
+// Stand-in for the engine's ContactPoint.
+namespace UnityEngine
+{
+	public struct ContactPoint
+	{
+		public Vector3 point, normal;
+		public Collider thisCollider, otherCollider;
+	}
+}

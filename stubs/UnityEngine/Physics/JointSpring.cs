@@ -1,0 +1,8 @@
+// Stand-in for the engine's JointSpring.
+namespace UnityEngine
+{
+	public struct JointSpring
+	{
+		public float spring, damper, targetPosition;
+	}
+}

@@ -1,0 +1,10 @@
+// Stand-in for the engine's older RaycastCollider: a ray-shaped collider with a length.
+namespace UnityEngine
+{
+	public sealed class RaycastCollider : Collider
+	{
+		public Vector3 center;
+		public int direction = 1;
+		public float length = 1;
+	}
+}

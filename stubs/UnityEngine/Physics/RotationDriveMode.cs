@@ -1,0 +1,5 @@
+// Stand-in for the engine's RotationDriveMode.
+namespace UnityEngine
+{
+	public enum RotationDriveMode { XYAndZ = 0, Slerp = 1 }
+}

@@ -1,0 +1,29 @@
+// Stand-in for the engine's WheelCollider: holds its values; grounded when a collider lies within its radius and suspension below.
+namespace UnityEngine
+{
+	public sealed class WheelCollider : Collider
+	{
+		public Vector3 center;
+		public float radius = 0.5f, suspensionDistance = 0.1f, mass = 1, motorTorque, brakeTorque, steerAngle;
+		public JointSpring suspensionSpring;
+		public WheelFrictionCurve forwardFriction, sidewaysFriction;
+
+		public float rpm { get { return 0; } }
+		public bool isGrounded { get { WheelHit h; return GetGroundHit(out h); } }
+
+		internal override Bounds LocalBounds { get { return new Bounds(center, Vector3.one * radius * 2); } }
+
+		public bool GetGroundHit(out WheelHit hit)
+		{
+			hit = new WheelHit();
+			RaycastHit ray;
+			Vector3 from = transform.TransformPoint(center);
+			if (!Physics.Raycast(new Ray(from, -transform.up), out ray, radius + suspensionDistance, Physics.DefaultRaycastLayers, this))
+				return false;
+			hit.point = ray.point;
+			hit.normal = ray.normal;
+			hit.collider = ray.collider;
+			return true;
+		}
+	}
+}

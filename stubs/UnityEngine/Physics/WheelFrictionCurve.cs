@@ -1,0 +1,8 @@
+// Stand-in for the engine's WheelFrictionCurve: only held.
+namespace UnityEngine
+{
+	public struct WheelFrictionCurve
+	{
+		public float extremumSlip, extremumValue, asymptoteSlip, asymptoteValue, stiffness;
+	}
+}

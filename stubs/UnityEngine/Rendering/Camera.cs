@@ -1,0 +1,83 @@
+// Stand-in for the engine's Camera: real perspective math on the 1024x768 screen (rays through a screen point, a world point onto the screen); nothing is drawn.
+namespace UnityEngine
+{
+	public sealed class Camera : Behaviour
+	{
+		public float fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000;
+		public float depth;
+		public int cullingMask = -1;
+		public bool orthographic;
+		public float orthographicSize = 5;
+		public Color backgroundColor = Color.black;
+
+		public static Camera main
+		{
+			get
+			{
+				foreach (GameObject go in Engine.SceneObjects())
+					if (go.activeInHierarchy && go.tag == "MainCamera")
+					{
+						Camera c = go.GetComponent<Camera>();
+						if (c != null && c.enabled)
+							return c;
+					}
+				return null;
+			}
+		}
+
+		public float aspect { get { return (float)Screen.width / Screen.height; } }
+
+		public Matrix4x4 worldToCameraMatrix
+		{
+			get { return Matrix4x4.Scale(new Vector3(1, 1, -1)) * transform.worldToLocalMatrix; }
+		}
+
+		public Matrix4x4 cameraToWorldMatrix { get { return worldToCameraMatrix.inverse; } }
+
+		public Matrix4x4 projectionMatrix
+		{
+			get
+			{
+				if (orthographic)
+					return Matrix4x4.Ortho(-orthographicSize * aspect, orthographicSize * aspect, -orthographicSize, orthographicSize, nearClipPlane, farClipPlane);
+				return Matrix4x4.Perspective(fieldOfView, aspect, nearClipPlane, farClipPlane);
+			}
+		}
+
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			Vector3 view = worldToCameraMatrix.MultiplyPoint3x4(position);
+			Vector3 ndc = projectionMatrix.MultiplyPoint(view);
+			return new Vector3((ndc.x + 1) / 2 * Screen.width, (ndc.y + 1) / 2 * Screen.height, -view.z);
+		}
+
+		public Vector3 WorldToViewportPoint(Vector3 position)
+		{
+			Vector3 s = WorldToScreenPoint(position);
+			return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
+		}
+
+		public Ray ScreenPointToRay(Vector3 position)
+		{
+			float nx = position.x / Screen.width * 2 - 1;
+			float ny = position.y / Screen.height * 2 - 1;
+			if (orthographic)
+			{
+				Vector3 origin = transform.TransformPoint(new Vector3(nx * orthographicSize * aspect, ny * orthographicSize, 0));
+				return new Ray(origin, transform.forward);
+			}
+			float t = Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2);
+			Vector3 dir = transform.TransformDirection(new Vector3(nx * t * aspect, ny * t, 1));
+			return new Ray(transform.position, dir);
+		}
+
+		public Vector3 ScreenToWorldPoint(Vector3 position)
+		{
+			Ray r = ScreenPointToRay(position);
+			float t = Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2);
+			float nx = position.x / Screen.width * 2 - 1, ny = position.y / Screen.height * 2 - 1;
+			float along = position.z * new Vector3(nx * t * aspect, ny * t, 1).magnitude;
+			return r.GetPoint(along);
+		}
+	}
+}
