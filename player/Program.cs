@@ -10,11 +10,7 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		Console.OutputEncoding = new System.Text.UTF8Encoding(false);
-		foreach (string folder in new[] { "robots", "levels", "MeshSuit" })
-			Directory.CreateDirectory(folder);
-		Engine.SceneLoader = Scenes.Load;
-		Engine.LoadScene(args.Length > 0 ? args[0] : "mainmenu");
-		Engine.Frames(2);
+		Start(args.Length > 0 ? args[0] : "mainmenu");
 		PrintScreen();
 		string line;
 		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
@@ -38,8 +34,18 @@ public static class Program
 		return 0;
 	}
 
+	// The folders the game reads and writes in its working folder, the scene loader, and the first scene.
+	public static void Start(string scene)
+	{
+		foreach (string folder in new[] { "robots", "levels", "MeshSuit" })
+			Directory.CreateDirectory(folder);
+		Engine.SceneLoader = Scenes.Load;
+		Engine.LoadScene(scene);
+		Engine.Frames(2);
+	}
+
 	// One command; false ends the player.
-	static bool Run(string line)
+	public static bool Run(string line)
 	{
 		string[] words = line.Split(new[] { ' ' }, 2);
 		string arg = words.Length > 1 ? words[1].Trim() : "";

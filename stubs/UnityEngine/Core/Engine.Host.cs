@@ -68,16 +68,20 @@ namespace UnityEngine
 		/// <summary>The controls of the last OnGUI pass, numbered from 1 as the screen prints them.</summary>
 		public static IList<GUIControl> Controls { get { return GUI.Shown; } }
 
-		/// <summary>Finds a control of the last pass by its number, or by its text or tooltip.</summary>
+		/// <summary>Finds a control of the last pass by its number, or by its text, tooltip or value.</summary>
 		public static GUIControl FindControl(string numberOrText)
 		{
 			int n;
 			IList<GUIControl> shown = GUI.Shown;
 			if (int.TryParse(numberOrText, NumberStyles.Integer, CultureInfo.InvariantCulture, out n))
 				return n >= 1 && n <= shown.Count ? shown[n - 1] : null;
-			foreach (GUIControl c in shown)
+			// The last drawn first: it lies on top, as a dialog's window does.
+			for (int i = shown.Count - 1; i >= 0; i--)
+			{
+				GUIControl c = shown[i];
 				if (c.kind != "Label" && c.kind != "Window" && (c.text == numberOrText || c.tooltip == numberOrText || c.value == numberOrText))
 					return c;
+			}
 			return null;
 		}
 

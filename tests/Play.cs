@@ -1,0 +1,48 @@
+// Test helper: starts the game in a fresh working folder as the player does, and drives it with the player's commands.
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+static class Play
+{
+	// A new working folder and engine, and the game's singletons forgotten, as after a restart.
+	public static void Start(string scene)
+	{
+		Engine.Reset();
+		string folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(folder);
+		Directory.SetCurrentDirectory(folder);
+		Restart(scene);
+	}
+
+	// The same working folder, a new engine and new singletons: the game started again.
+	public static void Restart(string scene)
+	{
+		Engine.Reset();
+		foreach (Type t in new[] { typeof(GameSave), typeof(Lang), typeof(CrossScene) })
+			t.GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+		Program.Start(scene);
+	}
+
+	public static void Do(string command)
+	{
+		Assert.True(Program.Run(command), command);
+	}
+
+	public static void Click(string control)
+	{
+		Assert.True(Engine.FindControl(control) != null, "no control " + control + " on\n" + Engine.ScreenText());
+		Do("click " + control);
+	}
+
+	public static GUIControl Control(string control)
+	{
+		return Engine.FindControl(control);
+	}
+
+	public static string Scene { get { return Application.loadedLevelName; } }
+}
