@@ -83,6 +83,12 @@ namespace UnityEngine
 			return null;
 		}
 
+		/// <summary>Names a user layer (8..31), as the project's settings do.</summary>
+		public static void SetLayerName(int layer, string name)
+		{
+			LayerMask.SetName(layer, name);
+		}
+
 		/// <summary>Marks a root object as a prefab template: outside the scene, not found, not updated; Instantiate copies it.</summary>
 		public static GameObject MakePrefab(GameObject go)
 		{
@@ -281,8 +287,11 @@ namespace UnityEngine
 			if (SceneLoader == null)
 				Debug.LogError("No scene loader for " + name);
 			else
-				Build(() => SceneLoader(name));
-			Network.AssignSceneViews();
+				Build(() =>
+				{
+					SceneLoader(name);
+					Network.AssignSceneViews();
+				});
 			foreach (GameObject go in SceneObjects().ToArray())
 				if (go.live)
 					Messages.Send(go, "OnLevelWasLoaded", 0);
