@@ -89,6 +89,8 @@ public partial class BodyMove : MonoBehaviour {
 
 	public virtual void Push (Vector3 v) {}
 
+	public virtual void Thrust (Vector3 v) {}
+
 	/// <summary>
 	/// Timers count down in fixed steps and are clamped at zero; effects end on the step the timer
 	/// reaches zero.

@@ -14,6 +14,7 @@ public class BodyObj : GameObj {
 	// Use this for initialization
 	protected override void Start () {
 		base.Start ();
+		objtype = GameObjType.Body;
 		Transform body = FindBody();
 		if (body) {
 			health = body.GetComponent<TeamMember>().maxHealth * 0.2f;

@@ -10,6 +10,7 @@ public class CannonBall : BulletObj{
 	public Collider[] colliders;
 	protected override void Start () {
 		base.Start();
+		objtype = GameObjType.CannonBall;
 	}
 	
 	//寻找伤害施加体

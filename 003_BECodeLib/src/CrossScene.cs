@@ -33,7 +33,7 @@ public class CrossScene{
 	public State state;
 
 	CrossScene(){
-		// The saved name and net area, read as Lang reads the saved language.
+		// The saved name, net area and level, read as Lang reads the saved language.
 		BECodeLib.BECode be = GameSave.Instance().be;
 		be.FindNode("/name");
 		be.Read(out yourName);
@@ -41,6 +41,8 @@ public class CrossScene{
 		int netarea;
 		be.Read(out netarea);
 		area = (Lang.V)netarea;
+		be.FindNode("/level");
+		be.Read(out selectLevel);
 	}
 
 	public static CrossScene Instance(){

@@ -16,6 +16,13 @@ public class DifficultDlg : MonoBehaviour {
 	
 	public Rect windowRect;
 	
+	void OnEnable()
+	{
+		enemyNum = CrossScene.Instance().enemyNum.ToString();
+		enemyDamage = CrossScene.Instance().enemyDamage.ToString();
+		enemyHP = CrossScene.Instance().enemyHP.ToString();
+	}
+	
 	void WindowFunction(int windowID)
 	{
 		GUI.Label (rects[0], Lang.S (Lang.V.EnemyNumperBirthpoint));

@@ -11,7 +11,7 @@ public class EnergyPickup : Pickup  {
 			Pick ();
 			if (CrossScene.Instance().boolOnline && member.networkView.isMine) {
 				print ("RPCEnergyPickup");
-				block.plane.GetComponents<NetworkView>()[0].RPC("RPCEnergyPickup", RPCMode.All, (int)block.posX, (int)block.posY, (int)block.posZ);
+				block.plane.GetComponents<NetworkView>()[0].RPC("RPCEnergyPickup", RPCMode.Others, (int)block.posX, (int)block.posY, (int)block.posZ);
 			}
 		}
 	}

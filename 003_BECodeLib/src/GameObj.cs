@@ -8,7 +8,7 @@ public class GameObj : MonoBehaviour {
 
 	public NetworkView net;
 	public GameObjType objtype;
-	protected RobotMove bodyMove;
+	protected BodyMove bodyMove;
 	protected RobotMember member;
 	public int partIndex;
 	protected bool boolStart=false;
@@ -21,7 +21,7 @@ public class GameObj : MonoBehaviour {
 		{
 			if(GameObject.Find("/Body/Foot"))
 			{
-				bodyMove=GameObject.Find("/Body/Foot").GetComponent<RobotMove>();
+				bodyMove=GameObject.Find("/Body/Foot").GetComponent<BodyMove>();
 				member=GameObject.Find("/Body").GetComponent<RobotMember>();
 			}
 		}
@@ -33,7 +33,7 @@ public class GameObj : MonoBehaviour {
 			{	
 				member=body.GetComponent<RobotMember>();
 				if(body.Find("Foot"))
-					bodyMove=body.Find("Foot").GetComponent<RobotMove>();	
+					bodyMove=body.Find("Foot").GetComponent<BodyMove>();	
 				member.AddGameObj(this);
 				if(body.networkView.enabled)
 					net=body.networkView;

@@ -10,6 +10,7 @@ public class Hammer : MeleeObj {
 	// Use this for initialization
 	protected void Start () {
 		base.Start();
+		objtype = GameObjType.Hammer;
 	}
 	
 	//锤子额外伤害是造成眩晕

@@ -7,6 +7,11 @@ public class Magnet:BodyObj {
 	{
 		
 	}
+
+	protected override void Start () {
+		base.Start();
+		objtype = GameObjType.Magnet;
+	}
 	
 	/// <summary>
 	/// Always returns false, so a magnet contact never counts as a damaging hit.

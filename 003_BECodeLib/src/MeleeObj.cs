@@ -6,6 +6,7 @@ using UnityEngine;
 public class Arrow : BulletObj {
 	protected void Start () {
 		base.Start ();
+		objtype = GameObjType.Arrow;
 		Destroy (gameObject, 15f);
 	}
 
@@ -38,4 +39,8 @@ public class Arrow : BulletObj {
 	}
 }
 public class Axe : MeleeObj {
+	protected void Start () {
+		base.Start ();
+		objtype = GameObjType.Axe;
+	}
 }

@@ -18,6 +18,32 @@ public class NetGameUI : MonoBehaviour {
 	private float beginTime;
 	private ushort serverPort = 25002;
 
+	// The game's start: the single game and a room's host serve, a player who joins a room connects.
+	void Awake()
+	{
+		scoreUI = GetComponent<ScoreUI>();
+		ScoreUI.PlayerInfor.Clear();
+		BirthBlock.Clear();
+		PiecePool.Clear();
+		if (CrossScene.Instance().isServer)
+			Network.InitializeServer((int)CrossScene.Instance().maxPlayer, serverPort, false);
+		else
+			Network.Connect(CrossScene.Instance().hostData);
+	}
+
+	void OnServerInitialized()
+	{
+		CrossScene cs = CrossScene.Instance();
+		if (cs.boolOnline)
+			MasterServer.RegisterHost(cs.gameTypeName, cs.roomName, MD5Helper.Instance().GetShortName(cs.selectLevel) + "?" + (int)cs.area);
+		// The host takes player index 0 before the level's robots take theirs.
+		ScoreUI.PlayerInfor.myIndex = ScoreUI.PlayerInfor.lastPlayerIndex++;
+		scoreUI.networkView.RPC("RPCAddPlayer", RPCMode.AllBuffered, ScoreUI.PlayerInfor.myIndex, cs.yourName, (int)Team.Blue);
+		GameObject plane = (GameObject)Network.Instantiate(planePrefab, Vector3.zero, Quaternion.identity, (int)NetworkGroup.GroundPlane);
+		plane.networkView.RPC("RPCLoad", RPCMode.AllBuffered, "levels/" + cs.selectLevel);
+		InitialGame(Team.Blue);
+	}
+
 	void InitialGame(Team team)
 	{
         enabled=true;

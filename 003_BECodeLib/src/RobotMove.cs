@@ -193,7 +193,7 @@ public class RobotMove : BodyMove {
 		}
 		moveDirection+=v;
 	}
-    public void  Thrust ( Vector3 v  ){
+    public override void  Thrust ( Vector3 v  ){
       if(moveDirection.sqrMagnitude<maxFlySpeed2){
         moveDirection+=v;
       }

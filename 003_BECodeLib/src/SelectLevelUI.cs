@@ -16,6 +16,7 @@ public class SelectLevelUI : MonoBehaviour {
 	public Rect[]	rects;
 	
 	void Awake(){
+		plane=GameObject.Find("/Plane").GetComponent<GroundPlane>();
 		CrossScene.Instance().state=CrossScene.State.SelectLevel;
 		CrossScene.Instance().Call();
 	}

@@ -16,6 +16,11 @@ public class SelectRobotUI : MonoBehaviour {
 		CrossScene.Instance().state=CrossScene.State.SelectRobot;
 	}
 	
+	void Start(){
+		CrossScene.Instance().Call();
+		GUIHelper.skin = globalSkin;
+	}
+	
 	void OnGUI(){
 		GUIHelper.SetMatrix(skin);
 		

@@ -9,4 +9,9 @@ public class Shield : BodyObj {
 	{
 
 	}
+
+	protected override void Start () {
+		base.Start();
+		objtype = GameObjType.Shield;
+	}
 }

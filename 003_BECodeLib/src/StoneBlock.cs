@@ -41,7 +41,7 @@ public class StoneBlock : Block
 
         GameObject go = PiecePool.Instance().NewPrefab(this.piecePrefab,v,q);
 
-        if (plane.buildings[posX, posY + 1, posZ] != null)
+        if (posY + 1 < plane.blockNumY && plane.buildings[posX, posY + 1, posZ] != null)
         {
 			plane.buildings[posX, posY + 1, posZ].NotifyFloorBreak();
         }

@@ -13,6 +13,7 @@ public class Sword : MeleeObj {
 	// Use this for initialization
 	protected void Start () {
 		base.Start();
+		objtype = GameObjType.Sword;
 	}
 	
 	//剑撞击造成额外伤害：截肢

@@ -245,7 +245,7 @@ public class TeamMember : MonoBehaviour {
       		return;
     	health=h;
       	if(ScoreUI.PlayerInfor.myIndex==playerIndex){
-      		RobotMove rm=transform.Find("Foot").GetComponent<RobotMove>();
+      		BodyMove rm=transform.Find("Foot").GetComponent<BodyMove>();
          	rm.Push(push/maxHealth*100);
       	}
   	}

@@ -44,6 +44,7 @@ public class Thrust : Weapon
 	
 	protected override void FixedUpdate()
 	{
+		base.FixedUpdate();
 		if(CrossScene.Instance().boolOnline&&!bodyMove.boolControl) return;
 		//如果开者，给father施加一个反作用力
 		if(boolEnable)
