@@ -27,7 +27,7 @@ public class MeshImporterUI : MonoBehaviour {
 		{
 			dlg = GetComponent<FileDlg>();
 			dlg.cbOnOK = OnSelectFolder;
-			GetComponent<FileDlg>().SetPath("d:",false);
+			GetComponent<FileDlg>().SetPath(Application.dataPath+"\\..",false);
 		}
 		GUIHelper.ShowToolTip();
 	}
