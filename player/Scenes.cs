@@ -10,6 +10,7 @@ public static partial class Scenes
 	static readonly Dictionary<string, Action> table = new Dictionary<string, Action>
 	{
 		{ "mainmenu", MainMenuScene },
+		{ "NetLevelEditor", NetLevelEditorScene },
 	};
 
 	public static void Load(string name)

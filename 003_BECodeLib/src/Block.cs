@@ -112,7 +112,7 @@ public class Block : GameObj {
 	}
 
 	public virtual void Plant(){
-
+		if (CrossScene.Instance().state== CrossScene.State.LevelEditor)Focus();
 	}
 	public virtual void Reset(){
 

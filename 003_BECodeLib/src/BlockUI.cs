@@ -7,6 +7,10 @@ public class BlockUI : MonoBehaviour {
 	
 	protected Block block;
 	
+	void OnEnable(){
+		block = GetComponent<Block>();
+	}
+	
 	void OnGUI()
 	{
 		GUIHelper.SetMatrix();

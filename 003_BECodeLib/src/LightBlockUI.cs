@@ -5,6 +5,10 @@ using UnityEngine;
 
     public Rect[] rects2 = new Rect[8];
 
+        void OnEnable(){
+            lightBlock = GetComponent<LightBlock>();
+        }
+
 
         protected override void WindowFunction(int windowID)
         {

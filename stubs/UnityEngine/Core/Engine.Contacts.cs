@@ -58,7 +58,10 @@ namespace UnityEngine
 			sb.Append(' ', 2 + depth * 2).Append(t.gameObject.name);
 			if (!t.gameObject.activeSelf)
 				sb.Append(" (inactive)");
-			sb.Append(" @").Append(t.position.ToString()).Append(" [");
+			sb.Append(" @").Append(t.position.ToString());
+			if (t.rotation != Quaternion.identity)
+				sb.Append(" turned ").Append(t.eulerAngles.ToString());
+			sb.Append(" [");
 			bool first = true;
 			foreach (Component c in t.gameObject.components)
 			{

@@ -21,7 +21,7 @@ namespace UnityEngine
 				if (now)
 					Send(now, "OnMouseEnter");
 			}
-			else if (now)
+			if (now)
 				Send(now, "OnMouseOver");
 			if (Input.GetMouseButtonDown(0) && now)
 			{
