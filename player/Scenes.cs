@@ -11,6 +11,7 @@ public static partial class Scenes
 	{
 		{ "mainmenu", MainMenuScene },
 		{ "MeshImporter", MeshImporterScene },
+		{ "NetLevelEditor", NetLevelEditorScene },
 	};
 
 	public static void Load(string name)
