@@ -69,7 +69,10 @@ namespace UnityEngine
 		public static IList<GUIControl> Controls { get { return GUI.Shown; } }
 
 		/// <summary>Finds a control of the last pass by its number, or by its text, tooltip or value.</summary>
-		public static GUIControl FindControl(string numberOrText)
+		public static GUIControl FindControl(string numberOrText) { return FindControl(numberOrText, false); }
+
+		// By text, a clickable control (button, toggle) only when asked for one.
+		static GUIControl FindControl(string numberOrText, bool clickable)
 		{
 			int n;
 			IList<GUIControl> shown = GUI.Shown;
@@ -79,7 +82,7 @@ namespace UnityEngine
 			for (int i = shown.Count - 1; i >= 0; i--)
 			{
 				GUIControl c = shown[i];
-				if (c.kind != "Label" && c.kind != "Window" && (c.text == numberOrText || c.tooltip == numberOrText || c.value == numberOrText))
+				if (c.kind != "Label" && c.kind != "Window" && (!clickable || c.kind == "Button" || c.kind == "Toggle") && (c.text == numberOrText || c.tooltip == numberOrText || c.value == numberOrText))
 					return c;
 			}
 			return null;
@@ -88,7 +91,7 @@ namespace UnityEngine
 		/// <summary>Clicks a control of the last pass in the next one (a button, a toggle); false when there is none.</summary>
 		public static bool Click(string numberOrText)
 		{
-			GUIControl c = FindControl(numberOrText);
+			GUIControl c = FindControl(numberOrText, true);
 			if (c == null || (c.kind != "Button" && c.kind != "Toggle"))
 				return false;
 			GUI.Queue(c, null);

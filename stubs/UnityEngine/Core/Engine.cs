@@ -223,12 +223,15 @@ namespace UnityEngine
 			GameObject go = obj as GameObject;
 			if (go != null)
 			{
+				// What a script moves out of the hierarchy while it goes (in OnDisable or OnDestroy) stays.
 				Transform[] all = go.transform.Subtree().ToArray();
 				foreach (Transform t in all)
-					foreach (Component c in t.gameObject.components.ToArray())
-						EndComponent(c);
+					if (t.IsChildOf(go.transform))
+						foreach (Component c in t.gameObject.components.ToArray())
+							EndComponent(c);
 				foreach (Transform t in all)
-					t.gameObject.destroyed = true;
+					if (t.IsChildOf(go.transform))
+						t.gameObject.destroyed = true;
 				if (go.transform.parent != null)
 					go.transform.parent.children.Remove(go.transform);
 				roots.Remove(go);
