@@ -12,6 +12,13 @@ public class AnimSetUI : MonoBehaviour
 	AnimSet animSet = null;
 	TimeAnimUI timeAnimUI = null;
 	
+	void Start()
+	{
+		animSet = GetComponent<AnimSet>();
+		timeAnimUI = GetComponent<TimeAnimUI>();
+		icons = GameObject.Find("/Icons").GetComponent<Icons>();
+	}
+	
 	void OnGUI()
 	{
 		GUIHelper.SetMatrix( skin );

@@ -71,7 +71,6 @@ public class AttachObj : BasicObj {
 				// below; a deferred Destroy would still leave them present during this frame.
 				DestroyImmediate(c);
 			}
-		}
 		
 
 
@@ -80,6 +79,7 @@ public class AttachObj : BasicObj {
 			{
 				gameObject.AddComponent<MeshCollider>();
 			}
+		}
 		}
 		base.Start();
 	}

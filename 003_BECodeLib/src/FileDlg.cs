@@ -22,6 +22,11 @@ using UnityEngine;
         public GUISkin skin;
         Icons icons;
 
+        void Start()
+        {
+            icons = GameObject.Find("/Icons").GetComponent<Icons>();
+        }
+
         void OnGUI()
         {
             GUIHelper.SetMatrix(skin);

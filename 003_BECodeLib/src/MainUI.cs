@@ -37,6 +37,11 @@ public class MainUI : MonoBehaviour
 	void Awake()
 	{
 		CrossScene.Instance().state = CrossScene.State.ManEditor;
+		icons = GameObject.Find("/Icons").GetComponent<Icons>();
+		editorCamera = GetComponent<EditorCamera>();
+		toolbarStrings[0] = new GUIContent(Lang.S(Lang.V.Edit_physics_part));
+		toolbarStrings[1] = new GUIContent(Lang.S(Lang.V.Edit_Animation));
+		toolbarStrings[2] = new GUIContent(Lang.S(Lang.V.Test_your_design));
 	}
 	void OnGUI()
 	{

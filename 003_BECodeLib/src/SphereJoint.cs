@@ -22,6 +22,21 @@ public class SphereJoint : MonoBehaviour
         {
             joint = GetComponent<ConfigurableJoint>();
         }
+        var basicObj = GetComponent<BasicObj>();
+        if (!joint)
+        {
+            joint = gameObject.AddComponent<ConfigurableJoint>();
+            joint.connectedBody = basicObj.parent.collider.attachedRigidbody;
+        }
+        var jd = joint.slerpDrive;
+        jd.mode = JointDriveMode.Position;
+        jd.positionSpring = spring;
+        joint.slerpDrive = jd;
+        joint.rotationDriveMode = RotationDriveMode.Slerp;
+        if (basicObj && basicObj.FindBody())
+        {
+            robotMember = basicObj.FindBody().GetComponent<RobotMember>();
+        }
         boolStart = true;
     }
 

@@ -193,7 +193,7 @@ public class TimeAnim : ScriptableObject {
 	public void NotifyDelJoint(SphereJoint joint)
 	{
 		int num=allJoints.IndexOf(joint);
-		if(num<0){Debug.Log("cant find joint to del");}
+		if(num<0){Debug.Log("cant find joint to del");return;}
 		// Removing at the same index from every frame keeps per-frame joint data aligned with
 		// allJoints.
 		allJoints.RemoveAt(num);

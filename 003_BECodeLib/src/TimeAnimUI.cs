@@ -16,6 +16,11 @@ public class TimeAnimUI : MonoBehaviour {
 	public GUISkin skin;
 	public GUISkin timeBarSkin;
 	
+	void Start()
+	{
+		icons = GameObject.Find("/Icons").GetComponent<Icons>();
+	}
+	
 	void OnGUI()
 	{
 		//判断焦点anim是否存在
@@ -117,7 +122,7 @@ public class TimeAnimUI : MonoBehaviour {
 			GUI.skin=GUIHelper.skin;
 		}
 		//右键删除
-		if(Input.GetKeyDown(KeyCode.Mouse1))
+		if(Event.current.type==EventType.mouseDown&&Event.current.button==1)
 		{
 			for(int i=0;i<focusAnim.frames.Count;i++)
 			{
@@ -128,7 +133,7 @@ public class TimeAnimUI : MonoBehaviour {
 				
 				// Right-click deletes the first frame under the cursor other than frame 0; break
 				// stops the loop because the list has just changed.
-				if(rect.Contains(GUIHelper.GetMousePos())
+				if(rect.Contains(Event.current.mousePosition)
 					&& focusAnim.frames[i]!=focusAnim.frames[0])
 				{
 					GUI.skin=focusFrameSkin;
