@@ -104,11 +104,14 @@ public static class Program
 				break;
 			case "collide":
 			case "trigger":
+			case "untrigger":
 				GameObject a = Find(args[0]), b = Find(args[1]);
 				if (words[0] == "collide")
 					Engine.Collide(a, b, args.Length > 2 ? Number(args[2]) : 10);
-				else
+				else if (words[0] == "trigger")
 					Engine.Trigger(a, b);
+				else
+					Engine.Untrigger(a, b);
 				Engine.Frame();
 				break;
 			case "frames":
@@ -122,7 +125,7 @@ public static class Program
 			case "quit":
 				return false;
 			default:
-				Console.WriteLine("(commands: click N|TEXT, type N TEXT, key K, button B, hold X, release X, axis NAME V, mouse X Y, point PATH, down N, up N, collide PATH PATH [SPEED], trigger PATH PATH, frames N, screen, objects, quit)");
+				Console.WriteLine("(commands: click N|TEXT, type N TEXT, key K, button B, hold X, release X, axis NAME V, mouse X Y, point PATH, down N, up N, collide PATH PATH [SPEED], trigger PATH PATH, untrigger PATH PATH, frames N, screen, objects, quit)");
 				break;
 		}
 		return true;
@@ -140,13 +143,35 @@ public static class Program
 		return go;
 	}
 
-	// The mouse onto an object: its collider's centre, else its position, as the main camera sees it.
+	// The mouse onto an object, as the main camera sees it: its collider's centre, or where another object stands in
+	// front of that, the point of its collider nearest the centre that the mouse's ray meets first; else its position.
 	static void Point(string path)
 	{
 		GameObject go = Find(path);
-		Vector3 at = go.collider != null ? go.collider.bounds.center : go.transform.position;
-		Vector3 screen = Camera.main.WorldToScreenPoint(at);
+		Collider c = go.collider;
+		Vector3 screen = Camera.main.WorldToScreenPoint(c != null ? c.bounds.center : go.transform.position);
+		if (c != null && !Seen(screen, c))
+		{
+			Vector3 centre = screen;
+			float nearest = float.MaxValue;
+			Bounds b = c.bounds;
+			for (int i = 0; i < 9 * 9 * 9; i++)
+			{
+				Vector3 s = Camera.main.WorldToScreenPoint(b.center + Vector3.Scale(b.extents, new Vector3(i % 9 - 4, i / 9 % 9 - 4, i / 81 - 4) / 4.5f));
+				if ((s - centre).sqrMagnitude < nearest && Seen(s, c))
+				{
+					nearest = (s - centre).sqrMagnitude;
+					screen = s;
+				}
+			}
+		}
 		Engine.MouseTo(screen.x, Screen.height - screen.y);
+	}
+
+	static bool Seen(Vector3 screen, Collider c)
+	{
+		RaycastHit hit;
+		return Physics.Raycast(Camera.main.ScreenPointToRay(screen), out hit) && hit.collider == c;
 	}
 
 	static void PrintScreen()

@@ -10,6 +10,8 @@ public static partial class Scenes
 	static readonly Dictionary<string, Action> table = new Dictionary<string, Action>
 	{
 		{ "mainmenu", MainMenuScene },
+		{ "RobotType", RobotTypeScene },
+		{ "ManEditor", ManEditorScene },
 	};
 
 	public static void Load(string name)
