@@ -324,6 +324,17 @@ public class RobotLabTests
 	}
 
 	[Fact]
+	public void TheTestedTankTurnsItsShoulderAfterTheMouseAndHeatsUp()
+	{
+		OpenLab("tank");
+		Play.Click("Test your design");
+		Play.Do("frames 30");
+		Play.Do("axis Mouse X 100");
+		Assert.NotEqual(0, Go("/Body/Shoulder").GetComponent<SphereJoint>().angle.y);
+		Assert.True(Go("/Body").GetComponent<RobotMember>().heat > 0);
+	}
+
+	[Fact]
 	public void TheMenuButtonAsksThenGoesBackToTheRobotTypes()
 	{
 		OpenLab("tank");
