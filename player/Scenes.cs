@@ -12,6 +12,8 @@ public static partial class Scenes
 		{ "mainmenu", MainMenuScene },
 		{ "MeshImporter", MeshImporterScene },
 		{ "NetLevelEditor", NetLevelEditorScene },
+		{ "RobotType", RobotTypeScene },
+		{ "ManEditor", ManEditorScene },
 	};
 
 	public static void Load(string name)
@@ -43,6 +45,30 @@ public static partial class Scenes
 		for (int i = 0; i < count; i++)
 			rects[i] = R(x, y + i * (height + 6), width, height);
 		return rects;
+	}
+
+	// The file browser, off until asked: its window and places (up, delete, the list, a row whose y is the row
+	// pitch, a row's open button, the name, OK, Cancel).
+	static FileDlg FileBrowser(GameObject cam)
+	{
+		FileDlg files = cam.AddComponent<FileDlg>();
+		files.enabled = false;
+		files.windowRect = R(262, 134, 500, 480);
+		files.rects = new[]
+		{
+			R(10, 25, 150, 30), R(170, 25, 40, 30), R(10, 60, 480, 320), R(0, 30, 380, 28),
+			R(385, 30, 80, 28), R(10, 390, 480, 30), R(10, 430, 230, 40), R(260, 430, 230, 40),
+		};
+		return files;
+	}
+
+	// "/Icons", where the file browser and the editors find their icons: a blank texture in each slot of Icons.Index.
+	static void IconsObject()
+	{
+		Icons icons = new GameObject("Icons").AddComponent<Icons>();
+		icons.icons = new List<Texture>();
+		for (int i = 0; i <= (int)Icons.Index.Load; i++)
+			icons.icons.Add(BlankTexture(Enum.IsDefined(typeof(Icons.Index), i) ? ((Icons.Index)i).ToString() : "icon" + i));
 	}
 
 	static Texture2D BlankTexture(string name) { return new Texture2D(1, 1) { name = name }; }

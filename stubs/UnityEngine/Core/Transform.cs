@@ -24,22 +24,22 @@ namespace UnityEngine
 
 		public void SetParent(Transform newParent)
 		{
-			if (newParent == parentTs)
+			if (ReferenceEquals(newParent, parentTs))
 				return;
 			Vector3 pos = position;
 			Quaternion rot = rotation;
 			Vector3 scale = lossyScale;
 			bool wasLive = go.live;
-			if (parentTs != null)
+			if (!ReferenceEquals(parentTs, null))
 				parentTs.children.Remove(this);
 			else
 				Engine.roots.Remove(go);
 			parentTs = newParent;
-			if (parentTs != null)
+			if (!ReferenceEquals(parentTs, null))
 				parentTs.children.Add(this);
 			else
 				Engine.roots.Add(go);
-			Vector3 ps = parentTs != null ? parentTs.lossyScale : Vector3.one;
+			Vector3 ps = !ReferenceEquals(parentTs, null) ? parentTs.lossyScale : Vector3.one;
 			localScl = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
 			rotation = rot;
 			position = pos;
@@ -50,14 +50,14 @@ namespace UnityEngine
 
 		public Vector3 position
 		{
-			get { return parentTs == null ? localPos : parentTs.localToWorldMatrix.MultiplyPoint3x4(localPos); }
-			set { localPos = parentTs == null ? value : parentTs.worldToLocalMatrix.MultiplyPoint3x4(value); }
+			get { return ReferenceEquals(parentTs, null) ? localPos : parentTs.localToWorldMatrix.MultiplyPoint3x4(localPos); }
+			set { localPos = ReferenceEquals(parentTs, null) ? value : parentTs.worldToLocalMatrix.MultiplyPoint3x4(value); }
 		}
 
 		public Quaternion rotation
 		{
-			get { return parentTs == null ? localRot : parentTs.rotation * localRot; }
-			set { localRot = parentTs == null ? value : Quaternion.Inverse(parentTs.rotation) * value; }
+			get { return ReferenceEquals(parentTs, null) ? localRot : parentTs.rotation * localRot; }
+			set { localRot = ReferenceEquals(parentTs, null) ? value : Quaternion.Inverse(parentTs.rotation) * value; }
 		}
 
 		public Vector3 eulerAngles
@@ -76,7 +76,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (parentTs == null)
+				if (ReferenceEquals(parentTs, null))
 					return localScl;
 				Vector3 p = parentTs.lossyScale;
 				return new Vector3(p.x * localScl.x, p.y * localScl.y, p.z * localScl.z);
@@ -92,7 +92,7 @@ namespace UnityEngine
 			get
 			{
 				Matrix4x4 local = Matrix4x4.TRS(localPos, localRot, localScl);
-				return parentTs == null ? local : parentTs.localToWorldMatrix * local;
+				return ReferenceEquals(parentTs, null) ? local : parentTs.localToWorldMatrix * local;
 			}
 		}
 
@@ -103,7 +103,7 @@ namespace UnityEngine
 			get
 			{
 				Transform t = this;
-				while (t.parentTs != null)
+				while (!ReferenceEquals(t.parentTs, null))
 					t = t.parentTs;
 				return t;
 			}
@@ -136,8 +136,8 @@ namespace UnityEngine
 
 		public bool IsChildOf(Transform parent)
 		{
-			for (Transform t = this; t != null; t = t.parentTs)
-				if (t == parent)
+			for (Transform t = this; !ReferenceEquals(t, null); t = t.parentTs)
+				if (ReferenceEquals(t, parent))
 					return true;
 			return false;
 		}
