@@ -114,6 +114,12 @@ public static class Program
 			case "frames":
 				Engine.Frames((int)Number(arg));
 				break;
+			case "wait":
+				for (int i = 0; i < 3000 && !Engine.QuitRequested && !Engine.ScreenText().Contains(arg); i++)
+					Engine.Frame();
+				if (!Engine.ScreenText().Contains(arg))
+					Console.WriteLine("(not shown after 3000 frames: " + arg + ")");
+				break;
 			case "screen":
 				break;
 			case "objects":
@@ -122,7 +128,7 @@ public static class Program
 			case "quit":
 				return false;
 			default:
-				Console.WriteLine("(commands: click N|TEXT, type N TEXT, key K, button B, hold X, release X, axis NAME V, mouse X Y, point PATH, down N, up N, collide PATH PATH [SPEED], trigger PATH PATH, frames N, screen, objects, quit)");
+				Console.WriteLine("(commands: click N|TEXT, type N TEXT, key K, button B, hold X, release X, axis NAME V, mouse X Y, point PATH, down N, up N, collide PATH PATH [SPEED], trigger PATH PATH, frames N, wait TEXT, screen, objects, quit)");
 				break;
 		}
 		return true;

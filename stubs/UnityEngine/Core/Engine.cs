@@ -309,6 +309,7 @@ namespace UnityEngine
 			pendingLevel = null;
 			quitRequested = false;
 			Input.Reset();
+			Network.Reset();
 			GUI.ResetState();
 		}
 	}
