@@ -1,18 +1,22 @@
 // Part of the engine stand-in, not an engine class: each frame a ray from the main camera through the mouse picks
-// the nearest collider, and its object gets OnMouseEnter/Over/Exit/Down/Up/Drag, as in the engine.
+// the nearest collider, and its object (or its rigidbody's) gets OnMouseEnter/Over/Exit/Down/Up/Drag, as in the engine.
 namespace UnityEngine
 {
 	static class Picking
 	{
-		static Collider hovered, pressed;
+		static GameObject hovered, pressed;
 
 		internal static void Step()
 		{
-			Collider now = null;
+			GameObject now = null;
 			Camera cam = Camera.main;
 			RaycastHit hit;
 			if (cam != null && Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out hit, Mathf.Infinity, Physics.DefaultRaycastLayers))
-				now = hit.collider;
+			{
+				// A compound collider's messages go to its rigidbody's object.
+				Rigidbody body = hit.collider.attachedRigidbody;
+				now = body != null ? body.gameObject : hit.collider.gameObject;
+			}
 			if (hovered != now)
 			{
 				if (hovered)
@@ -39,10 +43,10 @@ namespace UnityEngine
 			}
 		}
 
-		static void Send(Collider c, string message)
+		static void Send(GameObject target, string message)
 		{
-			if (c && c.gameObject.activeInHierarchy)
-				c.gameObject.SendMessage(message, null, SendMessageOptions.DontRequireReceiver);
+			if (target && target.activeInHierarchy)
+				target.SendMessage(message, null, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 }
