@@ -3,6 +3,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 public static class Program
@@ -40,6 +41,7 @@ public static class Program
 		foreach (string folder in new[] { "robots", "levels", "MeshSuit" })
 			Directory.CreateDirectory(folder);
 		Engine.SceneLoader = Scenes.Load;
+		Engine.SetLayerName(8, "Player");
 		Engine.LoadScene(scene);
 		Engine.Frames(2);
 	}
@@ -83,7 +85,7 @@ public static class Program
 					Engine.Key(key, pressed);
 				else
 					Engine.Button(arg, pressed);
-				Engine.Frame();
+				Engine.Frames(2);
 				break;
 			case "axis":
 				Engine.Axis(arg.Substring(0, arg.LastIndexOf(' ')), Number(arg.Substring(arg.LastIndexOf(' ') + 1)));
@@ -141,9 +143,11 @@ public static class Program
 
 	static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
+	// An object by its path; PATH#N is the N-th object of that path, where several share it.
 	static GameObject Find(string path)
 	{
-		GameObject go = GameObject.Find(path);
+		int hash = path.LastIndexOf('#');
+		GameObject go = hash < 0 ? GameObject.Find(path) : Engine.FindAll(path.Substring(0, hash)).ElementAtOrDefault(int.Parse(path.Substring(hash + 1)) - 1);
 		if (go == null)
 			throw new ArgumentException("no object " + path);
 		return go;

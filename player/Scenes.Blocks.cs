@@ -6,8 +6,9 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	// "/Plane" in the scene, or with asPrefab a template (NetGameUI.planePrefab).
-	static GameObject LevelPlane(bool asPrefab)
+	// "/Plane" in the scene, or with asPrefab a template (NetGameUI.planePrefab); its palette window shows only where
+	// levels are edited.
+	static GameObject LevelPlane(bool asPrefab, bool editing)
 	{
 		var go = new GameObject("Plane");
 		if (asPrefab)
@@ -31,6 +32,7 @@ public static partial class Scenes
 		ui.prefabs = BlockPrefabs();
 		ui.windowRect = R(824, 50, 190, 640);
 		ui.rects = new[] { R(10, 25, 170, 605), R(5, 48, 155, 44) };
+		ui.enabled = editing;
 		return go;
 	}
 
@@ -175,10 +177,15 @@ public static partial class Scenes
 		return go;
 	}
 
+	// A birth block with the spawner it makes in a single game: AI robots of its team from the saved robots.
 	static GameObject Birth(string name, Lang.V desc, Team team)
 	{
 		GameObject go = Block<BirthBlock>(name, desc, new Vector3(1, 0.2f, 1));
 		go.GetComponent<BirthBlock>().team = team;
+		var spawner = new GameObject(team + "RandomBirth");
+		spawner.AddComponent<MeshRenderer>();
+		spawner.AddComponent<RandomBirth>().team = team;
+		go.GetComponent<BirthBlock>().randomBirthPrefab = Engine.MakePrefab(spawner);
 		return go;
 	}
 }

@@ -9,7 +9,7 @@ public static partial class Scenes
 		GameObject cam = MainCamera(new Vector3(15, 21.2f, 15), Vector3.zero);
 		NetEditorUI ui = cam.AddComponent<NetEditorUI>();
 		ui.rects = new[] { R(10, 10, 100, 30), R(120, 10, 100, 30) };
-		GameObject plane = LevelPlane(false);
+		GameObject plane = LevelPlane(false, true);
 		EditorCamera orbit = cam.AddComponent<EditorCamera>();
 		orbit.minDistance = 5;
 		orbit.maxDistance = 100;

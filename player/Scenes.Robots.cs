@@ -7,23 +7,24 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	// Every part: its name, its one GameObj kind, its description on the rack and its cost in points.
-	static readonly (string name, Type kind, Lang.V desc, int points)[] PartTable =
+	// Every part: its name, its one GameObj kind, its description on the rack, its cost in points and, for a weapon,
+	// its damage rate.
+	static readonly (string name, Type kind, Lang.V desc, int points, float damage)[] PartTable =
 	{
-		("Arm", typeof(BodyObj), Lang.V.Can_be_used_as_arm, 10),
-		("Head", typeof(BodyObj), Lang.V.Head_just_like_arm, 10),
-		("Leg", typeof(BodyObj), Lang.V.Leg, 10),
-		("Shield", typeof(Shield), Lang.V.Shield_cant_be_damaged, 15),
-		("Sword", typeof(Sword), Lang.V.Sword_Medium_damage, 20),
-		("Axe", typeof(Axe), Lang.V.Axe_high_damage_can_break_shield, 25),
-		("Hammer", typeof(Hammer), Lang.V.Hammer_low_damage, 20),
-		("Wrench", typeof(Hammer), Lang.V.wrench, 15),
-		("Magnet", typeof(Magnet), Lang.V.Magnet_stick_to_other_weapons, 15),
-		("Cannon", typeof(Cannon), Lang.V.Cannon_range_weapon, 30),
-		("Bow", typeof(Bow), Lang.V.Bow_Shoot_arrow_range_weapon_cost_energy, 25),
-		("Flamethrower", typeof(Flamethrower), Lang.V.flamethrower, 30),
-		("Thrust", typeof(Thrust), Lang.V.Thrust, 20),
-		("Dagger", typeof(Scabbard), Lang.V.Dagger_high_damage, 25),
+		("Arm", typeof(BodyObj), Lang.V.Can_be_used_as_arm, 10, 0),
+		("Head", typeof(BodyObj), Lang.V.Head_just_like_arm, 10, 0),
+		("Leg", typeof(BodyObj), Lang.V.Leg, 10, 0),
+		("Shield", typeof(Shield), Lang.V.Shield_cant_be_damaged, 15, 0),
+		("Sword", typeof(Sword), Lang.V.Sword_Medium_damage, 20, 1),
+		("Axe", typeof(Axe), Lang.V.Axe_high_damage_can_break_shield, 25, 1.5f),
+		("Hammer", typeof(Hammer), Lang.V.Hammer_low_damage, 20, 0.5f),
+		("Wrench", typeof(Hammer), Lang.V.wrench, 15, 0.5f),
+		("Magnet", typeof(Magnet), Lang.V.Magnet_stick_to_other_weapons, 15, 0),
+		("Cannon", typeof(Cannon), Lang.V.Cannon_range_weapon, 30, 1),
+		("Bow", typeof(Bow), Lang.V.Bow_Shoot_arrow_range_weapon_cost_energy, 25, 1),
+		("Flamethrower", typeof(Flamethrower), Lang.V.flamethrower, 30, 1),
+		("Thrust", typeof(Thrust), Lang.V.Thrust, 20, 1),
+		("Dagger", typeof(Scabbard), Lang.V.Dagger_high_damage, 25, 2),
 	};
 
 	// The robot types (the names CrossScene, the racks and the save files use), what they are and the parts they
@@ -40,7 +41,7 @@ public static partial class Scenes
 		GameObject hit = Blank("hit effect"), explosion = Blank("explosion");
 		var parts = new Dictionary<string, GameObject>();
 		foreach (var p in PartTable)
-			parts[p.name] = PartPrefab(p.name, p.kind, p.points, hit, explosion);
+			parts[p.name] = PartPrefab(p.name, p.kind, p.points, p.damage, hit, explosion);
 		CreateManage manage = new GameObject("CreatingObjs").AddComponent<CreateManage>();
 		manage.prefabs = new List<GameObject>();
 		foreach (var type in RobotTypes)
@@ -94,7 +95,7 @@ public static partial class Scenes
 
 	// A part: it stands out from the point it is attached at along its forward axis. It waits on the Ignore Raycast
 	// layer until it is attached (BasicObj.MouseDown puts it on Default), so the mouse looks through it.
-	static GameObject PartPrefab(string name, Type kind, int points, GameObject hit, GameObject explosion)
+	static GameObject PartPrefab(string name, Type kind, int points, float damage, GameObject hit, GameObject explosion)
 	{
 		GameObject go = BoxObject(name, null, Vector3.zero, new Vector3(0, 0, 0.75f), new Vector3(0.4f, 0.4f, 1.5f));
 		go.layer = 2;
@@ -108,7 +109,12 @@ public static partial class Scenes
 		if (ui is WeaponUI)
 			((WeaponUI)ui).rects2 = new[] { R(10, 85, 50, 30), R(70, 85, 120, 30) };
 		if (part is MeleeObj)
+		{
 			((MeleeObj)part).hitEffect = hit;
+			((MeleeObj)part).damageRate = damage;
+		}
+		if (part is Weapon)
+			((Weapon)part).damageRate = damage;
 		if (part is Thrust)
 		{
 			// The flame or jet, on while the weapon's key is held.
@@ -130,6 +136,7 @@ public static partial class Scenes
 			slide.clips.Add(new AnimationClip { name = "dragger", length = 0.2f });
 			slide.clips.Add(new AnimationClip { name = "dragger back", length = 0.2f });
 			cut.AddComponent<Sword>().hitEffect = hit;
+			cut.GetComponent<Sword>().damageRate = damage;
 			((Scabbard)part).drawClip = SilentClip("draw");
 			((Scabbard)part).backClip = SilentClip("back");
 		}
@@ -184,7 +191,10 @@ public static partial class Scenes
 		GameObject foot = BoxObject("Foot", body.transform, new Vector3(0, -1.5f, 0), Vector3.zero, new Vector3(1.2f, 2, 1.2f));
 		foot.AddComponent<AudioSource>();
 		foot.AddComponent<Rigidbody>().isKinematic = true;
-		foot.AddComponent<NetworkInterpolatedTransform>().enabled = false;
+		foot.layer = 8;
+		foot.AddComponent<NetworkView>().enabled = false;
+		foot.networkView.observed = foot.AddComponent<NetworkInterpolatedTransform>();
+		foot.GetComponent<NetworkInterpolatedTransform>().enabled = false;
 		BodyMove move;
 		if (type == "tank")
 		{

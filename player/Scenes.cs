@@ -14,6 +14,9 @@ public static partial class Scenes
 		{ "NetLevelEditor", NetLevelEditorScene },
 		{ "RobotType", RobotTypeScene },
 		{ "ManEditor", ManEditorScene },
+		{ "RobotSelect", RobotSelectScene },
+		{ "LevelSelect", LevelSelectScene },
+		{ "NetGame", NetGameScene },
 	};
 
 	public static void Load(string name)

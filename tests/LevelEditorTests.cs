@@ -14,28 +14,28 @@ public class LevelEditorTests
 		typeof(Block).GetField("lastRotation", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
 	}
 
-	static GroundPlane Plane { get { return GameObject.Find("/Plane").GetComponent<GroundPlane>(); } }
+	internal static GroundPlane Plane { get { return GameObject.Find("/Plane").GetComponent<GroundPlane>(); } }
 
 	static EditorCamera Orbit { get { return GameObject.Find("/Main Camera").GetComponent<EditorCamera>(); } }
 
 	static Block[] Blocks { get { return Plane.GetComponentsInChildren<Block>(); } }
 
 	// The mouse onto a world point, as the main camera sees it.
-	static void Aim(Vector3 world)
+	internal static void Aim(Vector3 world)
 	{
 		Vector3 s = Camera.main.WorldToScreenPoint(world);
 		Assert.True(s.x > 0 && s.x < Screen.width && s.y > 0 && s.y < Screen.height && s.z > 0, "off the screen: " + world);
 		Play.Do(string.Format(CultureInfo.InvariantCulture, "mouse {0} {1}", s.x, Screen.height - s.y));
 	}
 
-	static void Press(int button)
+	internal static void Press(int button)
 	{
 		Play.Do("down " + button);
 		Play.Do("up " + button);
 	}
 
 	// Picks a piece in the "Towers" window and plants it on the ground cell (x, z).
-	static Block PlantOnGround(string piece, int x, int z)
+	internal static Block PlantOnGround(string piece, int x, int z)
 	{
 		Play.Click("[" + piece + "]");
 		Aim(Plane.GetWorldPos(x, 0, z));

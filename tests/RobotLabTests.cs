@@ -7,41 +7,41 @@ using Xunit;
 
 public class RobotLabTests
 {
-	static GameObject Go(string path) { return GameObject.Find(path); }
+	internal static GameObject Go(string path) { return GameObject.Find(path); }
 
 	static int Points { get { return Go("/Main Camera").GetComponent<MainUI>().points; } }
 
-	static string Rack(string part) { return "Building/Weapon Racks/" + CrossScene.Instance().robotType + "(Clone)/" + part; }
+	internal static string Rack(string part) { return "Building/Weapon Racks/" + CrossScene.Instance().robotType + "(Clone)/" + part; }
 
 	// A click on an object: the mouse onto it, the left button pressed and let go.
-	static void Pick(string path)
+	internal static void Pick(string path)
 	{
 		Play.Do("point " + path);
 		Play.Do("down 0");
 		Play.Do("up 0");
 	}
 
-	static void Attach(string part, string onto)
+	internal static void Attach(string part, string onto)
 	{
 		Pick(Rack(part));
 		Pick(onto);
 	}
 
 	// The mouse onto a point of the world, as the main camera sees it.
-	static void MouseAt(Vector3 world)
+	internal static void MouseAt(Vector3 world)
 	{
 		Vector3 s = Camera.main.WorldToScreenPoint(world);
 		Play.Do(FormattableString.Invariant($"mouse {s.x} {Screen.height - s.y}"));
 	}
 
-	static void TypeIn(string window, string text)
+	internal static void TypeIn(string window, string text)
 	{
 		int n = Engine.Controls.ToList().FindIndex(c => c.window == window && c.kind == "TextField") + 1;
 		Play.Do("type " + n + " " + text);
 	}
 
 	// From the main menu to the laboratory with a robot of that type.
-	static void OpenLab(string type)
+	internal static void OpenLab(string type)
 	{
 		Play.Start("mainmenu");
 		Play.Click("Robot Laboratory");
@@ -50,7 +50,7 @@ public class RobotLabTests
 		Play.Click("Play");
 	}
 
-	static void SaveAs(string name)
+	internal static void SaveAs(string name)
 	{
 		Play.Click("Save");
 		TypeIn("File Browser", name);
@@ -66,7 +66,7 @@ public class RobotLabTests
 	}
 
 	// A click on the animation editor's time bar (800 px for 5 s from x 100), which adds a key frame there.
-	static void ClickTimeBar(float seconds)
+	internal static void ClickTimeBar(float seconds)
 	{
 		Play.Do(FormattableString.Invariant($"mouse {100 + 160 * seconds} 710"));
 		Play.Do("click " + (Engine.Controls.ToList().FindIndex(c => c.window == "Animation Editor" && c.rect.width == 800) + 1));

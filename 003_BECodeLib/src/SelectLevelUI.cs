@@ -44,7 +44,7 @@ public class SelectLevelUI : MonoBehaviour {
 		plane.Load(filename);
 		BECode be=GameSave.Instance().be;
 		be.FindNode("/level");
-		string lname=filename.Substring(filename.LastIndexOf("\\")+1);
+		string lname=filename.Substring(filename.LastIndexOf(System.IO.Path.DirectorySeparatorChar)+1);
 		be.focusNode.SetObj<string>(lname);
 		GameSave.Instance().Save();
 		

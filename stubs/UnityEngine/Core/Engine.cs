@@ -58,6 +58,12 @@ namespace UnityEngine
 
 		internal static GameObject Find(string name)
 		{
+			return FindAll(name).FirstOrDefault();
+		}
+
+		/// <summary>Every active object that GameObject.Find's path names, in scene order.</summary>
+		public static IEnumerable<GameObject> FindAll(string name)
+		{
 			string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
 			foreach (GameObject go in SceneObjects())
 			{
@@ -67,9 +73,8 @@ namespace UnityEngine
 					continue;
 				Transform t = parts.Length > 1 ? go.transform.Find(parts[1]) : go.transform;
 				if (t != null && t.gameObject.activeInHierarchy)
-					return t.gameObject;
+					yield return t.gameObject;
 			}
-			return null;
 		}
 
 		internal static Type FindType(string name)

@@ -23,6 +23,7 @@ namespace UnityEngine
 		static BlockingCollection<string> registration;
 
 		internal static bool busy { get { return Volatile.Read(ref pending) > 0; } }
+		internal static bool registered { get { return registration != null; } }
 
 		public static void RegisterHost(string gameTypeName, string gameName) { RegisterHost(gameTypeName, gameName, ""); }
 

@@ -287,6 +287,8 @@ namespace UnityEngine
 		// The last round trip to that player in ms (measured each second), -1 when there is none.
 		public static int GetLastPing(NetworkPlayer player)
 		{
+			if (player.index == myIndex)
+				return 0;
 			NetLink link = LinkTo(player.index);
 			return link != null ? link.ping : -1;
 		}
@@ -727,11 +729,12 @@ namespace UnityEngine
 				Create(template, position, rotation, group, owner, ids, stamp);
 		}
 
-		// Called by the frame loop before FixedUpdate: connection messages and what other peers sent. While the
-		// network is in use it first waits out the rest of FrameWaitMs since the last frame, for traffic to come.
+		// Called by the frame loop before FixedUpdate: connection messages and what other peers sent. While other
+		// players are about (connected, connecting, a registered room, the master server asked) it first waits out the
+		// rest of FrameWaitMs since the last frame, for traffic to come; a lone server runs at full speed.
 		internal static void Poll()
 		{
-			if (peer != NetworkPeerType.Disconnected || MasterServer.busy)
+			if (peer == NetworkPeerType.Client || peer == NetworkPeerType.Connecting || clients.Count > 0 || MasterServer.busy || MasterServer.registered)
 			{
 				long wait = lastPollMs + FrameWaitMs - clock.ElapsedMilliseconds;
 				if (wait > 0)
