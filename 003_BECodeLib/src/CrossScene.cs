@@ -104,8 +104,8 @@ public class CrossScene{
 	}
 	
 	private void OnRobotSelect(){
+		Instance().cbOnCall = boolOnline ? (CBOnCall)Instance().InitRobotSelectNet : Instance().InitRobotSelect;
 		boolOnline = false;
-		Instance().cbOnCall = Instance().InitRobotSelect;
 		Application.LoadLevel("RobotSelect");
 	}
 	

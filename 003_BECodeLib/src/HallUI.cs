@@ -6,7 +6,8 @@ public class HallUI : MonoBehaviour {
     public CBOnPre cbOnPre;
 
     public GUISkin globalSkin;
-    string masterIP = "203.0.113.10";
+    public string masterIP = "203.0.113.10";
+    public int masterPort = 12345;
     public Rect windowRect = new Rect(0, 0, 900, 500);
     ushort serverPort = 23466;
 
@@ -31,7 +32,7 @@ public class HallUI : MonoBehaviour {
 
 	   CrossScene.Instance().Call();
        MasterServer.ipAddress = masterIP;
-       MasterServer.port = 12345;
+       MasterServer.port = masterPort;
        Network.natFacilitatorIP = masterIP;
        Network.natFacilitatorPort = 50000;
        Network.connectionTesterIP = masterIP;

@@ -4,6 +4,10 @@ public class RoomInforUI : MonoBehaviour {
 	string levelName;
 	public Rect[] rects=new Rect[10];
 	
+	void OnEnable(){
+		levelName=MD5Helper.Instance().GetShortName(CrossScene.Instance().selectLevel);
+	}
+	
 	void OnGUI(){
 		GUIHelper.SetMatrix();
 		rects[0]=GUI.Window((int)WindowID.Net, rects[0], WindowFunction, Lang.S(Lang.V.GameRoom));
