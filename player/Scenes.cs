@@ -14,6 +14,7 @@ public static partial class Scenes
 		{ "NetLevelEditor", NetLevelEditorScene },
 		{ "RobotType", RobotTypeScene },
 		{ "ManEditor", ManEditorScene },
+		{ "Hall", HallScene },
 	};
 
 	public static void Load(string name)
