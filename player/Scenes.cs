@@ -17,6 +17,7 @@ public static partial class Scenes
 		{ "RobotSelect", RobotSelectScene },
 		{ "LevelSelect", LevelSelectScene },
 		{ "NetGame", NetGameScene },
+		{ "Hall", HallScene },
 	};
 
 	public static void Load(string name)
