@@ -321,6 +321,22 @@ public class SingleGameTests
 	}
 
 	[Fact]
+	public void AThrusterHeatedPastItsBurnPointBurnsItsRobot()
+	{
+		Play.Start("mainmenu");
+		Play.Click("Robot Laboratory");
+		RobotLabTests.Pick("gundum");
+		Play.Click("Play");
+		RobotLabTests.Attach("Thrust", "Body/Shoulder");
+		RobotLabTests.SaveAs("jet");
+		MakeLevel();
+		StartGame("0", "0.5", "100");
+		NetBirthPoint.focusBody.GetComponentInChildren<Thrust>().Heat(90);
+		Play.Do("frames 60");
+		Assert.Equal(97, Mine.health, 3);
+	}
+
+	[Fact]
 	public void ATanksCannonFiresOnItsKey()
 	{
 		Play.Start("mainmenu");
