@@ -18,13 +18,7 @@ public static partial class Scenes
 			R(10, 140, 220, 30), R(240, 140, 140, 30), R(40, 230, 140, 40), R(220, 230, 140, 40),
 		};
 		GameObject plane = LevelPlane(false, false);
-		EditorCamera orbit = cam.AddComponent<EditorCamera>();
-		orbit.minDistance = 5;
-		orbit.maxDistance = 100;
-		orbit.distance = 30;
-		orbit.speed = 10;
-		orbit.rotation = new Vector2(45, -45);
-		orbit.focus = plane.transform;
+		OrbitPlane(cam, plane);
 		IconsObject();
 	}
 }

@@ -10,13 +10,7 @@ public static partial class Scenes
 		NetEditorUI ui = cam.AddComponent<NetEditorUI>();
 		ui.rects = new[] { R(10, 10, 100, 30), R(120, 10, 100, 30) };
 		GameObject plane = LevelPlane(false, true);
-		EditorCamera orbit = cam.AddComponent<EditorCamera>();
-		orbit.minDistance = 5;
-		orbit.maxDistance = 100;
-		orbit.distance = 30;
-		orbit.speed = 10;
-		orbit.rotation = new Vector2(45, -45);
-		orbit.focus = plane.transform;
+		OrbitPlane(cam, plane);
 		FileBrowser(cam);
 		cam.AddComponent<QuestionDlg>().enabled = false;
 		IconsObject();

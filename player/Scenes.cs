@@ -40,6 +40,18 @@ public static partial class Scenes
 		return go;
 	}
 
+	// EditorCamera on the Main Camera, orbiting the level's plane.
+	static void OrbitPlane(GameObject cam, GameObject plane)
+	{
+		EditorCamera orbit = cam.AddComponent<EditorCamera>();
+		orbit.minDistance = 5;
+		orbit.maxDistance = 100;
+		orbit.distance = 30;
+		orbit.speed = 10;
+		orbit.rotation = new Vector2(45, -45);
+		orbit.focus = plane.transform;
+	}
+
 	static Rect R(float x, float y, float width, float height) { return new Rect(x, y, width, height); }
 
 	// A column of rects, each below the last.

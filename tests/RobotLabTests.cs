@@ -72,6 +72,23 @@ public class RobotLabTests
 		Play.Do("click " + (Engine.Controls.ToList().FindIndex(c => c.window == "Animation Editor" && c.rect.width == 800) + 1));
 	}
 
+	// An animation whose frame at 1 s turns the sword's joint with the X ring, bound to G.
+	internal static void RecordSwing()
+	{
+		Play.Click("Edit Animation");
+		Play.Do("frames 30");
+		Play.Click("Add Animation");
+		Play.Click("TimeAnim");
+		ClickTimeBar(1);
+		Pick("Body/Shoulder/Sword");
+		Play.Do("point RotateBall/X");
+		Play.Do("down 0");
+		Play.Do("axis Mouse X 5");
+		Play.Do("up 0");
+		Play.Click("Button to Play this anim in game");
+		Play.Do("key G");
+	}
+
 	static AnimSet Anims { get { return Go("/Body").GetComponent<AnimSet>(); } }
 
 	[Fact]
@@ -170,18 +187,7 @@ public class RobotLabTests
 		Pick("Body/Shoulder/Sword");
 		Play.Click("Add Joint,joint can ajust in Animation Editor Model");
 		SphereJoint joint = Go("Body/Shoulder/Sword").GetComponent<SphereJoint>();
-		Play.Click("Edit Animation");
-		Play.Do("frames 30");
-		Play.Click("Add Animation");
-		Play.Click("TimeAnim");
-		ClickTimeBar(1);
-		Pick("Body/Shoulder/Sword");
-		Play.Do("point RotateBall/X");
-		Play.Do("down 0");
-		Play.Do("axis Mouse X 5");
-		Play.Do("up 0");
-		Play.Click("Button to Play this anim in game");
-		Play.Do("key G");
+		RecordSwing();
 		TimeAnim anim = Anims.timeAnims[0];
 		Vector3 turned = joint.angle;
 		Assert.NotEqual(Vector3.zero, turned);

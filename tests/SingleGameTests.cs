@@ -15,18 +15,7 @@ public class SingleGameTests
 		Play.Click("Play");
 		RobotLabTests.Attach("Sword", "Body/Shoulder");
 		Play.Click("Add Joint,joint can ajust in Animation Editor Model");
-		Play.Click("Edit Animation");
-		Play.Do("frames 30");
-		Play.Click("Add Animation");
-		Play.Click("TimeAnim");
-		RobotLabTests.ClickTimeBar(1);
-		RobotLabTests.Pick("Body/Shoulder/Sword");
-		Play.Do("point RotateBall/X");
-		Play.Do("down 0");
-		Play.Do("axis Mouse X 5");
-		Play.Do("up 0");
-		Play.Click("Button to Play this anim in game");
-		Play.Do("key G");
+		RobotLabTests.RecordSwing();
 		Play.Click("Edit Physics Part");
 		Play.Do("frames 30");
 		RobotLabTests.SaveAs(name);
@@ -68,8 +57,8 @@ public class SingleGameTests
 		return Engine.Controls.Where(c => c.window == "Difficult Setup" && c.kind == "TextField").ElementAt(n).value;
 	}
 
-	// From the main menu to NetGame with bot1 against lvl1, the given enemies, damage rate and health.
-	static void StartGame(string enemies, string damage, string health)
+	// From the main menu through the saved robot to LevelSelect, where lvl1 is loaded.
+	static void ChooseLevel()
 	{
 		Play.Restart("mainmenu");
 		Play.Click("Single Game");
@@ -77,6 +66,12 @@ public class SingleGameTests
 		Play.Click("Load");
 		Play.Click("lvl1");
 		Play.Click("OK");
+	}
+
+	// On to NetGame against lvl1, with the given enemies, damage rate and health.
+	static void StartGame(string enemies, string damage, string health)
+	{
+		ChooseLevel();
 		Play.Click("Play");
 		Difficulty(0, enemies);
 		Difficulty(1, damage);
@@ -145,12 +140,7 @@ public class SingleGameTests
 		Play.Start("mainmenu");
 		MakeRobot("bot1");
 		MakeLevel("Stone");
-		Play.Restart("mainmenu");
-		Play.Click("Single Game");
-		Play.Click("Play");
-		Play.Click("Load");
-		Play.Click("lvl1");
-		Play.Click("OK");
+		ChooseLevel();
 		Assert.Equal(new[] { "BlueBirth", "RedBirth", "Stone" }, GameObject.Find("/Plane").GetComponentsInChildren<Block>().Select(b => b.name));
 		Assert.Equal(Path.GetFileName(Directory.GetFiles("levels").Single()), Saved("/level"));
 
