@@ -230,6 +230,24 @@ public class SingleGameTests
 	}
 
 	[Fact]
+	public void AStoneInTheTopLayerBreaksUnderASwordHit()
+	{
+		Play.Start("mainmenu");
+		MakeRobot("bot1");
+		MakeLevel("Stone");
+		StartGame("0", "0.5", "100");
+		GroundPlane plane = LevelEditorTests.Plane;
+		StoneBlock stone = plane.GetComponentInChildren<StoneBlock>();
+		// The same stone, as if it stood in the plane's top layer.
+		plane.buildings[stone.posX, stone.posY, stone.posZ] = null;
+		stone.posY = (byte)(plane.blockNumY - 1);
+		plane.buildings[stone.posX, stone.posY, stone.posZ] = stone;
+		Hit(stone, 60);
+		Assert.False(stone.gameObject.activeSelf);
+		Assert.NotNull(GameObject.Find("hit effect(Clone)"));
+	}
+
+	[Fact]
 	public void BlocksPickupsAndTheDeadZoneActOnARobotThatTouchesThem()
 	{
 		Play.Start("mainmenu");
