@@ -230,6 +230,11 @@ namespace UnityEngine
 			{
 				// What a script moves out of the hierarchy while it goes (in OnDisable or OnDestroy) stays.
 				Transform[] all = go.transform.Subtree().ToArray();
+				// Every script hears OnDisable while all the components are still there, as in the engine.
+				foreach (Transform t in all)
+					if (t.IsChildOf(go.transform))
+						foreach (Component c in t.gameObject.components.ToArray())
+							Sleep(c);
 				foreach (Transform t in all)
 					if (t.IsChildOf(go.transform))
 						foreach (Component c in t.gameObject.components.ToArray())

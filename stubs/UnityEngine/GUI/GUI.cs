@@ -110,7 +110,7 @@ namespace UnityEngine
 			string text = content == null ? "" : content.text ?? "";
 			if (text.Length == 0 && content != null && content.image != null)
 				text = "[" + content.image.name + "]";
-			control = new GUIControl { kind = kind, text = text, tooltip = content == null ? "" : content.tooltip ?? "", window = window, rect = ToScreen(rect), name = nextControlName };
+			control = new GUIControl { kind = kind, text = text, tooltip = content == null ? "" : content.tooltip ?? "", window = window, rect = ToScreen(rect), name = nextControlName, color = contentColor };
 			nextControlName = null;
 			string key = control.Key;
 			int n;

@@ -5,6 +5,8 @@ namespace UnityEngine
 	{
 		public string kind, text, tooltip, window, value, name;
 		public Rect rect;
+		// The colour its content is drawn in (GUI.contentColor), shown when it is not white.
+		public Color color = Color.white;
 		internal int occurrence;
 
 		internal string Key { get { return kind + "\n" + text + "\n" + tooltip + "\n" + window; } }
@@ -16,6 +18,8 @@ namespace UnityEngine
 				s += " = " + value;
 			if (tooltip.Length > 0)
 				s += " (" + tooltip + ")";
+			if (color != Color.white)
+				s += " in " + color;
 			return s;
 		}
 	}
