@@ -1,5 +1,6 @@
-// The player's NetGame scene: the Main Camera with the game's start and score board (NetGameUI and ScoreUI, off
-// until shown), Chat, TransferManager and the in-game menu (off until Menu) on a NetworkView; the templates
+// The player's NetGame scene: the Main Camera with the game's start and match timer (NetGameUI, on from the start, so
+// that a joining player's clock set by the host stands), the score board (ScoreUI, off until shown), Chat,
+// TransferManager and the in-game menu (off until Menu) on a NetworkView; the templates
 // NetGameUI spawns by the network (the birth point and the level's plane); the robots; the default birth points;
 // the dead zone under the level.
 using UnityEngine;
@@ -27,7 +28,6 @@ public static partial class Scenes
 		menu.enabled = false;
 		menu.windowRect = R(412, 234, 200, 260);
 		NetGameUI game = cam.AddComponent<NetGameUI>();
-		game.enabled = false;
 		game.rects = new[] { R(482, 10, 60, 30) };
 		game.planePrefab = LevelPlane(true, false);
 		var birth = new GameObject("NetBirthPoint");

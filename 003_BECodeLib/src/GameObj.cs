@@ -35,8 +35,7 @@ public class GameObj : MonoBehaviour {
 				if(body.Find("Foot"))
 					bodyMove=body.Find("Foot").GetComponent<BodyMove>();	
 				member.AddGameObj(this);
-				if(body.networkView.enabled)
-					net=body.networkView;
+				net=body.networkView;
 			}
 		}
 		

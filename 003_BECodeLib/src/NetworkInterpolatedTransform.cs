@@ -37,7 +37,7 @@ public class NetworkInterpolatedTransform : MonoBehaviour {
 		if (stream.isWriting)
 		{
 			Vector3 pos = transform.localPosition;
-			float rotY=robotMove.rotY;
+			float rotY=robotMove?robotMove.rotY:transform.localEulerAngles.y;
 			stream.Serialize(ref pos);
 			stream.Serialize(ref rotY);
 		}
@@ -119,7 +119,7 @@ public class NetworkInterpolatedTransform : MonoBehaviour {
 					transform.localPosition = Vector3.Lerp(lhs.pos, rhs.pos, t);
 					// Plain linear blend of the angle, so crossing the 0/360 wrap sweeps the long
 					// way round.
-					robotMove.rotY=rhs.rotY*t+lhs.rotY*(1-t);
+					SetRotY(rhs.rotY*t+lhs.rotY*(1-t));
 					return;
 				}
 			}
@@ -132,7 +132,16 @@ public class NetworkInterpolatedTransform : MonoBehaviour {
 			State latest = m_BufferedState[0];
 			
 			transform.localPosition = latest.pos;
-			robotMove.rotY=latest.rotY;
+			SetRotY(latest.rotY);
 		}
+	}
+	
+	// A tank (CarMove) has no rotY: it turns its own transform.
+	void SetRotY(float rotY)
+	{
+		if(robotMove)
+			robotMove.rotY=rotY;
+		else
+			transform.localRotation=Quaternion.Euler(transform.localEulerAngles.x,rotY,transform.localEulerAngles.z);
 	}
 }
