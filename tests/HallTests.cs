@@ -1,31 +1,16 @@
-using System;
-using System.IO;
 using System.Linq;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
 public class HallTests
 {
-	// The Hall as Multiple Game reaches it: the main menu's button, then RobotSelect's Next (CrossScene.OnHall, which
-	// InitRobotSelectNet gives it; the RobotSelect scene is being built).
+	// The Hall as Multiple Game reaches it: the main menu's button, then RobotSelect's Next ("Play").
 	static void ToHall()
 	{
 		Play.Click("Multiple Game");
 		Assert.Equal("RobotSelect", Play.Scene);
-		CrossScene.Instance().OnHall();
-		Play.Do("frames 2");
+		Play.Click("Play");
 		Assert.Equal("Hall", Play.Scene);
-	}
-
-	// A map chosen as LevelSelect's Load chooses it: kept in the save and in CrossScene.
-	static void ChooseLevel(string file)
-	{
-		var be = GameSave.Instance().be;
-		be.FindNode("/level");
-		be.focusNode.SetObj<string>(file);
-		GameSave.Instance().Save();
-		CrossScene.Instance().selectLevel = file;
 	}
 
 	static bool Shown(string kind, string text)
@@ -44,22 +29,23 @@ public class HallTests
 	public void HostNamesTheRoomChangesTheMapAndPlaysAsServer()
 	{
 		Play.Start("mainmenu");
-		ChooseLevel("arena_0123456789ABCDEF.be5");
+		SingleGameTests.MakeLevel();
+		Play.Restart("mainmenu");
 		ToHall();
 		Play.Click("Start Server");
 		Assert.False(Shown("Button", "Start Server"));
 		Type(0, "r1");
 		Type(1, "8");
-		Assert.True(Shown("TextField", "arena"));
 
 		Play.Click("Change");
 		Assert.Equal("LevelSelect", Play.Scene);
-		// LevelSelect (being built) loads another map, and its Back, online, is CrossScene.OnHall.
-		ChooseLevel("dunes_FEDCBA9876543210.be5");
-		CrossScene.Instance().OnHall();
-		Play.Do("frames 2");
+		Play.Click("Load");
+		Play.Click("lvl1");
+		Play.Click("OK");
+		Play.Click("Back");
+		Assert.Equal("Hall", Play.Scene);
 		Play.Click("Start Server");
-		Assert.True(Shown("TextField", "r1") && Shown("TextField", "8") && Shown("TextField", "dunes"));
+		Assert.True(Shown("TextField", "r1") && Shown("TextField", "8") && Shown("TextField", "lvl1"));
 
 		Play.Click("Play");
 		Assert.Equal("NetGame", Play.Scene);
@@ -99,38 +85,27 @@ public class HallTests
 		Assert.False(CrossScene.Instance().boolOnline);
 	}
 
-	// A room registered with the master server stand-in as a host in NetGame registers it (the line that
-	// MasterServer.RegisterHost sends; the NetGame scene is being built).
-	static void Register(TcpClient host, string name, string comment, int players, int limit)
-	{
-		var writer = new StreamWriter(host.GetStream()) { AutoFlush = true, NewLine = "\n" };
-		writer.WriteLine(string.Join("\t", new[] { "REGISTER", "patch30", name, comment, players.ToString(), limit.ToString(), "25002", "0" }.Select(Uri.EscapeDataString)));
-	}
-
+	// Ann hosts r1 for 8 on lvl1 in one player process; Bob, in another, finds it in the Hall.
 	[Fact]
-	public void RefreshListsTheRoomsWithNamePlayersMapAndArea()
+	public void ASecondPlayerFindsTheHostedRoomWithItsNamePlayersMapAndArea()
 	{
+		string hostFolder = NetGameTests.HostFolder();
+		string guestFolder = NetGameTests.Folder("Bob", () => { });
 		int port = Peer.FreePort();
 		using (Peer master = Peer.MasterServer(port))
-		using (var host = new TcpClient("127.0.0.1", port))
+		using (Peer host = Peer.Player(hostFolder, port))
+		using (Peer guest = Peer.Player(guestFolder, port))
 		{
-			Register(host, "r1", "arena?" + (int)Lang.V.EU, 1, 8);
+			NetGameTests.Host(host);
 			master.WaitFor("registered r1");
-			Environment.SetEnvironmentVariable("MASTER_SERVER_PORT", port.ToString());
-			try
-			{
-				Play.Start("mainmenu");
-				ToHall();
-			}
-			finally
-			{
-				Environment.SetEnvironmentVariable("MASTER_SERVER_PORT", null);
-			}
-			Assert.True(Shown("Label", "Directly connectable public IP address."));
-			Assert.False(Shown("Label", "r1"));
-			Play.Click("Refresh Servers");
-			Play.Do("wait r1");
-			Assert.True(Shown("Label", "r1") && Shown("Label", "1 / 8") && Shown("Label", "arena") && Shown("Label", "EU") && Shown("Button", "Connect"));
+			guest.Do("click Multiple Game");
+			string hall = guest.Do("click Play");
+			Assert.Contains("Label \"Directly connectable public IP address.\"", hall);
+			Assert.DoesNotContain("r1", hall);
+			guest.Do("click Refresh Servers");
+			string found = guest.Do("wait r1");
+			foreach (string shown in new[] { "Label \"r1\"", "Label \"1 / 8\"", "Label \"lvl1\"", "Label \"China Telecom\"", "Button \"Connect\"" })
+				Assert.Contains(shown, found);
 		}
 	}
 }

@@ -1,5 +1,5 @@
 // Test helper: a program of the build (the master server stand-in, the player) run as its own process under Mono,
-// its output read as it comes; killed when disposed.
+// its output read as it comes; a player is driven with its commands; killed when disposed.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -39,13 +39,22 @@ sealed class Peer : IDisposable
 		return peer;
 	}
 
-	Peer(string exe, string args)
+	// The player in a working folder (the game's files there), its Hall asking the master server at that port.
+	public static Peer Player(string folder, int masterPort)
+	{
+		return new Peer(Built("player", "Player.exe"), "", folder, masterPort);
+	}
+
+	Peer(string exe, string args, string folder = null, int masterPort = 0)
 	{
 		var start = new ProcessStartInfo("mono", "\"" + exe + "\" " + args)
 		{
 			UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
+			WorkingDirectory = folder ?? Directory.GetCurrentDirectory(),
 		};
 		start.EnvironmentVariables["MONO_IOMAP"] = "all";
+		if (masterPort > 0)
+			start.EnvironmentVariables["MASTER_SERVER_PORT"] = masterPort.ToString();
 		process = Process.Start(start);
 		process.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
 		process.ErrorDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
@@ -62,6 +71,32 @@ sealed class Peer : IDisposable
 	}
 
 	public string Output { get { lock (output) return output.ToString(); } }
+
+	int mark;
+
+	// Sends a player a command and goes on; Screen() waits for what it printed. Drive two players at once this way.
+	public void Send(string command)
+	{
+		mark = Output.Length;
+		process.StandardInput.WriteLine(command);
+		process.StandardInput.WriteLine("screen");
+	}
+
+	// What the player printed for the last command sent, once it is done (at most two minutes).
+	public string Screen()
+	{
+		for (int i = 0; i < 1200 && !Output.Substring(mark).Contains("\n> screen\n") && !process.HasExited; i++)
+			Thread.Sleep(100);
+		string after = Output.Substring(mark);
+		Assert.True(after.Contains("\n> screen\n"), "the player did not finish\n" + after);
+		return after.Substring(0, after.IndexOf("\n> screen\n"));
+	}
+
+	public string Do(string command)
+	{
+		Send(command);
+		return Screen();
+	}
 
 	public void Dispose()
 	{

@@ -7,7 +7,7 @@ using Xunit;
 public class SingleGameTests
 {
 	// A walking robot with a sword on a joint, and an animation bound to G that swings it.
-	static void MakeRobot(string name)
+	internal static void MakeRobot(string name)
 	{
 		Play.Restart("mainmenu");
 		Play.Click("Robot Laboratory");
@@ -33,7 +33,7 @@ public class SingleGameTests
 	}
 
 	// A level with a blue and a red birth block and the given pieces on the cells after them; saved as "lvl1".
-	static void MakeLevel(params string[] pieces)
+	internal static void MakeLevel(params string[] pieces)
 	{
 		Play.Restart("NetLevelEditor");
 		LevelEditorTests.PlantOnGround("BlueBirth", 45, 50);
@@ -69,7 +69,7 @@ public class SingleGameTests
 	}
 
 	// From the main menu to NetGame with bot1 against lvl1, the given enemies, damage rate and health.
-	static void StartGame(string enemies, string damage, string health)
+	internal static void StartGame(string enemies, string damage, string health)
 	{
 		Play.Restart("mainmenu");
 		Play.Click("Single Game");
@@ -262,7 +262,8 @@ public class SingleGameTests
 		Assert.Null(GameObject.Find("HealthPack(Clone)"));
 		float energy = Mine.energy;
 		Play.Do("trigger EnergyPack(Clone)/pickup " + PathOf(NetBirthPoint.focusBody.transform.Find("Shoulder")));
-		Assert.Equal(energy + 50, Mine.energy, 1);
+		// The pickup's 50, and what the robot makes in the frame.
+		Assert.InRange(Mine.energy, energy + 50, energy + 50.05f);
 
 		RobotMember mine = Mine;
 		Play.Do("trigger /DeadZone " + PathOf(NetBirthPoint.focusBody.transform.Find("Foot")));
