@@ -7,7 +7,6 @@ namespace UnityEngine
 	public sealed class Animation : Behaviour, IEnumerable
 	{
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		public WrapMode wrapMode;
 		public List<AnimationClip> clips = new List<AnimationClip>();
 		[System.NonSerialized] List<AnimationState> states;
@@ -32,12 +31,6 @@ namespace UnityEngine
 			get { return States.Find(s => s.name == name); }
 		}
 
-		public void AddClip(AnimationClip clip, string newName)
-		{
-			clips.Add(clip);
-			States.Add(new AnimationState { name = newName, clip = clip, wrapMode = clip.wrapMode });
-		}
-
 		public AnimationClip GetClip(string name)
 		{
 			AnimationState s = this[name];
@@ -45,12 +38,6 @@ namespace UnityEngine
 		}
 
 		public bool isPlaying { get { return States.Exists(s => s.enabled); } }
-
-		public bool IsPlaying(string name)
-		{
-			AnimationState s = this[name];
-			return s != null && s.enabled;
-		}
 
 		public bool Play() { return clip != null && Play(clip.name); }
 
@@ -66,8 +53,6 @@ namespace UnityEngine
 			Playing.Add(this);
 			return true;
 		}
-
-		public void CrossFade(string animation) { Play(animation); }
 
 		public void Stop()
 		{

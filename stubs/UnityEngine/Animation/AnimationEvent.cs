@@ -7,7 +7,5 @@ namespace UnityEngine
 		public string functionName;
 		public string stringParameter;
 		public float floatParameter;
-		public int intParameter;
-		public Object objectReferenceParameter;
 	}
 }

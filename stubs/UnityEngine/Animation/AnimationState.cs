@@ -5,11 +5,10 @@ namespace UnityEngine
 	{
 		public string name;
 		public AnimationClip clip;
-		public float time, speed = 1, weight = 1;
+		public float time, speed = 1;
 		public bool enabled;
 		public WrapMode wrapMode;
 
 		public float length { get { return clip.length; } }
-		public float normalizedTime { get { return length > 0 ? time / length : 0; } set { time = value * length; } }
 	}
 }

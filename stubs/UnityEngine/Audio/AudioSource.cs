@@ -5,7 +5,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1, pitch = 1;
-		public bool loop, playOnAwake = true, mute;
+		public bool loop;
 		[System.NonSerialized] float playingUntil = -1;
 
 		public bool isPlaying { get { return loop && playingUntil >= 0 || Time.now < playingUntil; } }

@@ -7,7 +7,6 @@ namespace UnityEngine
 	{
 		public static string loadedLevelName { get; internal set; }
 		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return false; } }
 
 		public static string dataPath
 		{

@@ -296,7 +296,6 @@ namespace UnityEngine
 					DestroyNow(root);
 			pendingDestroy.RemoveAll(p => p.Key.destroyed);
 			Application.loadedLevelName = name;
-			Time.levelStart = Time.now;
 			GUI.ResetState();
 			if (SceneLoader == null)
 				Debug.LogError("No scene loader for " + name);
@@ -324,6 +323,7 @@ namespace UnityEngine
 			quitRequested = false;
 			Input.Reset();
 			Network.Reset();
+			Random.Reset();
 			GUI.ResetState();
 		}
 	}

@@ -62,12 +62,6 @@ namespace UnityEngine
 			Engine.ChangeActive(this, value);
 		}
 
-		public void SetActiveRecursively(bool state)
-		{
-			foreach (Transform t in ts.Subtree())
-				t.gameObject.SetActive(state);
-		}
-
 		// In the scene (not a prefab template), active, and not destroyed: its scripts get messages.
 		internal bool live
 		{
@@ -227,8 +221,6 @@ namespace UnityEngine
 			GameObject[] all = FindGameObjectsWithTag(tag);
 			return all.Length > 0 ? all[0] : null;
 		}
-
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{

@@ -10,7 +10,6 @@ namespace UnityEngine
 		readonly int instanceId = ++nextId;
 		string objectName = "";
 		internal bool destroyed;
-		public HideFlags hideFlags;
 
 		public virtual string name
 		{
@@ -80,12 +79,6 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original) where T : Object
 		{
 			return (T)Engine.Clone(original, null, null);
-		}
-
-		public static Object FindObjectOfType(Type type)
-		{
-			Object[] all = FindObjectsOfType(type);
-			return all.Length > 0 ? all[0] : null;
 		}
 
 		public static Object[] FindObjectsOfType(Type type)

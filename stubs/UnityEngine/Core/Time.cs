@@ -4,16 +4,11 @@ namespace UnityEngine
 	public static class Time
 	{
 		internal static float now;
-		internal static float levelStart;
 		static float fixedStep = 0.02f;
 
 		public static float time { get { return now; } }
 		public static float deltaTime { get { return Engine.FrameStep * timeScale; } }
-		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float fixedDeltaTime { get { return fixedStep; } set { fixedStep = value; } }
-		public static float fixedTime { get { return now; } }
-		public static float realtimeSinceStartup { get { return now; } }
-		public static float timeSinceLevelLoad { get { return now - levelStart; } }
 		public static int frameCount { get; internal set; }
 		public static float timeScale = 1;
 	}

@@ -142,12 +142,6 @@ namespace UnityEngine
 			return false;
 		}
 
-		public void DetachChildren()
-		{
-			foreach (Transform c in children.ToArray())
-				c.parent = null;
-		}
-
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		// This transform and all below it, depth first.
@@ -163,9 +157,6 @@ namespace UnityEngine
 		public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
 		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 		public Vector3 TransformDirection(float x, float y, float z) { return TransformDirection(new Vector3(x, y, z)); }
-		public Vector3 TransformVector(Vector3 vector) { return localToWorldMatrix.MultiplyVector(vector); }
-		public Vector3 InverseTransformPoint(Vector3 position) { return worldToLocalMatrix.MultiplyPoint3x4(position); }
-		public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
 
 		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
 

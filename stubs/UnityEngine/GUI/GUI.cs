@@ -246,13 +246,7 @@ namespace UnityEngine
 
 		public static void EndScrollView() { origins.Pop(); }
 
-		public static void BeginGroup(Rect position) { origins.Push(Origin + new Vector2(position.x, position.y)); }
-
-		public static void EndGroup() { origins.Pop(); }
-
 		public static void SetNextControlName(string name) { nextControlName = name; }
-
-		public static string GetNameOfFocusedControl() { return focused; }
 
 		public static void FocusControl(string name) { focused = name ?? ""; }
 	}

@@ -5,7 +5,5 @@ namespace UnityEngine
 	public sealed class GUIStyle
 	{
 		public string name = "";
-		public int fontSize;
-		public bool wordWrap;
 	}
 }

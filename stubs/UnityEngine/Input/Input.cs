@@ -13,7 +13,6 @@ namespace UnityEngine
 		static Vector3 mouse;
 
 		public static Vector3 mousePosition { get { return mouse; } }
-		public static bool anyKey { get { return keys.Count > 0 || buttons.Count > 0; } }
 		public static bool anyKeyDown { get { return keysDown.Count > 0 || buttonsDown.Count > 0; } }
 
 		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
@@ -34,8 +33,6 @@ namespace UnityEngine
 			float v;
 			return axes.TryGetValue(name, out v) ? v : 0;
 		}
-
-		public static float GetAxisRaw(string name) { return GetAxis(name); }
 
 		static KeyCode KeyByName(string name)
 		{

@@ -17,7 +17,6 @@ namespace UnityEngine
 		public static float Tan(float f) { return (float)Math.Tan(f); }
 		public static float Asin(float f) { return (float)Math.Asin(f); }
 		public static float Acos(float f) { return (float)Math.Acos(f); }
-		public static float Atan(float f) { return (float)Math.Atan(f); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Abs(float f) { return Math.Abs(f); }
@@ -73,16 +72,8 @@ namespace UnityEngine
 		}
 
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
-		public static float Exp(float power) { return (float)Math.Exp(power); }
-		public static float Log(float f) { return (float)Math.Log(f); }
-		public static float Log(float f, float p) { return (float)Math.Log(f, p); }
-		public static float Log10(float f) { return (float)Math.Log10(f); }
-		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
 		public static float Floor(float f) { return (float)Math.Floor(f); }
 		public static float Round(float f) { return (float)Math.Round(f); }
-		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
-		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-		public static int RoundToInt(float f) { return (int)Math.Round(f); }
 		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 
 		public static float Clamp(float value, float min, float max)
@@ -117,14 +108,6 @@ namespace UnityEngine
 			return from + (to - from) * Clamp01(t);
 		}
 
-		public static float LerpAngle(float a, float b, float t)
-		{
-			float num = Repeat(b - a, 360f);
-			if (num > 180f)
-				num -= 360f;
-			return a + num * Clamp01(t);
-		}
-
 		public static float MoveTowards(float current, float target, float maxDelta)
 		{
 			if (Math.Abs(target - current) <= maxDelta)
@@ -132,78 +115,10 @@ namespace UnityEngine
 			return current + Sign(target - current) * maxDelta;
 		}
 
-		public static float MoveTowardsAngle(float current, float target, float maxDelta)
-		{
-			target = current + DeltaAngle(current, target);
-			return MoveTowards(current, target, maxDelta);
-		}
-
-		public static float DeltaAngle(float current, float target)
-		{
-			float num = Repeat(target - current, 360f);
-			if (num > 180f)
-				num -= 360f;
-			return num;
-		}
-
 		public static float Repeat(float t, float length)
 		{
 			return t - Floor(t / length) * length;
 		}
 
-		public static float PingPong(float t, float length)
-		{
-			t = Repeat(t, length * 2f);
-			return length - Math.Abs(t - length);
-		}
-
-		public static float InverseLerp(float from, float to, float value)
-		{
-			if (from < to)
-			{
-				if (value < from)
-					return 0f;
-				if (value > to)
-					return 1f;
-				return (value - from) / (to - from);
-			}
-			if (from <= to)
-				return 0f;
-			if (value < to)
-				return 1f;
-			if (value > from)
-				return 0f;
-			return 1f - (value - to) / (from - to);
-		}
-
-		public static bool Approximately(float a, float b)
-		{
-			return Math.Abs(b - a) < Math.Max(1E-06f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);
-		}
-
-		public static float SmoothStep(float from, float to, float t)
-		{
-			t = Clamp01(t);
-			t = -2f * t * t * t + 3f * t * t;
-			return to * t + from * (1f - t);
-		}
-
-		public static bool IsPowerOfTwo(int value)
-		{
-			return value > 0 && (value & (value - 1)) == 0;
-		}
-
-		public static int NextPowerOfTwo(int value)
-		{
-			if (value <= 0)
-				return 0;
-			value--;
-			value |= value >> 1;
-			value |= value >> 2;
-			value |= value >> 4;
-			value |= value >> 8;
-			value |= value >> 16;
-			return value + 1;
-		}
 	}
 }

@@ -106,24 +106,6 @@ namespace UnityEngine
 			return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(half));
 		}
 
-		public void ToAngleAxis(out float angle, out Vector3 axis)
-		{
-			double n = Math.Sqrt((double)x * x + (double)y * y + (double)z * z + (double)w * w);
-			if (n < 1e-12)
-			{
-				angle = 0f;
-				axis = Vector3.right;
-				return;
-			}
-			double qw = Math.Max(-1.0, Math.Min(1.0, w / n));
-			angle = (float)(2.0 * Math.Acos(qw) * 180.0 / Math.PI);
-			double s = Math.Sqrt(1.0 - qw * qw);
-			if (s < 1e-6)
-				axis = Vector3.right;
-			else
-				axis = new Vector3((float)(x / n / s), (float)(y / n / s), (float)(z / n / s));
-		}
-
 		public static Quaternion LookRotation(Vector3 forward)
 		{
 			return LookRotation(forward, Vector3.up);
@@ -280,14 +262,6 @@ namespace UnityEngine
 			return Normalized(new Quaternion(
 				from.x + (to.x - from.x) * t, from.y + (to.y - from.y) * t,
 				from.z + (to.z - from.z) * t, from.w + (to.w - from.w) * t));
-		}
-
-		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-		{
-			float angle = Angle(from, to);
-			if (angle == 0f)
-				return to;
-			return SlerpUnclamped(from, to, Math.Min(1f, maxDegreesDelta / angle));
 		}
 
 		public static Quaternion operator *(Quaternion lhs, Quaternion rhs)

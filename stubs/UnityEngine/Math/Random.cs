@@ -3,18 +3,10 @@ namespace UnityEngine
 {
 	public static class Random
 	{
-		static int s_Seed;
 		static System.Random s_Rng = new System.Random(0);
 
-		public static int seed
-		{
-			get { return s_Seed; }
-			set
-			{
-				s_Seed = value;
-				s_Rng = new System.Random(value);
-			}
-		}
+		// A fresh engine starts the same numbers again.
+		internal static void Reset() { s_Rng = new System.Random(0); }
 
 		// 0 to 1, both ends included.
 		public static float value
@@ -37,19 +29,6 @@ namespace UnityEngine
 			return min;
 		}
 
-		public static Vector3 insideUnitSphere
-		{
-			get
-			{
-				while (true)
-				{
-					Vector3 v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-					if (v.sqrMagnitude <= 1f)
-						return v;
-				}
-			}
-		}
-
 		public static Vector2 insideUnitCircle
 		{
 			get
@@ -63,29 +42,5 @@ namespace UnityEngine
 			}
 		}
 
-		public static Vector3 onUnitSphere
-		{
-			get
-			{
-				while (true)
-				{
-					Vector3 v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-					float sq = v.sqrMagnitude;
-					if (sq <= 1f && sq > 1e-4f)
-						return v / (float)System.Math.Sqrt(sq);
-				}
-			}
-		}
-
-		// A uniformly distributed rotation (Shoemake's method).
-		public static Quaternion rotation
-		{
-			get
-			{
-				double u1 = s_Rng.NextDouble(), u2 = s_Rng.NextDouble() * 2 * System.Math.PI, u3 = s_Rng.NextDouble() * 2 * System.Math.PI;
-				double a = System.Math.Sqrt(1 - u1), b = System.Math.Sqrt(u1);
-				return new Quaternion((float)(a * System.Math.Sin(u2)), (float)(a * System.Math.Cos(u2)), (float)(b * System.Math.Sin(u3)), (float)(b * System.Math.Cos(u3)));
-			}
-		}
 	}
 }

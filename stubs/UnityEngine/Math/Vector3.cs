@@ -78,9 +78,6 @@ namespace UnityEngine
 			return zero;
 		}
 
-		public static float Magnitude(Vector3 a) { return a.magnitude; }
-		public static float SqrMagnitude(Vector3 a) { return a.sqrMagnitude; }
-
 		public static float Dot(Vector3 lhs, Vector3 rhs)
 		{
 			return lhs.x * rhs.x + lhs.y * rhs.y + lhs.z * rhs.z;

@@ -15,7 +15,6 @@ namespace UnityEngine
 		}
 
 		public bool isWriting { get; private set; }
-		public bool isReading { get { return !isWriting; } }
 
 		void Serialize<T>(ref T value)
 		{

@@ -22,7 +22,5 @@ namespace UnityEngine
 		NATpunchthroughFullCone = 7, NATpunchthroughAddressRestrictedCone = 8
 	}
 
-	public enum MasterServerEvent { RegistrationFailedGameName = 0, RegistrationFailedGameType = 1, RegistrationFailedNoServer = 2, RegistrationSucceeded = 3, HostListReceived = 4 }
-
 	public enum NetworkStateSynchronization { Off = 0, ReliableDeltaCompressed = 1, Unreliable = 2 }
 }

@@ -7,6 +7,5 @@ namespace UnityEngine
 		public string gameType = "", gameName = "", comment = "", guid = "";
 		public int connectedPlayers, playerLimit, port;
 		public string[] ip = new string[0];
-		public bool passwordProtected;
 	}
 }

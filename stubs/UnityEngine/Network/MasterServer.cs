@@ -84,8 +84,6 @@ namespace UnityEngine
 
 		public static HostData[] PollHostList() { return hosts; }
 
-		public static void ClearHostList() { hosts = new HostData[0]; }
-
 		// A fresh engine: no registration, no list.
 		internal static void Reset()
 		{

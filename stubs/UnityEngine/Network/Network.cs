@@ -293,8 +293,6 @@ namespace UnityEngine
 			return link != null ? link.ping : -1;
 		}
 
-		public static int GetAveragePing(NetworkPlayer player) { return GetLastPing(player); }
-
 		// Ids are unique across peers: each player numbers its own from index * 1000000 (scene views are negative).
 		public static NetworkViewID AllocateViewID() { return new NetworkViewID(myIndex * 1000000 + nextViewId++, myIndex); }
 
@@ -397,7 +395,6 @@ namespace UnityEngine
 		public static void RemoveRPCs(NetworkPlayer player) { RemoveBuffered(0, player.index, 0, 0); }
 		public static void RemoveRPCs(NetworkPlayer player, int group) { RemoveBuffered(1, player.index, group, 0); }
 		public static void RemoveRPCs(NetworkViewID viewID) { RemoveBuffered(2, 0, 0, viewID.id); }
-		public static void RemoveRPCsInGroup(int group) { RemoveBuffered(3, 0, group, 0); }
 
 		// A client asks the server, which holds the buffer.
 		static void RemoveBuffered(int how, int owner, int group, int viewId)

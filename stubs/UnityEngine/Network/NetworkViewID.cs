@@ -12,7 +12,6 @@ namespace UnityEngine
 			ownerIndex = owner;
 		}
 
-		public static NetworkViewID unassigned { get { return new NetworkViewID(); } }
 		public bool isMine { get { return ownerIndex == Network.player.index; } }
 		public NetworkPlayer owner { get { return new NetworkPlayer(ownerIndex); } }
 

@@ -4,14 +4,12 @@ namespace UnityEngine
 	public class ParticleEmitter : Component
 	{
 		public bool emit = true;
-		public float minEmission, maxEmission, minEnergy, maxEnergy, minSize, maxSize;
-		public Vector3 worldVelocity, localVelocity;
+		public float minEmission, maxEmission;
+		public Vector3 worldVelocity;
 		public int particleCount;
 
 		public void Emit() { particleCount += (int)maxEmission; }
 
 		public void Emit(int count) { particleCount += count; }
-
-		public void ClearParticles() { particleCount = 0; }
 	}
 }

@@ -4,7 +4,7 @@ namespace UnityEngine
 	public sealed class CharacterController : Collider
 	{
 		public Vector3 center = Vector3.zero;
-		public float radius = 0.5f, height = 2, slopeLimit = 45, stepOffset = 0.3f;
+		public float radius = 0.5f, height = 2;
 		[System.NonSerialized] Vector3 lastVelocity;
 		[System.NonSerialized] CollisionFlags flags;
 
@@ -29,12 +29,6 @@ namespace UnityEngine
 				flags |= CollisionFlags.Below;
 			}
 			return flags;
-		}
-
-		public bool SimpleMove(Vector3 speed)
-		{
-			Move((speed + Physics.gravity) * Time.deltaTime);
-			return isGrounded;
 		}
 	}
 }

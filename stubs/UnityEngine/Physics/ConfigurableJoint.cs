@@ -3,11 +3,10 @@ namespace UnityEngine
 {
 	public sealed class ConfigurableJoint : Joint
 	{
-		public Vector3 secondaryAxis = Vector3.up, targetPosition, targetVelocity, targetAngularVelocity;
+		public Vector3 targetPosition;
 		public Quaternion targetRotation = Quaternion.identity;
-		public ConfigurableJointMotion xMotion, yMotion, zMotion, angularXMotion, angularYMotion, angularZMotion;
-		public JointDrive xDrive, yDrive, zDrive, angularXDrive, angularYZDrive, slerpDrive;
+		public ConfigurableJointMotion xMotion, yMotion, zMotion;
+		public JointDrive slerpDrive;
 		public RotationDriveMode rotationDriveMode;
-		public bool configuredInWorldSpace, swapBodies;
 	}
 }

@@ -4,6 +4,6 @@ namespace UnityEngine
 	public struct JointDrive
 	{
 		public JointDriveMode mode;
-		public float positionSpring, positionDamper, maximumForce;
+		public float positionSpring, positionDamper;
 	}
 }

@@ -21,8 +21,6 @@ namespace UnityEngine
 
 		public static int NameToLayer(string layerName) { return System.Array.IndexOf(names, layerName); }
 
-		public static string LayerToName(int layer) { return names[layer] ?? ""; }
-
 		// The host's project settings: a user layer's name.
 		internal static void SetName(int layer, string name) { names[layer] = name; }
 	}

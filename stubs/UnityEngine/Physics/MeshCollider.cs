@@ -4,7 +4,6 @@ namespace UnityEngine
 	public sealed class MeshCollider : Collider
 	{
 		public Mesh sharedMesh;
-		public bool convex, smoothSphereCollisions;
 
 		internal override Bounds LocalBounds
 		{

@@ -4,9 +4,8 @@ namespace UnityEngine
 	public sealed class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity, centerOfMass;
-		public float mass = 1, drag, angularDrag = 0.05f, maxAngularVelocity = 7;
-		public bool isKinematic, useGravity = true, freezeRotation, detectCollisions = true;
-		public RigidbodyConstraints constraints;
+		public float mass = 1, drag;
+		public bool isKinematic;
 
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
@@ -32,9 +31,6 @@ namespace UnityEngine
 		public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force); }
 		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode) { AddForce(force, mode); }
 		public void AddTorque(Vector3 torque) { if (!isKinematic) angularVelocity += torque / mass * Time.fixedDeltaTime; }
-		public void AddRelativeTorque(Vector3 torque) { AddTorque(transform.TransformDirection(torque)); }
-		public void MovePosition(Vector3 position) { transform.position = position; }
-		public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
 		public void WakeUp() { }
 		public void Sleep() { }
 	}

@@ -4,11 +4,10 @@ namespace UnityEngine
 	public sealed class WheelCollider : Collider
 	{
 		public Vector3 center;
-		public float radius = 0.5f, suspensionDistance = 0.1f, mass = 1, motorTorque, brakeTorque, steerAngle;
+		public float radius = 0.5f, suspensionDistance = 0.1f, mass = 1;
 		public JointSpring suspensionSpring;
 		public WheelFrictionCurve forwardFriction, sidewaysFriction;
 
-		public float rpm { get { return 0; } }
 		public bool isGrounded { get { WheelHit h; return GetGroundHit(out h); } }
 
 		internal override Bounds LocalBounds { get { return new Bounds(center, Vector3.one * radius * 2); } }

@@ -4,7 +4,7 @@ namespace UnityEngine
 	public struct WheelHit
 	{
 		public Collider collider;
-		public Vector3 point, normal, forwardDir, sidewaysDir;
-		public float force, forwardSlip, sidewaysSlip;
+		public Vector3 point, normal;
+		public float force;
 	}
 }

@@ -5,7 +5,6 @@ namespace UnityEngine
 	{
 		public float fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000;
 		public float depth;
-		public int cullingMask = -1;
 		public bool orthographic;
 		public float orthographicSize = 5;
 		public Color backgroundColor = Color.black;
@@ -51,12 +50,6 @@ namespace UnityEngine
 			return new Vector3((ndc.x + 1) / 2 * Screen.width, (ndc.y + 1) / 2 * Screen.height, -view.z);
 		}
 
-		public Vector3 WorldToViewportPoint(Vector3 position)
-		{
-			Vector3 s = WorldToScreenPoint(position);
-			return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
-		}
-
 		public Ray ScreenPointToRay(Vector3 position)
 		{
 			float nx = position.x / Screen.width * 2 - 1;
@@ -69,15 +62,6 @@ namespace UnityEngine
 			float t = Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2);
 			Vector3 dir = transform.TransformDirection(new Vector3(nx * t * aspect, ny * t, 1));
 			return new Ray(transform.position, dir);
-		}
-
-		public Vector3 ScreenToWorldPoint(Vector3 position)
-		{
-			Ray r = ScreenPointToRay(position);
-			float t = Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2);
-			float nx = position.x / Screen.width * 2 - 1, ny = position.y / Screen.height * 2 - 1;
-			float along = position.z * new Vector3(nx * t * aspect, ny * t, 1).magnitude;
-			return r.GetPoint(along);
 		}
 	}
 }

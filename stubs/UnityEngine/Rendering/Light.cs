@@ -4,6 +4,6 @@ namespace UnityEngine
 	public sealed class Light : Behaviour
 	{
 		public Color color = Color.white;
-		public float range = 10, intensity = 1, spotAngle = 30;
+		public float range = 10, intensity = 1;
 	}
 }

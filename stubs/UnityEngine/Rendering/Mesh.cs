@@ -23,7 +23,6 @@ namespace UnityEngine
 		public Vector3[] normals { get { return (Vector3[])norms.Clone(); } set { norms = value == null ? new Vector3[0] : (Vector3[])value.Clone(); } }
 		public Vector2[] uv { get { return (Vector2[])uvs.Clone(); } set { uvs = value == null ? new Vector2[0] : (Vector2[])value.Clone(); } }
 		public Vector2[] uv2 { get { return (Vector2[])uvs2.Clone(); } set { uvs2 = value == null ? new Vector2[0] : (Vector2[])value.Clone(); } }
-		public Vector2[] uv1 { get { return uv2; } set { uv2 = value; } }
 		public Vector4[] tangents { get { return (Vector4[])tans.Clone(); } set { tans = value == null ? new Vector4[0] : (Vector4[])value.Clone(); } }
 		public Color[] colors { get { return (Color[])cols.Clone(); } set { cols = value == null ? new Color[0] : (Color[])value.Clone(); } }
 		public int vertexCount { get { return verts.Length; } }
@@ -93,8 +92,6 @@ namespace UnityEngine
 				n[i] = n[i].normalized;
 			norms = n;
 		}
-
-		public void Optimize() { }
 
 		public void Clear()
 		{

@@ -4,7 +4,6 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public bool castShadows = true, receiveShadows = true;
 		Material[] mats = new Material[0];
 		[System.NonSerialized] bool owned;
 
@@ -12,12 +11,6 @@ namespace UnityEngine
 		{
 			get { return mats.Length > 0 ? mats[0] : null; }
 			set { mats = new[] { value }; owned = false; }
-		}
-
-		public Material[] sharedMaterials
-		{
-			get { return (Material[])mats.Clone(); }
-			set { mats = (Material[])value.Clone(); owned = false; }
 		}
 
 		// The object's own copies, made on first use as the engine does.

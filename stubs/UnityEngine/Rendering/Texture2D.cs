@@ -30,7 +30,5 @@ namespace UnityEngine
 		static int BigEndian(byte[] b, int at) { return (b[at] << 24) | (b[at + 1] << 16) | (b[at + 2] << 8) | b[at + 3]; }
 
 		public byte[] EncodeToPNG() { return (byte[])data.Clone(); }
-
-		public void Apply() { }
 	}
 }

@@ -4,6 +4,5 @@ namespace UnityEngine
 	public sealed class TrailRenderer : Renderer
 	{
 		public float time, startWidth, endWidth;
-		public bool autodestruct;
 	}
 }
