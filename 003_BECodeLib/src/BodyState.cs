@@ -91,14 +91,6 @@ void Start () {
 	}
 	
 	public void Load(BECode be){
-		if (parts == null){
-			// Loaded without Initial: the parts are those of the robot type the file names.
-			be.GetSon("type");
-			string type;
-			be.Read(out type);
-			be.ToParent("root");
-			parts = GameObject.Find("CreatingObjs").GetComponent<CreateManage>().GetRobotParts(type);
-		}
 		Transform shoulder = transform.Find("Shoulder");
 		BECode.Node subnode = be.GetSon("obj");
 		shoulder.GetComponent<BasicObj>().Load(be, null, parts);

@@ -30,9 +30,9 @@ public class CannonBall : BulletObj{
 			//计算爆炸体半径
 		colliders = Physics.OverlapSphere(transform.position,damageRange);
 		
-		// Online, only the shooter's own copy applies damage, so each hit is counted once across
-		// peers; offline every copy applies it.
-		if(CrossScene.Instance().boolOnline&& teamMember.networkView.isMine || !CrossScene.Instance().boolOnline)
+		// Every copy heats what it hits, so the victim's own peer sends the burn; online, only the
+		// shooter's own copy damages stone, so each break is counted once across peers.
+		bool mine = CrossScene.Instance().boolOnline&& teamMember.networkView.isMine || !CrossScene.Instance().boolOnline;
 		foreach(Collider obj in colliders)
 		{
 			// The overlap sphere includes the ball's own collider.
@@ -43,7 +43,7 @@ public class CannonBall : BulletObj{
 			{
 				StoneBlock stoneBlock=obj.GetComponent<StoneBlock>();
 
-				if(stoneBlock)
+				if(stoneBlock && mine)
 				{
 					Vector3 offset=transform.position-obj.transform.position;
 					float distance=offset.magnitude;

@@ -117,9 +117,8 @@ public class NetworkInterpolatedTransform : MonoBehaviour {
 
 					// if t=0 => lhs is used directly
 					transform.localPosition = Vector3.Lerp(lhs.pos, rhs.pos, t);
-					// Plain linear blend of the angle, so crossing the 0/360 wrap sweeps the long
-					// way round.
-					SetRotY(rhs.rotY*t+lhs.rotY*(1-t));
+					// Blend the angle the short way round, so crossing the 0/360 wrap stays smooth.
+					SetRotY(Mathf.LerpAngle(lhs.rotY, rhs.rotY, t));
 					return;
 				}
 			}

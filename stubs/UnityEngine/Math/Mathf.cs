@@ -72,7 +72,6 @@ namespace UnityEngine
 		}
 
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
-		public static float Floor(float f) { return (float)Math.Floor(f); }
 		public static float Round(float f) { return (float)Math.Round(f); }
 		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 
@@ -108,6 +107,15 @@ namespace UnityEngine
 			return from + (to - from) * Clamp01(t);
 		}
 
+		// Blends from one angle in degrees to another the short way round.
+		public static float LerpAngle(float from, float to, float t)
+		{
+			float delta = Repeat(to - from, 360f);
+			if (delta > 180f)
+				delta -= 360f;
+			return from + delta * Clamp01(t);
+		}
+
 		public static float MoveTowards(float current, float target, float maxDelta)
 		{
 			if (Math.Abs(target - current) <= maxDelta)
@@ -117,7 +125,7 @@ namespace UnityEngine
 
 		public static float Repeat(float t, float length)
 		{
-			return t - Floor(t / length) * length;
+			return t - (float)Math.Floor(t / length) * length;
 		}
 
 	}
