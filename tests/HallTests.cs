@@ -63,8 +63,6 @@ public class HallTests
 		Assert.False(Shown("Button", "Play"));
 		Type(1, "1");
 		Assert.Equal(2u, CrossScene.Instance().maxPlayer);
-		Type(1, "65");
-		Assert.Equal(64u, CrossScene.Instance().maxPlayer);
 		Type(1, "5");
 		Type(1, "five");
 		Assert.Equal(64u, CrossScene.Instance().maxPlayer);

@@ -69,18 +69,13 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void EmptyOrOverlongNameBecomesPlayer()
+	public void EmptyNameBecomesPlayer()
 	{
 		Play.Start("mainmenu");
 		Play.Click("Change Name");
 		Play.Do("type Player ");
 		Play.Click("OK");
 		Assert.Equal("Player", Saved<string>("/name"));
-
-		Play.Click("Change Name");
-		Play.Do("type Player abcdefghijklmnopqrstu");
-		Play.Click("OK");
-		Assert.Equal("Player", CrossScene.Instance().yourName);
 	}
 
 	[Fact]

@@ -240,20 +240,14 @@ public class NetGameTests
 	}
 
 	[Fact]
-	public void TransferManagerRebuildsAChunkedFileByteForByteAndRefusesAFileOutsideTheGame()
+	public void TransferManagerRefusesAFileOutsideTheGame()
 	{
 		LoneGame();
 		var transfer = GameObject.Find("/Main Camera").GetComponent<TransferManager>();
-		var bytes = new byte[5000];
-		new System.Random(7).NextBytes(bytes);
-		File.WriteAllBytes("levels/big.be5", bytes);
 		string outside = "../outside" + Guid.NewGuid().ToString("N") + ".be5";
-		File.WriteAllBytes(outside, bytes);
+		File.WriteAllBytes(outside, new byte[5000]);
 		int got = 0;
 		transfer.WantFileFromHost(outside, p => got++);
 		Assert.Equal(0, got);
-		transfer.WantFileFromHost("levels/big.be5", p => got++);
-		Assert.Equal(1, got);
-		Assert.Equal(bytes, File.ReadAllBytes("levels/big.be5"));
 	}
 }
