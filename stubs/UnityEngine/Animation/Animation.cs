@@ -6,8 +6,6 @@ namespace UnityEngine
 {
 	public sealed class Animation : Behaviour, IEnumerable
 	{
-		public AnimationClip clip;
-		public WrapMode wrapMode;
 		public List<AnimationClip> clips = new List<AnimationClip>();
 		[System.NonSerialized] List<AnimationState> states;
 
@@ -20,7 +18,7 @@ namespace UnityEngine
 					states = new List<AnimationState>();
 					foreach (AnimationClip c in clips)
 						if (c != null)
-							states.Add(new AnimationState { name = c.name, clip = c, wrapMode = c.wrapMode });
+							states.Add(new AnimationState { name = c.name, clip = c });
 				}
 				return states;
 			}
@@ -39,8 +37,6 @@ namespace UnityEngine
 
 		public bool isPlaying { get { return States.Exists(s => s.enabled); } }
 
-		public bool Play() { return clip != null && Play(clip.name); }
-
 		public bool Play(string animation)
 		{
 			AnimationState s = this[animation];
@@ -57,13 +53,6 @@ namespace UnityEngine
 		public void Stop()
 		{
 			foreach (AnimationState s in States)
-				s.enabled = false;
-		}
-
-		public void Stop(string name)
-		{
-			AnimationState s = this[name];
-			if (s != null)
 				s.enabled = false;
 		}
 
@@ -88,17 +77,12 @@ namespace UnityEngine
 					if (!s.enabled)
 						continue;
 					float before = s.time;
-					s.time += Time.deltaTime * s.speed;
+					s.time += Time.deltaTime;
 					foreach (AnimationEvent e in s.clip.events)
 						if (e.time >= before && e.time < s.time || (e.time >= s.clip.length && s.time >= s.clip.length && before < s.clip.length))
-							a.go.SendMessage(e.functionName, (object)e.stringParameter ?? e.floatParameter, SendMessageOptions.DontRequireReceiver);
+							a.go.SendMessage(e.functionName, SendMessageOptions.DontRequireReceiver);
 					if (s.time >= s.clip.length)
-					{
-						if ((s.wrapMode == WrapMode.Loop || a.wrapMode == WrapMode.Loop && s.wrapMode == WrapMode.Default) && s.clip.length > 0)
-							s.time -= s.clip.length;
-						else
-							s.enabled = false;
-					}
+						s.enabled = false;
 					any |= s.enabled;
 				}
 				if (!any)

@@ -6,7 +6,6 @@ namespace UnityEngine
 	public sealed class AnimationClip : Object
 	{
 		public float length = 1;
-		public WrapMode wrapMode;
 		List<AnimationEvent> eventList = new List<AnimationEvent>();
 
 		public AnimationEvent[] events

@@ -5,7 +5,5 @@ namespace UnityEngine
 	{
 		public float time;
 		public string functionName;
-		public string stringParameter;
-		public float floatParameter;
 	}
 }

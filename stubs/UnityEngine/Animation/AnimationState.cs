@@ -5,10 +5,7 @@ namespace UnityEngine
 	{
 		public string name;
 		public AnimationClip clip;
-		public float time, speed = 1;
+		public float time;
 		public bool enabled;
-		public WrapMode wrapMode;
-
-		public float length { get { return clip.length; } }
 	}
 }

@@ -1,8 +1,7 @@
-// Stand-in for the engine's AudioClip: a silent clip with a length.
+// Stand-in for the engine's AudioClip: a silent clip.
 namespace UnityEngine
 {
 	public sealed class AudioClip : Object
 	{
-		public float length = 1;
 	}
 }

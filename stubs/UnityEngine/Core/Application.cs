@@ -6,7 +6,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static string loadedLevelName { get; internal set; }
-		public static bool isPlaying { get { return true; } }
 
 		public static string dataPath
 		{

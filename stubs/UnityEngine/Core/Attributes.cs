@@ -1,14 +1,8 @@
-// Stand-in for the engine's script attributes: markers the scripts carry; SerializeField and NonSerialized decide what Instantiate copies.
+// Stand-in for the engine's script attributes: markers the scripts carry.
 using System;
 
 namespace UnityEngine
 {
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class HideInInspector : Attribute { }
-
 	[AttributeUsage(AttributeTargets.Method)]
 	public sealed class RPC : Attribute { }
 
@@ -20,11 +14,5 @@ namespace UnityEngine
 	{
 		public Type m_Type0;
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-	}
-
-	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class AddComponentMenu : Attribute
-	{
-		public AddComponentMenu(string menuName) { }
 	}
 }

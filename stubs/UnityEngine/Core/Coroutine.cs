@@ -11,7 +11,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal string methodName;
 		internal bool done;
 		internal float resumeTime;
 		internal Coroutine waitFor;
@@ -22,13 +21,5 @@ namespace UnityEngine
 	{
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
-	}
-
-	public sealed class WaitForFixedUpdate : YieldInstruction
-	{
-	}
-
-	public sealed class WaitForEndOfFrame : YieldInstruction
-	{
 	}
 }

@@ -1,5 +1,5 @@
 // Part of the engine stand-in, not an engine class: Instantiate's copy of a hierarchy, field by field as the
-// engine's serialization copies them (public and [SerializeField] fields; references into the copied hierarchy
+// engine's serialization copies them (public fields; references into the copied hierarchy
 // point at the copies).
 using System;
 using System.Collections;
@@ -106,7 +106,7 @@ namespace UnityEngine
 				{
 					if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized)
 						continue;
-					if (!engineType && !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+					if (!engineType && !f.IsPublic)
 						continue;
 					if (!engineType && !Serializable(f.FieldType))
 						continue;
@@ -186,7 +186,7 @@ namespace UnityEngine
 				{
 					if (f.IsNotSerialized || f.IsLiteral)
 						continue;
-					bool kept = (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && Serializable(f.FieldType);
+					bool kept = f.IsPublic && Serializable(f.FieldType);
 					f.SetValue(to, kept ? CopyValue(f.GetValue(from), f.FieldType, map, false) : f.GetValue(from));
 				}
 		}

@@ -1,4 +1,4 @@
-// Part of the engine stand-in, not an engine class: the frame loop, coroutines and delayed calls.
+// Part of the engine stand-in, not an engine class: the frame loop and coroutines.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,15 +10,6 @@ namespace UnityEngine
 	{
 		internal static readonly List<Coroutine> routines = new List<Coroutine>();
 
-		class Delayed
-		{
-			public MonoBehaviour owner;
-			public string name;
-			public float time, repeat;
-		}
-
-		static readonly List<Delayed> invokes = new List<Delayed>();
-
 		/// <summary>Runs one frame: Start, FixedUpdate, the mouse on objects, Update, coroutines, LateUpdate, OnGUI, then the end of the frame.</summary>
 		public static void Frame()
 		{
@@ -28,7 +19,6 @@ namespace UnityEngine
 			Network.Serialize();
 			Picking.Step();
 			Phase("Update");
-			RunInvokes();
 			RunCoroutines();
 			Animation.Step();
 			Phase("LateUpdate");
@@ -42,7 +32,7 @@ namespace UnityEngine
 			GUI.EndPass();
 			RunDestroys();
 			Input.EndFrame();
-			Time.now += FrameStep * Time.timeScale;
+			Time.now += FrameStep;
 			Time.frameCount++;
 			if (pendingLevel != null)
 				LoadScene(pendingLevel);
@@ -78,9 +68,9 @@ namespace UnityEngine
 					Messages.Invoke(b, message);
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			var co = new Coroutine { owner = owner, routine = routine, methodName = name };
+			var co = new Coroutine { owner = owner, routine = routine };
 			routines.Add(co);
 			Step(co);
 			return co;
@@ -131,10 +121,10 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, string name)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine co in routines.ToArray())
-				if (co.owner == (object)owner && (name == null || co.methodName == name))
+				if (co.owner == (object)owner)
 				{
 					co.done = true;
 					routines.Remove(co);
@@ -149,36 +139,6 @@ namespace UnityEngine
 					co.done = true;
 					routines.Remove(co);
 				}
-		}
-
-		internal static void AddInvoke(MonoBehaviour owner, string name, float time, float repeat)
-		{
-			invokes.Add(new Delayed { owner = owner, name = name, time = Time.now + time, repeat = repeat });
-		}
-
-		internal static void CancelInvoke(MonoBehaviour owner, string name)
-		{
-			invokes.RemoveAll(d => d.owner == (object)owner && (name == null || d.name == name));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string name)
-		{
-			return invokes.Any(d => d.owner == (object)owner && d.name == name);
-		}
-
-		static void RunInvokes()
-		{
-			foreach (Delayed d in invokes.ToArray())
-			{
-				if (d.time > Time.now)
-					continue;
-				if (d.repeat > 0)
-					d.time += d.repeat;
-				else
-					invokes.Remove(d);
-				if (!d.owner.destroyed)
-					Messages.Invoke(d.owner, d.name);
-			}
 		}
 	}
 }

@@ -15,7 +15,7 @@ namespace UnityEngine
 
 		// The host's scene loader, called by Application.LoadLevel at the end of the frame.
 		public static Action<string> SceneLoader;
-		public static float FrameStep = 0.02f;
+		internal const float FrameStep = 0.02f;
 		internal static string pendingLevel;
 		internal static bool quitRequested;
 
@@ -75,17 +75,6 @@ namespace UnityEngine
 				if (t != null && t.gameObject.activeInHierarchy)
 					yield return t.gameObject;
 			}
-		}
-
-		internal static Type FindType(string name)
-		{
-			foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type t = asm.GetType(name) ?? asm.GetType("UnityEngine." + name);
-				if (t != null)
-					return t;
-			}
-			return null;
 		}
 
 		/// <summary>Names a user layer (8..31), as the project's settings do.</summary>
@@ -268,10 +257,7 @@ namespace UnityEngine
 			if (b != null && b.awoken)
 				Messages.Invoke(b, "OnDestroy");
 			if (b is MonoBehaviour)
-			{
-				StopCoroutines((MonoBehaviour)b, null);
-				CancelInvoke((MonoBehaviour)b, null);
-			}
+				StopCoroutines((MonoBehaviour)b);
 			c.OnEngineDestroy();
 			c.destroyed = true;
 		}
@@ -287,13 +273,12 @@ namespace UnityEngine
 				}
 		}
 
-		/// <summary>Replaces the scene with the one the scene loader builds: every object not kept by DontDestroyOnLoad goes.</summary>
+		/// <summary>Replaces the scene with the one the scene loader builds: every object goes.</summary>
 		public static void LoadScene(string name)
 		{
 			pendingLevel = null;
 			foreach (GameObject root in roots.ToArray())
-				if (!root.dontDestroyOnLoad)
-					DestroyNow(root);
+				DestroyNow(root);
 			pendingDestroy.RemoveAll(p => p.Key.destroyed);
 			Application.loadedLevelName = name;
 			GUI.ResetState();
@@ -310,7 +295,7 @@ namespace UnityEngine
 					Messages.Send(go, "OnLevelWasLoaded", 0);
 		}
 
-		/// <summary>Destroys every object, kept ones and templates too: a fresh engine for the next run.</summary>
+		/// <summary>Destroys every object, templates too: a fresh engine for the next run.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject root in roots.ToArray())
@@ -318,7 +303,6 @@ namespace UnityEngine
 			roots.Clear();
 			pendingDestroy.Clear();
 			routines.Clear();
-			invokes.Clear();
 			pendingLevel = null;
 			quitRequested = false;
 			Input.Reset();

@@ -9,7 +9,6 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool activeFlag = true;
 		internal bool isPrefab;
-		internal bool dontDestroyOnLoad;
 		Transform ts;
 		public int layer;
 		string tagName = "Untagged";
@@ -32,15 +31,12 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return ts; } }
-		public GameObject gameObject { get { return this; } }
 
 		public string tag
 		{
 			get { return tagName; }
 			set { tagName = value; }
 		}
-
-		public bool CompareTag(string tag) { return tagName == tag; }
 
 		public bool activeSelf { get { return activeFlag; } }
 
@@ -89,11 +85,6 @@ namespace UnityEngine
 			return (T)AddComponent(typeof(T));
 		}
 
-		public Component AddComponent(string className)
-		{
-			return AddComponent(Engine.FindType(className));
-		}
-
 		public Component GetComponent(Type type)
 		{
 			foreach (Component c in components)
@@ -105,14 +96,6 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : Component
 		{
 			return (T)GetComponent(typeof(T));
-		}
-
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in components)
-				if (c.GetType().Name == type && !c.destroyed)
-					return c;
-			return null;
 		}
 
 		public Component[] GetComponents(Type type)
@@ -166,7 +149,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -176,8 +158,6 @@ namespace UnityEngine
 		}
 
 		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
 
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
 		{
@@ -189,37 +169,17 @@ namespace UnityEngine
 				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
 		}
 
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-		{
-			bool received = false;
-			for (Transform t = ts; t != null; t = t.parent)
-				received |= Messages.Send(t.gameObject, methodName, value);
-			if (!received && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
-		}
-
-		public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 		public NetworkView networkView { get { return GetComponent<NetworkView>(); } }
 		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 
 		public static GameObject Find(string name)
 		{
 			return Engine.Find(name);
-		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
 		}
 
 		public static GameObject[] FindGameObjectsWithTag(string tag)

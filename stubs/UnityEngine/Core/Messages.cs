@@ -35,7 +35,7 @@ namespace UnityEngine
 		{
 			IEnumerator routine = Call(c, name, args) as IEnumerator;
 			if (routine != null && c is MonoBehaviour)
-				Engine.StartCoroutine((MonoBehaviour)c, routine, name);
+				Engine.StartCoroutine((MonoBehaviour)c, routine);
 			return routine;
 		}
 

@@ -57,20 +57,6 @@ namespace UnityEngine
 			Engine.DestroyNow(obj);
 		}
 
-		public static void DontDestroyOnLoad(Object target)
-		{
-			GameObject go = target as GameObject;
-			if (go == null && target is Component)
-				go = ((Component)target).gameObject;
-			if (go != null)
-				go.transform.root.gameObject.dontDestroyOnLoad = true;
-		}
-
-		public static Object Instantiate(Object original)
-		{
-			return Engine.Clone(original, null, null);
-		}
-
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			return Engine.Clone(original, position, rotation);

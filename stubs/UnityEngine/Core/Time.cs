@@ -7,9 +7,8 @@ namespace UnityEngine
 		static float fixedStep = 0.02f;
 
 		public static float time { get { return now; } }
-		public static float deltaTime { get { return Engine.FrameStep * timeScale; } }
+		public static float deltaTime { get { return Engine.FrameStep; } }
 		public static float fixedDeltaTime { get { return fixedStep; } set { fixedStep = value; } }
-		public static int frameCount { get; internal set; }
-		public static float timeScale = 1;
+		internal static int frameCount;
 	}
 }

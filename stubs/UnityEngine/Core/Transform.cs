@@ -83,7 +83,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
 		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
 
@@ -154,18 +153,7 @@ namespace UnityEngine
 		}
 
 		public Vector3 TransformPoint(Vector3 position) { return localToWorldMatrix.MultiplyPoint3x4(position); }
-		public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
 		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-		public Vector3 TransformDirection(float x, float y, float z) { return TransformDirection(new Vector3(x, y, z)); }
-
-		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-
-		public void Translate(Vector3 translation, Space relativeTo)
-		{
-			position += relativeTo == Space.World ? translation : TransformDirection(translation);
-		}
-
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 
 		public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles, Space.Self); }
 
@@ -178,26 +166,6 @@ namespace UnityEngine
 				rotation = q * rotation;
 		}
 
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-		public void Rotate(float x, float y, float z, Space relativeTo) { Rotate(new Vector3(x, y, z), relativeTo); }
-
-		public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
-
-		public void Rotate(Vector3 axis, float angle, Space relativeTo)
-		{
-			if (relativeTo == Space.Self)
-				localRot = localRot * Quaternion.AngleAxis(angle, axis);
-			else
-				rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-		}
-
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
-
 		// The engine's older form: turns about an axis through the object's own position, by an angle in radians.
 		public void RotateAround(Vector3 axis, float angle)
 		{
@@ -205,7 +173,6 @@ namespace UnityEngine
 		}
 
 		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-		public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
 		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
 
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
