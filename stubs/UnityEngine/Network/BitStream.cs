@@ -24,14 +24,7 @@ namespace UnityEngine
 				value = (T)values[read++];
 		}
 
-		public void Serialize(ref bool value) { Serialize<bool>(ref value); }
-		public void Serialize(ref char value) { Serialize<char>(ref value); }
-		public void Serialize(ref short value) { Serialize<short>(ref value); }
-		public void Serialize(ref int value) { Serialize<int>(ref value); }
 		public void Serialize(ref float value) { Serialize<float>(ref value); }
 		public void Serialize(ref Vector3 value) { Serialize<Vector3>(ref value); }
-		public void Serialize(ref Quaternion value) { Serialize<Quaternion>(ref value); }
-		public void Serialize(ref NetworkPlayer value) { Serialize<NetworkPlayer>(ref value); }
-		public void Serialize(ref NetworkViewID value) { Serialize<NetworkViewID>(ref value); }
 	}
 }

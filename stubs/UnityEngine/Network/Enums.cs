@@ -21,6 +21,4 @@ namespace UnityEngine
 		PublicIPPortBlocked = 3, PublicIPNoServerStarted = 4, LimitedNATPunchthroughPortRestricted = 5, LimitedNATPunchthroughSymmetric = 6,
 		NATpunchthroughFullCone = 7, NATpunchthroughAddressRestrictedCone = 8
 	}
-
-	public enum NetworkStateSynchronization { Off = 0, ReliableDeltaCompressed = 1, Unreliable = 2 }
 }

@@ -4,7 +4,7 @@ namespace UnityEngine
 	public sealed class HostData
 	{
 		public bool useNat;
-		public string gameType = "", gameName = "", comment = "", guid = "";
+		public string gameName = "", comment = "";
 		public int connectedPlayers, playerLimit, port;
 		public string[] ip = new string[0];
 	}

@@ -15,7 +15,6 @@ namespace UnityEngine
 	{
 		public static string ipAddress = "127.0.0.1";
 		public static int port = 23466;
-		public static bool dedicatedServer;
 		static HostData[] hosts = new HostData[0];
 		// Exchanges under way: while there are any, frames wait a little for the answers (Network.Poll).
 		static int pending;
@@ -24,8 +23,6 @@ namespace UnityEngine
 
 		internal static bool busy { get { return Volatile.Read(ref pending) > 0; } }
 		internal static bool registered { get { return registration != null; } }
-
-		public static void RegisterHost(string gameTypeName, string gameName) { RegisterHost(gameTypeName, gameName, ""); }
 
 		public static void RegisterHost(string gameTypeName, string gameName, string comment)
 		{
@@ -58,7 +55,7 @@ namespace UnityEngine
 				registration.Add(Line("PLAYERS", Players()));
 		}
 
-		static int Players() { return Network.connections.Length + (dedicatedServer ? 0 : 1); }
+		static int Players() { return Network.connections.Length + 1; }
 
 		public static void RequestHostList(string gameTypeName)
 		{
@@ -74,8 +71,8 @@ namespace UnityEngine
 					string[] f = line.Split('\t').Select(Uri.UnescapeDataString).ToArray();
 					list.Add(new HostData
 					{
-						gameType = f[1], gameName = f[2], comment = f[3], connectedPlayers = int.Parse(f[4]), playerLimit = int.Parse(f[5]),
-						ip = new[] { f[6] }, port = int.Parse(f[7]), useNat = f[8] == "1", guid = f[9]
+						gameName = f[2], comment = f[3], connectedPlayers = int.Parse(f[4]), playerLimit = int.Parse(f[5]),
+						ip = new[] { f[6] }, port = int.Parse(f[7]), useNat = f[8] == "1"
 					});
 				}
 				Network.Post(() => hosts = list.ToArray());

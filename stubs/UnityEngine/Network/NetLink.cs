@@ -109,8 +109,6 @@ namespace UnityEngine
 			else if (v is Quaternion) { var q = (Quaternion)v; w.Write((byte)5); w.Write(q.x); w.Write(q.y); w.Write(q.z); w.Write(q.w); }
 			else if (v is NetworkViewID) { var id = (NetworkViewID)v; w.Write((byte)6); w.Write(id.id); w.Write(id.ownerIndex); }
 			else if (v is NetworkPlayer) { w.Write((byte)7); w.Write(((NetworkPlayer)v).index); }
-			else if (v is char) { w.Write((byte)8); w.Write((char)v); }
-			else if (v is short) { w.Write((byte)9); w.Write((short)v); }
 			else if (v == null) w.Write((byte)10);
 			else throw new ArgumentException("A network message cannot carry a " + v.GetType().Name);
 		}
@@ -127,8 +125,6 @@ namespace UnityEngine
 				case 5: return new Quaternion(r.ReadSingle(), r.ReadSingle(), r.ReadSingle(), r.ReadSingle());
 				case 6: return new NetworkViewID(r.ReadInt32(), r.ReadInt32());
 				case 7: return new NetworkPlayer(r.ReadInt32());
-				case 8: return r.ReadChar();
-				case 9: return r.ReadInt16();
 				default: return null;
 			}
 		}

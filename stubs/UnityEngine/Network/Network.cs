@@ -20,10 +20,11 @@ namespace UnityEngine
 		public static bool useNat;
 		public static string natFacilitatorIP = "127.0.0.1", connectionTesterIP = "127.0.0.1";
 		public static int natFacilitatorPort = 50005, connectionTesterPort = 10737;
-		public static int sendRate = 15;
 		// While the network is in use, a frame lasts at least this long in real time (Poll waits out the rest),
 		// so that frames run by a command span the time the other peers need to answer.
 		const int FrameWaitMs = 5;
+		// The views' state is sent this many times a second.
+		const int SendRate = 15;
 
 		static NetworkPeerType peer = NetworkPeerType.Disconnected;
 		static int myIndex;
@@ -48,7 +49,7 @@ namespace UnityEngine
 		static NetLink server;
 		static int attempt;
 
-		const byte Welcome = 1, Refused = 2, Rpc = 3, Spawn = 4, Destroyed = 5, PlayerDestroyed = 6, Removed = 7,
+		const byte Welcome = 1, Refused = 2, Rpc = 3, Spawn = 4, PlayerDestroyed = 6, Removed = 7,
 			State = 8, Ping = 9, Pong = 10, Bye = 11;
 
 		public static NetworkPeerType peerType { get { return peer; } }
@@ -143,8 +144,6 @@ namespace UnityEngine
 			Post(() => Broadcast("OnServerInitialized"));
 			return NetworkConnectionError.NoError;
 		}
-
-		public static NetworkConnectionError InitializeServer(int connections, int listenPort) { return InitializeServer(connections, listenPort, false); }
 
 		// A client knocked: it gets its player index, the server's clock and the buffered calls, then the scripts hear of it.
 		static void Accepted(TcpListener l, TcpClient tcp)
@@ -281,7 +280,6 @@ namespace UnityEngine
 		}
 
 		public static ConnectionTesterStatus TestConnection() { return ConnectionTesterStatus.PublicIPIsConnectable; }
-		public static ConnectionTesterStatus TestConnection(bool forceTest) { return TestConnection(); }
 		public static ConnectionTesterStatus TestConnectionNAT() { return TestConnection(); }
 
 		// The last round trip to that player in ms (measured each second), -1 when there is none.
@@ -341,32 +339,10 @@ namespace UnityEngine
 					vs[i].viewID = new NetworkViewID(ids[i], owner);
 				}
 			});
-			var info = new NetworkMessageInfo { from = new NetworkPlayer(owner), time = stamp, view = go.networkView };
+			var info = new NetworkMessageInfo { from = new NetworkPlayer(owner), time = stamp };
 			foreach (Transform t in go.transform.Subtree().ToArray())
 				Messages.Send(t.gameObject, "OnNetworkInstantiate", info);
 			return go;
-		}
-
-		public static void Destroy(GameObject go)
-		{
-			NetworkView v = go.networkView;
-			if (v != null && v.viewID.id != 0)
-				Destroy(v.viewID);
-			else
-				Object.Destroy(go);
-		}
-
-		public static void Destroy(NetworkViewID viewID)
-		{
-			Tell(Message(Destroyed, w => w.Write(viewID.id)));
-			DestroyView(viewID.id);
-		}
-
-		static void DestroyView(int id)
-		{
-			NetworkView v;
-			if (views.TryGetValue(id, out v) && v)
-				Object.Destroy(v.gameObject);
 		}
 
 		public static void DestroyPlayerObjects(NetworkPlayer player)
@@ -392,7 +368,6 @@ namespace UnityEngine
 
 		static readonly List<BufferedCall> buffered = new List<BufferedCall>();
 
-		public static void RemoveRPCs(NetworkPlayer player) { RemoveBuffered(0, player.index, 0, 0); }
 		public static void RemoveRPCs(NetworkPlayer player, int group) { RemoveBuffered(1, player.index, group, 0); }
 		public static void RemoveRPCs(NetworkViewID viewID) { RemoveBuffered(2, 0, 0, viewID.id); }
 
@@ -404,10 +379,7 @@ namespace UnityEngine
 				server.Send(Message(Removed, w => { w.Write(how); w.Write(owner); w.Write(group); w.Write(viewId); }));
 				return;
 			}
-			buffered.RemoveAll(b => how == 0 ? b.owner == owner
-				: how == 1 ? b.owner == owner && b.group == group
-				: how == 2 ? b.viewIds.Contains(viewId)
-				: b.group == group);
+			buffered.RemoveAll(b => how == 1 ? b.owner == owner && b.group == group : b.viewIds.Contains(viewId));
 		}
 
 		internal static void Register(NetworkView v)
@@ -475,7 +447,7 @@ namespace UnityEngine
 		{
 			if (!view)
 				return;
-			var info = new NetworkMessageInfo { from = sender, time = stamp, view = view };
+			var info = new NetworkMessageInfo { from = sender, time = stamp };
 			bool found = false;
 			foreach (Component c in view.gameObject.components.ToArray())
 			{
@@ -647,11 +619,6 @@ namespace UnityEngine
 				case Spawn:
 					ReceiveInstantiate(link, m, r);
 					break;
-				case Destroyed:
-					if (isServer)
-						SendToClients(m, link);
-					DestroyView(r.ReadInt32());
-					break;
 				case PlayerDestroyed:
 					if (isServer)
 						SendToClients(m, link);
@@ -761,19 +728,19 @@ namespace UnityEngine
 			}
 		}
 
-		// Called by the frame loop after FixedUpdate, sendRate times a second: the state of the views this peer owns,
+		// Called by the frame loop after FixedUpdate, SendRate times a second: the state of the views this peer owns,
 		// from the observed Transform (position, rotation) or the observed script's OnSerializeNetworkView.
 		internal static void Serialize()
 		{
 			if (!(isClient || isServer && clients.Count > 0))
 				return;
-			if (sendRate > 0 && Time.now - lastStateTime < 1f / sendRate - 0.001f && Time.now >= lastStateTime)
+			if (Time.now - lastStateTime < 1f / SendRate - 0.001f && Time.now >= lastStateTime)
 				return;
 			lastStateTime = Time.now;
 			double stamp = time;
 			foreach (NetworkView v in views.Values.ToArray())
 			{
-				if (!v || !v.isMine || !v.enabled || !v.gameObject.activeInHierarchy || v.stateSynchronization == NetworkStateSynchronization.Off || !v.observed)
+				if (!v || !v.isMine || !v.enabled || !v.gameObject.activeInHierarchy || !v.observed)
 					continue;
 				var values = new List<object>();
 				Transform t = v.observed as Transform;
@@ -783,7 +750,7 @@ namespace UnityEngine
 					values.Add(t.rotation);
 				}
 				else if (Messages.Has(v.observed, "OnSerializeNetworkView"))
-					Messages.Call(v.observed, "OnSerializeNetworkView", new BitStream(values, true), new NetworkMessageInfo { from = player, time = stamp, view = v });
+					Messages.Call(v.observed, "OnSerializeNetworkView", new BitStream(values, true), new NetworkMessageInfo { from = player, time = stamp });
 				if (values.Count == 0)
 					continue;
 				int sender = myIndex, id = v.viewID.id;
@@ -811,7 +778,7 @@ namespace UnityEngine
 				}
 			}
 			else if (Messages.Has(v.observed, "OnSerializeNetworkView"))
-				Messages.Call(v.observed, "OnSerializeNetworkView", new BitStream(values, false), new NetworkMessageInfo { from = new NetworkPlayer(sender), time = stamp, view = v });
+				Messages.Call(v.observed, "OnSerializeNetworkView", new BitStream(values, false), new NetworkMessageInfo { from = new NetworkPlayer(sender), time = stamp });
 		}
 	}
 }

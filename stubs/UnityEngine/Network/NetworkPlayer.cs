@@ -9,7 +9,6 @@ namespace UnityEngine
 
 		public string ipAddress { get { return "127.0.0.1"; } }
 		public int port { get { return Network.PortOf(index); } }
-		public string guid { get { return index.ToString(); } }
 
 		public static bool operator ==(NetworkPlayer a, NetworkPlayer b) { return a.index == b.index; }
 		public static bool operator !=(NetworkPlayer a, NetworkPlayer b) { return a.index != b.index; }

@@ -1,10 +1,9 @@
-// Stand-in for the engine's NetworkView: a networked object's id, owner, observed component and RPCs.
+// Stand-in for the engine's NetworkView: a networked object's id, observed component and RPCs.
 namespace UnityEngine
 {
 	public sealed class NetworkView : Behaviour
 	{
 		public Component observed;
-		public NetworkStateSynchronization stateSynchronization = NetworkStateSynchronization.ReliableDeltaCompressed;
 		public int group;
 		[System.NonSerialized] NetworkViewID id;
 
@@ -20,7 +19,6 @@ namespace UnityEngine
 		}
 
 		public bool isMine { get { return id.isMine; } }
-		public NetworkPlayer owner { get { return id.owner; } }
 
 		public void RPC(string name, RPCMode mode, params object[] args)
 		{

@@ -13,10 +13,7 @@ namespace UnityEngine
 		}
 
 		public bool isMine { get { return ownerIndex == Network.player.index; } }
-		public NetworkPlayer owner { get { return new NetworkPlayer(ownerIndex); } }
 
-		public static bool operator ==(NetworkViewID a, NetworkViewID b) { return a.id == b.id; }
-		public static bool operator !=(NetworkViewID a, NetworkViewID b) { return a.id != b.id; }
 		public override bool Equals(object o) { return o is NetworkViewID && ((NetworkViewID)o).id == id; }
 		public override int GetHashCode() { return id; }
 		public override string ToString() { return "ViewID " + ownerIndex + " " + id; }

@@ -1,25 +1,17 @@
-// Stand-in for the engine's CharacterController: Move moves its transform; grounded when a collider lies just below.
+// Stand-in for the engine's CharacterController: Move moves its transform and reports Below when a collider lies just below.
 namespace UnityEngine
 {
 	public sealed class CharacterController : Collider
 	{
-		public Vector3 center = Vector3.zero;
 		public float radius = 0.5f, height = 2;
-		[System.NonSerialized] Vector3 lastVelocity;
-		[System.NonSerialized] CollisionFlags flags;
 
-		internal override Bounds LocalBounds { get { return new Bounds(center, new Vector3(radius * 2, Mathf.Max(height, radius * 2), radius * 2)); } }
-
-		public Vector3 velocity { get { return lastVelocity; } }
-		public CollisionFlags collisionFlags { get { return flags; } }
-		public bool isGrounded { get { return (flags & CollisionFlags.Below) != 0; } }
+		internal override Bounds LocalBounds { get { return new Bounds(Vector3.zero, new Vector3(radius * 2, Mathf.Max(height, radius * 2), radius * 2)); } }
 
 		public CollisionFlags Move(Vector3 motion)
 		{
 			Vector3 start = transform.position;
 			transform.position = start + motion;
-			lastVelocity = Time.deltaTime > 0 ? motion / Time.deltaTime : Vector3.zero;
-			flags = CollisionFlags.None;
+			CollisionFlags flags = CollisionFlags.None;
 			Bounds b = bounds;
 			float down = b.extents.y;
 			RaycastHit hit;

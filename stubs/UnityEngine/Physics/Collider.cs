@@ -3,9 +3,7 @@ namespace UnityEngine
 {
 	public class Collider : Component
 	{
-		public bool enabled = true;
 		public bool isTrigger;
-		public PhysicMaterial material, sharedMaterial;
 
 		public Rigidbody attachedRigidbody
 		{
@@ -25,10 +23,5 @@ namespace UnityEngine
 		internal virtual Bounds LocalBounds { get { return new Bounds(Vector3.zero, Vector3.one); } }
 
 		public Bounds bounds { get { return Physics.WorldBounds(transform, LocalBounds); } }
-
-		public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
-		{
-			return Physics.RaycastCollider(this, ray, distance, out hitInfo);
-		}
 	}
 }

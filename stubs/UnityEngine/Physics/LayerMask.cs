@@ -14,8 +14,6 @@ namespace UnityEngine
 			names[4] = "Water";
 		}
 
-		public int value { get { return mask; } set { mask = value; } }
-
 		public static implicit operator int(LayerMask m) { return m.mask; }
 		public static implicit operator LayerMask(int intVal) { return new LayerMask { mask = intVal }; }
 

@@ -1,5 +1,5 @@
-// Stand-in for the engine's Physics: no simulation. Raycast, RaycastAll, OverlapSphere and Collider.Raycast test
-// against each enabled collider's world bounds and honour layer masks.
+// Stand-in for the engine's Physics: no simulation. Raycast and OverlapSphere test against each collider's world
+// bounds and honour layer masks.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -30,7 +30,7 @@ namespace UnityEngine
 					foreach (Component c in go.components)
 					{
 						Collider col = c as Collider;
-						if (col != null && col.enabled && !col.destroyed)
+						if (col != null && !col.destroyed)
 							yield return col;
 					}
 		}
@@ -74,7 +74,7 @@ namespace UnityEngine
 			return best;
 		}
 
-		public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
+		static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
 		{
 			var hits = new List<RaycastHit>();
 			RaycastHit hit;
@@ -84,10 +84,6 @@ namespace UnityEngine
 			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
 			return hits.ToArray();
 		}
-
-		public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray, Mathf.Infinity, DefaultRaycastLayers); }
-		public static RaycastHit[] RaycastAll(Ray ray, float distance) { return RaycastAll(ray, distance, DefaultRaycastLayers); }
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance, int layerMask) { return RaycastAll(new Ray(origin, direction), distance, layerMask); }
 
 		internal static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask, Collider ignore)
 		{
@@ -104,15 +100,6 @@ namespace UnityEngine
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { return Raycast(ray, out hitInfo, distance, layerMask, null); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray, out hitInfo, distance, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity); }
-		public static bool Raycast(Ray ray, float distance, int layerMask) { RaycastHit h; return Raycast(ray, out h, distance, layerMask); }
-		public static bool Raycast(Ray ray, float distance) { RaycastHit h; return Raycast(ray, out h, distance); }
-		public static bool Raycast(Ray ray) { RaycastHit h; return Raycast(ray, out h); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask) { return Raycast(new Ray(origin, direction), out hitInfo, distance, layerMask); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance) { return Raycast(new Ray(origin, direction), out hitInfo, distance); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Raycast(new Ray(origin, direction), out hitInfo); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { return Raycast(new Ray(origin, direction), distance, layerMask); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { return Raycast(new Ray(origin, direction), distance); }
-		public static bool Raycast(Vector3 origin, Vector3 direction) { return Raycast(new Ray(origin, direction)); }
 
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
 		{

@@ -3,8 +3,6 @@ namespace UnityEngine
 {
 	public sealed class RaycastCollider : Collider
 	{
-		public Vector3 center;
-		public int direction = 1;
 		public float length = 1;
 	}
 }

@@ -4,11 +4,8 @@ namespace UnityEngine
 	public sealed class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity, centerOfMass;
-		public float mass = 1, drag;
+		public float mass = 1;
 		public bool isKinematic;
-
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 
@@ -25,13 +22,8 @@ namespace UnityEngine
 			}
 		}
 
-		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
-		public void AddRelativeForce(Vector3 force) { AddForce(transform.TransformDirection(force)); }
 		public void AddRelativeForce(Vector3 force, ForceMode mode) { AddForce(transform.TransformDirection(force), mode); }
 		public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force); }
-		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode) { AddForce(force, mode); }
-		public void AddTorque(Vector3 torque) { if (!isKinematic) angularVelocity += torque / mass * Time.fixedDeltaTime; }
 		public void WakeUp() { }
-		public void Sleep() { }
 	}
 }

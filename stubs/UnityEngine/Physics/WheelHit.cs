@@ -4,7 +4,6 @@ namespace UnityEngine
 	public struct WheelHit
 	{
 		public Collider collider;
-		public Vector3 point, normal;
-		public float force;
+		public Vector3 point;
 	}
 }

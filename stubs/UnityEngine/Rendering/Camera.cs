@@ -3,11 +3,7 @@ namespace UnityEngine
 {
 	public sealed class Camera : Behaviour
 	{
-		public float fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000;
-		public float depth;
-		public bool orthographic;
-		public float orthographicSize = 5;
-		public Color backgroundColor = Color.black;
+		const float FieldOfView = 60, NearClipPlane = 0.3f, FarClipPlane = 1000;
 
 		public static Camera main
 		{
@@ -35,12 +31,7 @@ namespace UnityEngine
 
 		public Matrix4x4 projectionMatrix
 		{
-			get
-			{
-				if (orthographic)
-					return Matrix4x4.Ortho(-orthographicSize * aspect, orthographicSize * aspect, -orthographicSize, orthographicSize, nearClipPlane, farClipPlane);
-				return Matrix4x4.Perspective(fieldOfView, aspect, nearClipPlane, farClipPlane);
-			}
+			get { return Matrix4x4.Perspective(FieldOfView, aspect, NearClipPlane, FarClipPlane); }
 		}
 
 		public Vector3 WorldToScreenPoint(Vector3 position)
@@ -54,12 +45,7 @@ namespace UnityEngine
 		{
 			float nx = position.x / Screen.width * 2 - 1;
 			float ny = position.y / Screen.height * 2 - 1;
-			if (orthographic)
-			{
-				Vector3 origin = transform.TransformPoint(new Vector3(nx * orthographicSize * aspect, ny * orthographicSize, 0));
-				return new Ray(origin, transform.forward);
-			}
-			float t = Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2);
+			float t = Mathf.Tan(FieldOfView * Mathf.Deg2Rad / 2);
 			Vector3 dir = transform.TransformDirection(new Vector3(nx * t * aspect, ny * t, 1));
 			return new Ray(transform.position, dir);
 		}

@@ -8,9 +8,8 @@ namespace UnityEngine
 	{
 		Vector3[] verts = new Vector3[0];
 		Vector3[] norms = new Vector3[0];
-		Vector2[] uvs = new Vector2[0], uvs2 = new Vector2[0];
+		Vector2[] uvs = new Vector2[0];
 		Vector4[] tans = new Vector4[0];
-		Color[] cols = new Color[0];
 		List<int[]> subMeshes = new List<int[]> { new int[0] };
 		Bounds box;
 
@@ -22,9 +21,7 @@ namespace UnityEngine
 
 		public Vector3[] normals { get { return (Vector3[])norms.Clone(); } set { norms = value == null ? new Vector3[0] : (Vector3[])value.Clone(); } }
 		public Vector2[] uv { get { return (Vector2[])uvs.Clone(); } set { uvs = value == null ? new Vector2[0] : (Vector2[])value.Clone(); } }
-		public Vector2[] uv2 { get { return (Vector2[])uvs2.Clone(); } set { uvs2 = value == null ? new Vector2[0] : (Vector2[])value.Clone(); } }
 		public Vector4[] tangents { get { return (Vector4[])tans.Clone(); } set { tans = value == null ? new Vector4[0] : (Vector4[])value.Clone(); } }
-		public Color[] colors { get { return (Color[])cols.Clone(); } set { cols = value == null ? new Color[0] : (Color[])value.Clone(); } }
 		public int vertexCount { get { return verts.Length; } }
 
 		public int[] triangles
@@ -91,18 +88,6 @@ namespace UnityEngine
 			for (int i = 0; i < n.Length; i++)
 				n[i] = n[i].normalized;
 			norms = n;
-		}
-
-		public void Clear()
-		{
-			verts = new Vector3[0];
-			norms = new Vector3[0];
-			uvs = new Vector2[0];
-			uvs2 = new Vector2[0];
-			tans = new Vector4[0];
-			cols = new Color[0];
-			subMeshes = new List<int[]> { new int[0] };
-			box = new Bounds();
 		}
 	}
 }

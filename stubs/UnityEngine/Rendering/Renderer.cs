@@ -7,12 +7,6 @@ namespace UnityEngine
 		Material[] mats = new Material[0];
 		[System.NonSerialized] bool owned;
 
-		public Material sharedMaterial
-		{
-			get { return mats.Length > 0 ? mats[0] : null; }
-			set { mats = new[] { value }; owned = false; }
-		}
-
 		// The object's own copies, made on first use as the engine does.
 		public Material[] materials
 		{
@@ -40,16 +34,6 @@ namespace UnityEngine
 				return own[0];
 			}
 			set { mats = new[] { value }; owned = true; }
-		}
-
-		public Bounds bounds
-		{
-			get
-			{
-				MeshFilter mf = GetComponent<MeshFilter>();
-				Bounds local = mf != null && mf.sharedMesh != null ? mf.sharedMesh.bounds : new Bounds(Vector3.zero, Vector3.zero);
-				return Physics.WorldBounds(transform, local);
-			}
 		}
 	}
 }

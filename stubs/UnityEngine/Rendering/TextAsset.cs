@@ -1,10 +1,8 @@
-// Stand-in for the engine's TextAsset: a file's bytes and text.
+// Stand-in for the engine's TextAsset: a file's bytes.
 namespace UnityEngine
 {
 	public class TextAsset : Object
 	{
 		public byte[] bytes = new byte[0];
-
-		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
 	}
 }

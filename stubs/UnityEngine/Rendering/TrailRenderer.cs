@@ -1,8 +1,7 @@
-// Stand-in for the engine's TrailRenderer: holds its values; nothing is drawn.
+// Stand-in for the engine's TrailRenderer: nothing is drawn.
 namespace UnityEngine
 {
 	public sealed class TrailRenderer : Renderer
 	{
-		public float time, startWidth, endWidth;
 	}
 }

@@ -1,6 +1,0 @@
-// Stand-in for the engine's RigidbodyConstraints: only held.
-namespace UnityEngine
-{
-	[System.Flags]
-	public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezePosition = 14, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeRotation = 112, FreezeAll = 126 }
-}
