@@ -9,8 +9,6 @@ namespace UnityEngine
 	{
 		public delegate void WindowFunction(int id);
 
-		static GUISkin defaultSkin;
-		static GUISkin currentSkin;
 		public static Matrix4x4 matrix = Matrix4x4.identity;
 		public static Color color = Color.white, contentColor = Color.white, backgroundColor = Color.white;
 		public static int depth;
@@ -29,10 +27,10 @@ namespace UnityEngine
 		static string pendingText;
 		static bool pendingMatched;
 
+		// Controls are drawn as text, so a skin is taken and not kept.
 		public static GUISkin skin
 		{
-			get { return currentSkin ?? (currentSkin = defaultSkin ?? (defaultSkin = new GUISkin())); }
-			set { currentSkin = value; }
+			set { }
 		}
 
 		public static string tooltip
@@ -63,7 +61,6 @@ namespace UnityEngine
 		{
 			matrix = Matrix4x4.identity;
 			color = contentColor = backgroundColor = Color.white;
-			currentSkin = null;
 			depth = 0;
 			enabled = true;
 			changed = false;
@@ -137,17 +134,10 @@ namespace UnityEngine
 		}
 
 		public static void Label(Rect position, string text) { Show("Label", position, new GUIContent(text)); }
-		public static void Label(Rect position, GUIContent content) { Show("Label", position, content); }
-		public static void Label(Rect position, Texture image) { Show("Label", position, new GUIContent(image)); }
 		public static void Label(Rect position, string text, GUIStyle style) { Label(position, text); }
-		public static void Label(Rect position, GUIContent content, GUIStyle style) { Label(position, content); }
-		public static void Label(Rect position, Texture image, GUIStyle style) { Label(position, image); }
 
 		public static void Box(Rect position, string text) { Show("Box", position, new GUIContent(text)); }
 		public static void Box(Rect position, GUIContent content) { Show("Box", position, content); }
-		public static void Box(Rect position, Texture image) { Show("Box", position, new GUIContent(image)); }
-		public static void Box(Rect position, string text, GUIStyle style) { Box(position, text); }
-		public static void Box(Rect position, GUIContent content, GUIStyle style) { Box(position, content); }
 
 		public static bool Button(Rect position, GUIContent content)
 		{
@@ -156,10 +146,6 @@ namespace UnityEngine
 		}
 
 		public static bool Button(Rect position, string text) { return Button(position, new GUIContent(text)); }
-		public static bool Button(Rect position, Texture image) { return Button(position, new GUIContent(image)); }
-		public static bool Button(Rect position, string text, GUIStyle style) { return Button(position, new GUIContent(text)); }
-		public static bool Button(Rect position, GUIContent content, GUIStyle style) { return Button(position, content); }
-		public static bool Button(Rect position, Texture image, GUIStyle style) { return Button(position, new GUIContent(image)); }
 
 		public static bool Toggle(Rect position, bool value, GUIContent content)
 		{
@@ -168,9 +154,6 @@ namespace UnityEngine
 			c.value = value ? "on" : "off";
 			return clicked ? !value : value;
 		}
-
-		public static bool Toggle(Rect position, bool value, string text) { return Toggle(position, value, new GUIContent(text)); }
-		public static bool Toggle(Rect position, bool value, string text, GUIStyle style) { return Toggle(position, value, new GUIContent(text)); }
 
 		static string Field(string kind, Rect position, string text)
 		{
@@ -181,11 +164,7 @@ namespace UnityEngine
 		}
 
 		public static string TextField(Rect position, string text) { return Field("TextField", position, text); }
-		public static string TextField(Rect position, string text, int maxLength) { return Field("TextField", position, text); }
-		public static string TextField(Rect position, string text, GUIStyle style) { return Field("TextField", position, text); }
-		public static string TextField(Rect position, string text, int maxLength, GUIStyle style) { return Field("TextField", position, text); }
 		public static string TextArea(Rect position, string text) { return Field("TextArea", position, text); }
-		public static string TextArea(Rect position, string text, GUIStyle style) { return Field("TextArea", position, text); }
 
 		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue)
 		{
@@ -198,14 +177,7 @@ namespace UnityEngine
 			return value;
 		}
 
-		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue, GUIStyle slider, GUIStyle thumb)
-		{
-			return HorizontalSlider(position, value, leftValue, rightValue);
-		}
-
 		public static void DrawTexture(Rect position, Texture image) { Show("Texture", position, new GUIContent(image)); }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { DrawTexture(position, image); }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend) { DrawTexture(position, image); }
 
 		public static Rect Window(int id, Rect clientRect, WindowFunction func, GUIContent content)
 		{
@@ -226,22 +198,13 @@ namespace UnityEngine
 		}
 
 		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text) { return Window(id, clientRect, func, new GUIContent(text)); }
-		public static Rect Window(int id, Rect clientRect, WindowFunction func, Texture image) { return Window(id, clientRect, func, new GUIContent(image)); }
-		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style) { return Window(id, clientRect, func, new GUIContent(text)); }
-		public static Rect Window(int id, Rect clientRect, WindowFunction func, GUIContent content, GUIStyle style) { return Window(id, clientRect, func, content); }
 
 		public static void DragWindow() { }
-		public static void DragWindow(Rect position) { }
 
 		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)
 		{
 			origins.Push(Origin + new Vector2(position.x - scrollPosition.x, position.y - scrollPosition.y));
 			return scrollPosition;
-		}
-
-		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect, bool alwaysShowHorizontal, bool alwaysShowVertical)
-		{
-			return BeginScrollView(position, scrollPosition, viewRect);
 		}
 
 		public static void EndScrollView() { origins.Pop(); }

@@ -17,7 +17,5 @@ namespace UnityEngine
 			get { return GUI.ToLocal(screenMouse); }
 			set { screenMouse = value; }
 		}
-
-		public void Use() { type = EventType.Used; }
 	}
 }

@@ -18,9 +18,6 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
-		public static bool GetKey(string name) { return GetKey(KeyByName(name)); }
-		public static bool GetKeyDown(string name) { return GetKeyDown(KeyByName(name)); }
-		public static bool GetKeyUp(string name) { return GetKeyUp(KeyByName(name)); }
 		public static bool GetButton(string name) { return buttons.Contains(name); }
 		public static bool GetButtonDown(string name) { return buttonsDown.Contains(name); }
 		public static bool GetButtonUp(string name) { return buttonsUp.Contains(name); }
@@ -32,22 +29,6 @@ namespace UnityEngine
 		{
 			float v;
 			return axes.TryGetValue(name, out v) ? v : 0;
-		}
-
-		static KeyCode KeyByName(string name)
-		{
-			switch (name)
-			{
-				case "space": return KeyCode.Space;
-				case "return": case "enter": return KeyCode.Return;
-				case "escape": return KeyCode.Escape;
-				case "up": return KeyCode.UpArrow;
-				case "down": return KeyCode.DownArrow;
-				case "left": return KeyCode.LeftArrow;
-				case "right": return KeyCode.RightArrow;
-				case "left shift": return KeyCode.LeftShift;
-			}
-			return (KeyCode)System.Enum.Parse(typeof(KeyCode), name, true);
 		}
 
 		internal static void SetKey(KeyCode key, bool pressed)

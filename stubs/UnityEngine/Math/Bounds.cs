@@ -44,7 +44,7 @@ namespace UnityEngine
 			set { SetMinMax(min, value); }
 		}
 
-		public void SetMinMax(Vector3 min, Vector3 max)
+		void SetMinMax(Vector3 min, Vector3 max)
 		{
 			m_Extents = (max - min) * 0.5f;
 			m_Center = min + m_Extents;
@@ -59,18 +59,6 @@ namespace UnityEngine
 		public void Encapsulate(Vector3 point)
 		{
 			SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
-		}
-
-		public void Encapsulate(Bounds bounds)
-		{
-			Encapsulate(bounds.center - bounds.extents);
-			Encapsulate(bounds.center + bounds.extents);
-		}
-
-		public bool IntersectRay(Ray ray)
-		{
-			float distance;
-			return IntersectRay(ray, out distance);
 		}
 
 		// Slab method: the distance along the ray to where it enters the box, 0 when it starts inside.
@@ -110,16 +98,8 @@ namespace UnityEngine
 
 		public float SqrDistance(Vector3 point)
 		{
-			return (ClosestPoint(point) - point).sqrMagnitude;
+			return (Vector3.Min(Vector3.Max(point, min), max) - point).sqrMagnitude;
 		}
-
-		public Vector3 ClosestPoint(Vector3 point)
-		{
-			return Vector3.Min(Vector3.Max(point, min), max);
-		}
-
-		public static bool operator ==(Bounds lhs, Bounds rhs) { return lhs.center == rhs.center && lhs.extents == rhs.extents; }
-		public static bool operator !=(Bounds lhs, Bounds rhs) { return !(lhs == rhs); }
 
 		public override bool Equals(object other)
 		{

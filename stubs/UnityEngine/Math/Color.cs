@@ -1,5 +1,4 @@
 // Stand-in for the engine's Color: four floats r, g, b, a, laid out byte for byte as the engine's.
-using System;
 using System.Globalization;
 using System.Runtime.InteropServices;
 
@@ -35,49 +34,11 @@ namespace UnityEngine
 		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
 		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
 
-		public float this[int index]
-		{
-			get
-			{
-				switch (index)
-				{
-					case 0: return r;
-					case 1: return g;
-					case 2: return b;
-					case 3: return a;
-					default: throw new IndexOutOfRangeException("Invalid Color index!");
-				}
-			}
-			set
-			{
-				switch (index)
-				{
-					case 0: r = value; break;
-					case 1: g = value; break;
-					case 2: b = value; break;
-					case 3: a = value; break;
-					default: throw new IndexOutOfRangeException("Invalid Color index!");
-				}
-			}
-		}
-
-		public static Color Lerp(Color a, Color b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-		}
-
-		public static Color operator +(Color a, Color b) { return new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a); }
-		public static Color operator -(Color a, Color b) { return new Color(a.r - b.r, a.g - b.g, a.b - b.b, a.a - b.a); }
-		public static Color operator *(Color a, Color b) { return new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a); }
-		public static Color operator *(Color a, float b) { return new Color(a.r * b, a.g * b, a.b * b, a.a * b); }
-		public static Color operator *(float b, Color a) { return new Color(a.r * b, a.g * b, a.b * b, a.a * b); }
 		public static Color operator /(Color a, float b) { return new Color(a.r / b, a.g / b, a.b / b, a.a / b); }
 		public static bool operator ==(Color lhs, Color rhs) { return (Vector4)lhs == (Vector4)rhs; }
 		public static bool operator !=(Color lhs, Color rhs) { return !(lhs == rhs); }
 
 		public static implicit operator Vector4(Color c) { return new Vector4(c.r, c.g, c.b, c.a); }
-		public static implicit operator Color(Vector4 v) { return new Color(v.x, v.y, v.z, v.w); }
 
 		public override bool Equals(object other)
 		{

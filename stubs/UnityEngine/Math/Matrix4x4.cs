@@ -81,8 +81,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static Matrix4x4 zero { get { return new Matrix4x4(); } }
-
 		public static Matrix4x4 identity
 		{
 			get
@@ -192,7 +190,7 @@ namespace UnityEngine
 			}
 		}
 
-		public Vector4 GetColumn(int i)
+		Vector4 GetColumn(int i)
 		{
 			return new Vector4(this[0, i], this[1, i], this[2, i], this[3, i]);
 		}
@@ -237,24 +235,6 @@ namespace UnityEngine
 					m[r, c] = lhs[r, 0] * rhs[0, c] + lhs[r, 1] * rhs[1, c] + lhs[r, 2] * rhs[2, c] + lhs[r, 3] * rhs[3, c];
 			return m;
 		}
-
-		public static Vector4 operator *(Matrix4x4 lhs, Vector4 v)
-		{
-			Vector4 r;
-			r.x = lhs.m00 * v.x + lhs.m01 * v.y + lhs.m02 * v.z + lhs.m03 * v.w;
-			r.y = lhs.m10 * v.x + lhs.m11 * v.y + lhs.m12 * v.z + lhs.m13 * v.w;
-			r.z = lhs.m20 * v.x + lhs.m21 * v.y + lhs.m22 * v.z + lhs.m23 * v.w;
-			r.w = lhs.m30 * v.x + lhs.m31 * v.y + lhs.m32 * v.z + lhs.m33 * v.w;
-			return r;
-		}
-
-		public static bool operator ==(Matrix4x4 lhs, Matrix4x4 rhs)
-		{
-			return lhs.GetColumn(0) == rhs.GetColumn(0) && lhs.GetColumn(1) == rhs.GetColumn(1)
-				&& lhs.GetColumn(2) == rhs.GetColumn(2) && lhs.GetColumn(3) == rhs.GetColumn(3);
-		}
-
-		public static bool operator !=(Matrix4x4 lhs, Matrix4x4 rhs) { return !(lhs == rhs); }
 
 		public override bool Equals(object other)
 		{

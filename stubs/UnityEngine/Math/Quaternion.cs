@@ -8,8 +8,6 @@ namespace UnityEngine
 	[StructLayout(LayoutKind.Sequential)]
 	public struct Quaternion
 	{
-		public const float kEpsilon = 1e-6f;
-
 		public float x;
 		public float y;
 		public float z;
@@ -173,11 +171,6 @@ namespace UnityEngine
 			this = LookRotation(view);
 		}
 
-		public void SetLookRotation(Vector3 view, Vector3 up)
-		{
-			this = LookRotation(view, up);
-		}
-
 		public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
 		{
 			Vector3 a = fromDirection.normalized;
@@ -252,16 +245,6 @@ namespace UnityEngine
 			return Normalized(new Quaternion(
 				(float)(wa * a.x + wb * b.x), (float)(wa * a.y + wb * b.y),
 				(float)(wa * a.z + wb * b.z), (float)(wa * a.w + wb * b.w)));
-		}
-
-		public static Quaternion Lerp(Quaternion from, Quaternion to, float t)
-		{
-			t = Mathf.Clamp01(t);
-			if (Dot(from, to) < 0f)
-				to = new Quaternion(-to.x, -to.y, -to.z, -to.w);
-			return Normalized(new Quaternion(
-				from.x + (to.x - from.x) * t, from.y + (to.y - from.y) * t,
-				from.z + (to.z - from.z) * t, from.w + (to.w - from.w) * t));
 		}
 
 		public static Quaternion operator *(Quaternion lhs, Quaternion rhs)

@@ -18,14 +18,6 @@ namespace UnityEngine
 			m_Height = height;
 		}
 
-		public Rect(Rect source)
-		{
-			m_XMin = source.m_XMin;
-			m_YMin = source.m_YMin;
-			m_Width = source.m_Width;
-			m_Height = source.m_Height;
-		}
-
 		public static Rect MinMaxRect(float left, float top, float right, float bottom)
 		{
 			return new Rect(left, top, right - left, bottom - top);
@@ -35,28 +27,6 @@ namespace UnityEngine
 		public float y { get { return m_YMin; } set { m_YMin = value; } }
 		public float width { get { return m_Width; } set { m_Width = value; } }
 		public float height { get { return m_Height; } set { m_Height = value; } }
-
-		public Vector2 position
-		{
-			get { return new Vector2(m_XMin, m_YMin); }
-			set { m_XMin = value.x; m_YMin = value.y; }
-		}
-
-		public Vector2 size
-		{
-			get { return new Vector2(m_Width, m_Height); }
-			set { m_Width = value.x; m_Height = value.y; }
-		}
-
-		public Vector2 center
-		{
-			get { return new Vector2(m_XMin + m_Width / 2f, m_YMin + m_Height / 2f); }
-			set
-			{
-				m_XMin = value.x - m_Width / 2f;
-				m_YMin = value.y - m_Height / 2f;
-			}
-		}
 
 		public float xMin
 		{
@@ -96,18 +66,6 @@ namespace UnityEngine
 		{
 			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
 		}
-
-		public bool Contains(Vector3 point)
-		{
-			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
-
-		public static bool operator ==(Rect lhs, Rect rhs)
-		{
-			return lhs.x == rhs.x && lhs.y == rhs.y && lhs.width == rhs.width && lhs.height == rhs.height;
-		}
-
-		public static bool operator !=(Rect lhs, Rect rhs) { return !(lhs == rhs); }
 
 		public override bool Equals(object other)
 		{

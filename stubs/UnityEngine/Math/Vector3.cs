@@ -8,7 +8,7 @@ namespace UnityEngine
 	[StructLayout(LayoutKind.Sequential)]
 	public struct Vector3
 	{
-		public const float kEpsilon = 1e-5f;
+		const float kEpsilon = 1e-5f;
 
 		public float x;
 		public float y;
@@ -19,13 +19,6 @@ namespace UnityEngine
 			this.x = x;
 			this.y = y;
 			this.z = z;
-		}
-
-		public Vector3(float x, float y)
-		{
-			this.x = x;
-			this.y = y;
-			this.z = 0f;
 		}
 
 		public float this[int index]
@@ -104,40 +97,9 @@ namespace UnityEngine
 			return new Vector3(from.x + (to.x - from.x) * t, from.y + (to.y - from.y) * t, from.z + (to.z - from.z) * t);
 		}
 
-		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
-		{
-			Vector3 d = target - current;
-			float mag = d.magnitude;
-			if (mag <= maxDistanceDelta || mag == 0f)
-				return target;
-			return current + d / mag * maxDistanceDelta;
-		}
-
-		public void Scale(Vector3 scale)
-		{
-			x *= scale.x;
-			y *= scale.y;
-			z *= scale.z;
-		}
-
 		public static Vector3 Scale(Vector3 a, Vector3 b)
 		{
 			return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-		}
-
-		public static Vector3 Project(Vector3 vector, Vector3 onNormal)
-		{
-			float num = Dot(onNormal, onNormal);
-			if (num < float.Epsilon)
-				return zero;
-			return onNormal * Dot(vector, onNormal) / num;
-		}
-
-		public static Vector3 ClampMagnitude(Vector3 vector, float maxLength)
-		{
-			if (vector.sqrMagnitude > maxLength * maxLength)
-				return vector.normalized * maxLength;
-			return vector;
 		}
 
 		public static Vector3 Min(Vector3 lhs, Vector3 rhs)
@@ -175,11 +137,6 @@ namespace UnityEngine
 		public override string ToString()
 		{
 			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
-		}
-
-		public string ToString(string format)
-		{
-			return string.Format(CultureInfo.InvariantCulture, "({0}, {1}, {2})", x.ToString(format, CultureInfo.InvariantCulture), y.ToString(format, CultureInfo.InvariantCulture), z.ToString(format, CultureInfo.InvariantCulture));
 		}
 	}
 }
