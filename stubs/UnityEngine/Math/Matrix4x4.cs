@@ -130,19 +130,7 @@ namespace UnityEngine
 			return m;
 		}
 
-		// Ortho and Perspective follow the OpenGL conventions (clip z from -1 to 1, camera looking down -z).
-		public static Matrix4x4 Ortho(float left, float right, float bottom, float top, float zNear, float zFar)
-		{
-			Matrix4x4 m = identity;
-			m.m00 = 2f / (right - left);
-			m.m11 = 2f / (top - bottom);
-			m.m22 = -2f / (zFar - zNear);
-			m.m03 = -(right + left) / (right - left);
-			m.m13 = -(top + bottom) / (top - bottom);
-			m.m23 = -(zFar + zNear) / (zFar - zNear);
-			return m;
-		}
-
+		// Perspective follows the OpenGL conventions (clip z from -1 to 1, camera looking down -z).
 		public static Matrix4x4 Perspective(float fov, float aspect, float zNear, float zFar)
 		{
 			float f = (float)(1.0 / Math.Tan(fov * Math.PI / 360.0));

@@ -22,7 +22,6 @@ namespace UnityEngine
 		public Vector3[] normals { get { return (Vector3[])norms.Clone(); } set { norms = value == null ? new Vector3[0] : (Vector3[])value.Clone(); } }
 		public Vector2[] uv { get { return (Vector2[])uvs.Clone(); } set { uvs = value == null ? new Vector2[0] : (Vector2[])value.Clone(); } }
 		public Vector4[] tangents { get { return (Vector4[])tans.Clone(); } set { tans = value == null ? new Vector4[0] : (Vector4[])value.Clone(); } }
-		public int vertexCount { get { return verts.Length; } }
 
 		public int[] triangles
 		{
