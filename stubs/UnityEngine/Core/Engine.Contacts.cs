@@ -21,8 +21,8 @@ namespace UnityEngine
 
 		static void SendCollision(GameObject to, Collider self, Collider other, Vector3 velocity, Vector3 point)
 		{
-			var c = new Collision { collider = other, relativeVelocity = velocity };
-			c.contacts = new[] { new ContactPoint { point = point, normal = velocity.normalized, thisCollider = self, otherCollider = other } };
+			var c = new Collision { relativeVelocity = velocity };
+			c.contacts = new[] { new ContactPoint { point = point, thisCollider = self, otherCollider = other } };
 			Messages.Send(to, "OnCollisionEnter", c);
 			Rigidbody body = self != null ? self.attachedRigidbody : null;
 			if (body != null && body.gameObject != to)

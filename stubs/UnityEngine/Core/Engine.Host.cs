@@ -32,7 +32,7 @@ namespace UnityEngine
 			if (mouseButton >= 0 && mouseButton <= 6)
 				events.Enqueue(new Event { type = pressed ? EventType.MouseDown : EventType.MouseUp, button = mouseButton });
 			else if (pressed)
-				events.Enqueue(new Event { type = EventType.KeyDown, keyCode = key, character = Character(key) });
+				events.Enqueue(new Event { type = EventType.KeyDown, character = Character(key) });
 		}
 
 		static char Character(KeyCode key)
@@ -59,10 +59,9 @@ namespace UnityEngine
 		/// <summary>Moves the mouse to a point in GUI pixels (y counted down from the top, as the screen prints rects).</summary>
 		public static void MouseTo(float x, float y)
 		{
-			Vector2 before = GuiMouse;
 			Input.SetMouse(new Vector3(x, Screen.height - y, 0));
 			if (Input.GetMouseButton(0) || Input.GetMouseButton(1) || Input.GetMouseButton(2))
-				events.Enqueue(new Event { type = EventType.MouseDrag, delta = GuiMouse - before });
+				events.Enqueue(new Event { type = EventType.MouseDrag });
 		}
 
 		/// <summary>The controls of the last OnGUI pass, numbered from 1 as the screen prints them.</summary>

@@ -13,9 +13,7 @@ namespace UnityEngine
 		public static Color color = Color.white, contentColor = Color.white, backgroundColor = Color.white;
 		public static int depth;
 		public static bool enabled = true;
-		public static bool changed;
 		static string hoverTooltip = "";
-		static string nextControlName, focused = "";
 		static readonly Stack<Vector2> origins = new Stack<Vector2>();
 		static string window = "";
 
@@ -46,7 +44,6 @@ namespace UnityEngine
 			drawing.Clear();
 			shown.Clear();
 			pending = null;
-			focused = "";
 		}
 
 		internal static void BeginPass()
@@ -63,7 +60,6 @@ namespace UnityEngine
 			color = contentColor = backgroundColor = Color.white;
 			depth = 0;
 			enabled = true;
-			changed = false;
 			hoverTooltip = "";
 			origins.Clear();
 			window = "";
@@ -107,8 +103,7 @@ namespace UnityEngine
 			string text = content == null ? "" : content.text ?? "";
 			if (text.Length == 0 && content != null && content.image != null)
 				text = "[" + content.image.name + "]";
-			control = new GUIControl { kind = kind, text = text, tooltip = content == null ? "" : content.tooltip ?? "", window = window, rect = ToScreen(rect), name = nextControlName, color = contentColor };
-			nextControlName = null;
+			control = new GUIControl { kind = kind, text = text, tooltip = content == null ? "" : content.tooltip ?? "", window = window, rect = ToScreen(rect), color = contentColor };
 			string key = control.Key;
 			int n;
 			seen.TryGetValue(key, out n);
@@ -121,9 +116,6 @@ namespace UnityEngine
 			if (pending == null || pendingMatched || pending.Key != key || pending.occurrence != n)
 				return false;
 			pendingMatched = true;
-			changed = true;
-			if (control.name != null)
-				focused = control.name;
 			return true;
 		}
 
@@ -209,8 +201,9 @@ namespace UnityEngine
 
 		public static void EndScrollView() { origins.Pop(); }
 
-		public static void SetNextControlName(string name) { nextControlName = name; }
+		// Controls are found by their text, so a control's name and the keyboard focus are taken and not kept.
+		public static void SetNextControlName(string name) { }
 
-		public static void FocusControl(string name) { focused = name ?? ""; }
+		public static void FocusControl(string name) { }
 	}
 }

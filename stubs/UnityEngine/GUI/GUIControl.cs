@@ -3,7 +3,7 @@ namespace UnityEngine
 {
 	public class GUIControl
 	{
-		public string kind, text, tooltip, window, value, name;
+		public string kind, text, tooltip, window, value;
 		public Rect rect;
 		// The colour its content is drawn in (GUI.contentColor), shown when it is not white.
 		public Color color = Color.white;

@@ -5,9 +5,7 @@ namespace UnityEngine
 	{
 		public EventType type = EventType.Repaint;
 		public int button;
-		public KeyCode keyCode;
 		public char character;
-		public Vector2 delta;
 		internal Vector2 screenMouse;
 
 		public static Event current { get; internal set; }

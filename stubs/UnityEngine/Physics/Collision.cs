@@ -4,7 +4,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		public Vector3 relativeVelocity;
-		public Collider collider;
 		public ContactPoint[] contacts = new ContactPoint[0];
 	}
 }

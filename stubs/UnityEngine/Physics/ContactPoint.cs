@@ -3,7 +3,7 @@ namespace UnityEngine
 {
 	public struct ContactPoint
 	{
-		public Vector3 point, normal;
+		public Vector3 point;
 		public Collider thisCollider, otherCollider;
 	}
 }
