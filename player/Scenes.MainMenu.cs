@@ -14,6 +14,7 @@ public static partial class Scenes
 			R(700, 60, 200, 30), R(910, 60, 100, 30), R(392, 298, 240, 40),
 		};
 		RenameDlg rename = cam.AddComponent<RenameDlg>();
+		rename.windowRect = R(362, 314, 300, 140);
 		rename.rects = new[] { R(20, 40, 260, 30), R(20, 90, 120, 30), R(160, 90, 120, 30) };
 		rename.enabled = false;
 		AreaDlg area = cam.AddComponent<AreaDlg>();

@@ -26,10 +26,15 @@ public static partial class Scenes
 		orbit.speed = 5;
 		orbit.rotation = new Vector2(45, -45);
 		FileBrowser(cam);
-		cam.AddComponent<MessageDlg>().enabled = false;
-		cam.AddComponent<QuestionDlg>().enabled = false;
+		MessageDlg messageDlg = cam.AddComponent<MessageDlg>();
+		messageDlg.menuRect = R(262, 234, 500, 300);
+		messageDlg.enabled = false;
+		QuestionDlg question = cam.AddComponent<QuestionDlg>();
+		question.windowRect = R(262, 274, 500, 220);
+		question.enabled = false;
 		RenameDlg rename = cam.AddComponent<RenameDlg>();
 		rename.enabled = false;
+		rename.windowRect = R(362, 314, 300, 140);
 		rename.rects = new[] { R(20, 40, 260, 30), R(20, 90, 120, 30), R(160, 90, 120, 30) };
 		KeyCodeUI keys = cam.AddComponent<KeyCodeUI>();
 		keys.enabled = false;

@@ -12,7 +12,9 @@ public static partial class Scenes
 		GameObject plane = LevelPlane(false, true);
 		OrbitPlane(cam, plane);
 		FileBrowser(cam);
-		cam.AddComponent<QuestionDlg>().enabled = false;
+		QuestionDlg question = cam.AddComponent<QuestionDlg>();
+		question.windowRect = R(262, 274, 500, 220);
+		question.enabled = false;
 		IconsObject();
 	}
 }

@@ -238,6 +238,7 @@ public class LevelEditorTests
 	{
 		Play.Start("NetLevelEditor");
 		Play.Do("button Menu");
+		Play.AssertHolds("Menu");
 		Play.Click("Cancel");
 		Assert.Equal("NetLevelEditor", Play.Scene);
 		Play.Do("button Menu");

@@ -59,6 +59,7 @@ public class MainMenuTests
 	{
 		Play.Start("mainmenu");
 		Play.Click("Change Name");
+		Play.AssertHolds("Change Name");
 		Play.Do("type Player Ann");
 		Play.Click("OK");
 		Assert.Equal("Ann", Saved<string>("/name"));

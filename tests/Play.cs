@@ -1,6 +1,7 @@
 // Test helper: starts the game in a fresh working folder as the player does, and drives it with the player's commands.
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -45,4 +46,13 @@ static class Play
 	}
 
 	public static string Scene { get { return Application.loadedLevelName; } }
+
+	// The dialog's window or box has a size and holds the controls drawn in it and those named.
+	public static void AssertHolds(string frame, params string[] texts)
+	{
+		Rect f = Engine.Controls.First(c => c.text == frame && (c.kind == "Window" || c.kind == "Box")).rect;
+		Assert.True(f.width > 0 && f.height > 0, frame + " has no size");
+		foreach (GUIControl c in Engine.Controls.Where(c => c.window == frame || texts.Contains(c.text)))
+			Assert.True(c.rect.xMin >= f.xMin && c.rect.yMin >= f.yMin && c.rect.xMax <= f.xMax && c.rect.yMax <= f.yMax, c.Describe() + " outside " + frame);
+	}
 }

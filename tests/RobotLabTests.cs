@@ -227,6 +227,7 @@ public class RobotLabTests
 		Assert.Equal(-5, Points);
 		Play.Click("Save");
 		Assert.Contains(Engine.Controls, c => c.text == "not enough points,you should delete some weapons and try again");
+		Play.AssertHolds("Not enough points", "not enough points,you should delete some weapons and try again", "Close");
 		Assert.Null(Play.Control("File Browser"));
 		Play.Click("Close");
 		Pick("Body/Shoulder/Sword");

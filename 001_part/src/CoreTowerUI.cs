@@ -6,6 +6,11 @@ public class CoreTowerUI : BuildingUI {
 
 	public Rect[] rects2 = new Rect[4] ;
 	
+	void OnEnable()
+	{
+		tower = GetComponent<CoreTower>();
+	}
+	
 	protected override void OtherUI()
 	{
 		if(GUI.Button(rects2[0], "+"))

@@ -8,6 +8,7 @@ public class LevelEditorUI : MonoBehaviour {
 
 	void Awake ()
 	{
+		plane = GameObject.Find("/Plane").GetComponent<GroundPlane>();
 		CrossScene.Instance().state = CrossScene.State.LevelEditor;
 	}
 	

@@ -23,6 +23,20 @@ public class LevelMainUI : MonoBehaviour
 
     Vector2 scrollPosition;
 
+    void Awake()
+    {
+        groundPlane = GetComponent<GroundPlane>();
+        buttonCaps = new List<GameObject>();
+        tips = new List<string>();
+        texs = new List<Texture2D>();
+        foreach (GameObject go in prefabs)
+        {
+            buttonCaps.Add(go);
+            tips.Add(Lang.S(go.GetComponent<Block>().descEnum));
+            texs.Add(go.GetComponent<Block>().logo);
+        }
+    }
+
     void Update()
     {
         if (Input.GetMouseButtonDown(1))

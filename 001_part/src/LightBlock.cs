@@ -7,9 +7,9 @@ public class LightBlock : StoneBlock {
         set {
             pointlight.color = value;
             // Scale the material colour so its largest channel is 1, e.g. (0.2, 0.4, 0.8) becomes
-            // (0.25, 0.5, 1). An all-black colour gives max 0 and divides by zero.
+            // (0.25, 0.5, 1). An all-black colour stays black.
             float max = Mathf.Max(Mathf.Max(value.r, value.g), value.b);
-            renderer.material.color = value / max;
+            renderer.material.color = max > 0 ? value / max : value;
         }
     }
     protected override void Start() {

@@ -6,6 +6,11 @@ public class LightBlockUI : BlockUI {
 	
 	public Rect[] rects2 = new Rect[8] ;
 	
+	void OnEnable ()
+	{
+		lightBlock = GetComponent<LightBlock>();
+	}
+	
 	/// <summary>
 	/// This replaces the base window, so the Turn button and OtherUI are not shown.
 	/// </summary>

@@ -33,7 +33,7 @@ public class MainMenu : MonoBehaviour
             Application.LoadLevel("ManEditor");
         }
 
-        if( GUI.Button(rects[2], new GUIContent(Lang.S(Lang.V.level_editor), Lang.S(Lang.V.Language_Desc))) )
+        if( GUI.Button(rects[2], new GUIContent(Lang.S(Lang.V.level_editor), Lang.S(Lang.V.level_editor_Desc))) )
         {
             Application.LoadLevel("NetLevelEditor");
         }

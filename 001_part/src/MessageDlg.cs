@@ -5,7 +5,7 @@ using UnityEngine;
 /// Close turns it off.
 /// </summary>
 public class MessageDlg : MonoBehaviour {
-    Rect menuRect;
+    public Rect menuRect;
 
     string title;
     string content;

@@ -22,7 +22,7 @@ public class QuestionDlg : MonoBehaviour {
         this.content = content;
     }
 
-    Rect windowRect;
+    public Rect windowRect;
     void OnGUI()
     {
         GUIHelper.SetMatrix(skin);

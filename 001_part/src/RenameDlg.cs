@@ -19,7 +19,7 @@ public class RenameDlg : MonoBehaviour {
         this.content = content;
     }
     public Rect[] rects;
-    Rect windowRect;
+    public Rect windowRect;
     void OnGUI()
     {
         GUIHelper.SetMatrix(skin);

@@ -4,8 +4,14 @@ using System;
 public class RoomInforUI : MonoBehaviour
 {
 	string levelName;
+	string maxPlayerString;
 	
 	public Rect[] rects = new Rect[10];
+	
+	void OnEnable()
+	{
+		levelName = MD5Helper.Instance().GetShortName(CrossScene.Instance().selectLevel);
+	}
 	
 	void OnGUI()
 	{
@@ -18,7 +24,8 @@ public class RoomInforUI : MonoBehaviour
 		GUI.Label(rects[1],Lang.S(Lang.V.Name));
 		CrossScene.Instance().roomName = GUI.TextField(rects[2],CrossScene.Instance().roomName);
 		GUI.Label(rects[3],Lang.S(Lang.V.Players));
-		string maxPlayerString = GUI.TextField(rects[4],CrossScene.Instance().maxPlayer.ToString());
+		// A cleared field stays empty until a number is typed; the count is 64 meanwhile.
+		maxPlayerString = GUI.TextField(rects[4],maxPlayerString == "" ? "" : CrossScene.Instance().maxPlayer.ToString());
 		if(!IsNumberic(maxPlayerString))
 			CrossScene.Instance().maxPlayer = 64;
 		else

@@ -12,6 +12,7 @@ public class SelectLevelUI : MonoBehaviour {
 	
 	void Awake()
 	{
+		plane = GameObject.Find("/Plane").GetComponent<GroundPlane>();
 		CrossScene.Instance().state = CrossScene.State.SelectLevel;
 		CrossScene.Instance().Call();
 	}

@@ -13,6 +13,10 @@ public class BirthTowerUI : BuildingUI {
 	string robotDamage;
 	string robotNum;
 
+	void OnEnable(){
+		tower=GetComponent<BirthTower>();
+	}
+
 	protected override  void OtherUI() {
 		GUI.TextField(rects2[0] ,tower.filename);
 		if(GUI.Button(rects2[1], Lang.S(Lang.V.Change)))
@@ -40,11 +44,12 @@ public class BirthTowerUI : BuildingUI {
 		
 		GUI.Label(rects2[6], Lang.S(Lang.V.Damage));
 		robotDamage = GUI.TextField(rects2[7], tower.robotDamageRate.ToString());
-		if(!IsNumberic(robotDamage)){
+		float damage;
+		if(!float.TryParse(robotDamage, out damage)){
 			tower.robotDamageRate = 0.5f;
 		}
 		else
-			tower.robotDamageRate  = Convert.ToUInt32(robotDamage);
+			tower.robotDamageRate  = damage;
 		
 		GUI.Label(rects2[8], Lang.S(Lang.V.Num));
 		robotNum = GUI.TextField(rects2[9], tower.robotNum.ToString());

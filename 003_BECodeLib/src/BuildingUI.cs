@@ -14,6 +14,12 @@ public class BuildingUI : MonoBehaviour {
 	
 	public Texture2D logo;
 	
+	void Start()
+	{
+		icons = GameObject.Find("/Icons").GetComponent<Icons>();
+		member = transform.parent.GetComponent<BuildingMember>();
+	}
+
 	void OnGUI()
 	{
 		GUIHelper.SetMatrix();

@@ -7,6 +7,7 @@ using UnityEngine;
     public Rect[] rects = new Rect[3];
         void Awake()
         {
+            plane = GameObject.Find("/Plane").GetComponent<GroundPlane>();
             CrossScene.Instance().state = CrossScene.State.LevelEditor;
         }
         

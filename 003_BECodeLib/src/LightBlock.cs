@@ -9,7 +9,7 @@ public class LightBlock : StoneBlock {
         set {
             pointlight.color = value;	
 			float max = Mathf.Max(Mathf.Max(value.r,value.g),value.b);
-			renderer.material.color = value/max;
+			renderer.material.color = max > 0 ? value/max : value;
 			}
     }//属性	
 	protected override void Start() {

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class MessageDlg : MonoBehaviour {
 
-	private Rect menuRect;
+	public Rect menuRect;
 	private string title;
 	private string content;
 	
@@ -20,8 +20,7 @@ public class MessageDlg : MonoBehaviour {
 	{
 		GUIHelper.SetMatrix(skin);
 		GUI.Box(menuRect,title);
-		// Offsets are relative to menuRect, which is never set here, so the box is drawn from the
-		// default rect.
+		// Offsets are relative to menuRect.
 		Rect showRect = new Rect(menuRect.x+10,menuRect.y+20,480,200);
 		GUI.Label(showRect,content);
 		Rect rect = new Rect(menuRect.x+200,menuRect.y+240,100,50);

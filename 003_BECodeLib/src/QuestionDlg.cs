@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class QuestionDlg : MonoBehaviour {
 
-	private Rect windowRect;
+	public Rect windowRect;
 
 	public delegate void CBOnOK();
 	public CBOnOK cbOnOK;

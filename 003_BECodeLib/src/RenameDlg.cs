@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class RenameDlg : MonoBehaviour {
 
-	private Rect windowRect;
+	public Rect windowRect;
 	public Rect[] rects;
 	public delegate void CBOnOK(string content);
 	public CBOnOK cbOnOK;

@@ -2,6 +2,7 @@ using UnityEngine;
 using BECodeLib;
 public class RoomInforUI : MonoBehaviour {
 	string levelName;
+	string playersText;
 	public Rect[] rects=new Rect[10];
 	
 	void OnEnable(){
@@ -17,7 +18,9 @@ public class RoomInforUI : MonoBehaviour {
 		CrossScene.Instance().roomName=GUI.TextField(rects[2],CrossScene.Instance().roomName);
 		
 		GUI.Label(rects[3],Lang.S(Lang.V.Players));
-		string text=GUI.TextField(rects[4],CrossScene.Instance().maxPlayer.ToString());
+		// A cleared field stays empty until a number is typed; the count is 64 meanwhile.
+		string text=GUI.TextField(rects[4],playersText==""?"":CrossScene.Instance().maxPlayer.ToString());
+		playersText=text;
 		if(!IsNumberic(text)){
 			CrossScene.Instance().maxPlayer=64;
 		}else{
