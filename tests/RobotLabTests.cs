@@ -128,6 +128,17 @@ public class RobotLabTests
 		Play.Do("up 1");
 		Assert.Equal(80, Points);
 		Assert.Null(Go("/Shield"));
+
+		// A part still pending when the animation editor opens is placed there; back in the structure editor it is
+		// picked by its mesh collider, as the parts placed before.
+		Pick(Rack("Shield"));
+		Play.Click("Edit Animation");
+		Play.Do("frames 30");
+		Pick("Body/Shoulder");
+		Play.Click("Edit Physics Part");
+		Play.Do("frames 30");
+		Assert.NotNull(Go("Body/Shoulder/Sword").GetComponent<MeshCollider>());
+		Assert.NotNull(Go("Body/Shoulder/Shield").GetComponent<MeshCollider>());
 	}
 
 	[Fact]

@@ -135,7 +135,7 @@ public class AttachObj : BasicObj {
                 Destroy(trans.GetComponent<Collider>());
                 trans.gameObject.AddComponent<MeshCollider>();
             }
-            else if (trans.GetComponent<MeshCollider>() != null)
+            else if (!boolMeshCollider && trans.GetComponent<MeshCollider>() != null)
             {
                 Destroy(trans.GetComponent<Collider>());
                 trans.GetComponent<AttachObj>().ChangeCollider();

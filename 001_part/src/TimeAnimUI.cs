@@ -7,7 +7,7 @@ public class TimeAnimUI : MonoBehaviour
     /// <summary>
     /// 记录所按下的帧的id
     /// </summary>
-    int pressFrame;
+    int pressFrame = -1;
     /// Button:播放、删除帧  Label:key  Button:显示key  时间轴  帧  Toggle:绝招
     public Rect[] rects;
     public AnimFrame focusFrame;
@@ -17,6 +17,10 @@ public class TimeAnimUI : MonoBehaviour
     public GUISkin focusFrameSkin;
     public GUISkin skin;
     public GUISkin timeBarSkin;
+    void Start()
+    {
+        icons = GameObject.Find("/Icons").GetComponent<Icons>();
+    }
     void OnGUI()
     {
         //标准UISet

@@ -37,12 +37,15 @@ public class AnimSet : MonoBehaviour
 		newAnim.Initial(this);
 		newAnim.RecordJoints();
 		newAnim.AddFrame(0);
+		newAnim.index = timeAnims.Count;
 		timeAnims.Add(newAnim);
 	}
 
 	public void DelAnim(TimeAnim anim)
 	{
 		timeAnims.Remove(anim);
+		for( int i = 0; i < timeAnims.Count; i++ )
+			timeAnims[i].index = i;
 		ResetKeyAnims();
 	}
 

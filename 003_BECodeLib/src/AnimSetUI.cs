@@ -11,6 +11,7 @@ public class AnimSetUI : MonoBehaviour
 	
 	AnimSet animSet = null;
 	TimeAnimUI timeAnimUI = null;
+	TimeAnim renameAnim = null;
 	
 	void Start()
 	{
@@ -45,8 +46,8 @@ public class AnimSetUI : MonoBehaviour
 		if( GUI.Button( rects[4], new GUIContent(icons.icons[3], Lang.S(Lang.V.ChangeName) )) )
 		{
 			GameObject.Find("Main Camera").GetComponent<RenameDlg> ().Show(Lang.S(Lang.V.ChangeName), timeAnimUI.focusAnim.name );
-			// The callback renames whichever anim has focus when OK is pressed, not necessarily
-			// the one shown here.
+			// The callback renames the anim the dialog was opened for, even if another gets focus.
+			renameAnim = timeAnimUI.focusAnim;
 			GameObject.Find("Main Camera").GetComponent<RenameDlg>().cbOnOK = OnRename;
 		}
 		
@@ -83,6 +84,6 @@ public class AnimSetUI : MonoBehaviour
 
 	void OnRename( string name )
 	{
-		timeAnimUI.focusAnim.name = name;
+		renameAnim.name = name;
 	}
 }

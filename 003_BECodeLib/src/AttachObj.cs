@@ -185,7 +185,7 @@ public class AttachObj : BasicObj {
 				}
 				trans.gameObject.AddComponent<MeshCollider>();
 			}
-			else if(trans.GetComponent<MeshCollider>()!=null)
+			else if(!boolMeshCollider && trans.GetComponent<MeshCollider>()!=null)
 			{
 				//reset回来
 				Destroy(trans.GetComponent<Collider>());

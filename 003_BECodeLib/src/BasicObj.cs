@@ -90,7 +90,7 @@ public class BasicObj : MonoBehaviour {
 	}
 	
 	public void ResetRotation(Vector3 axis){
-		if (Vector3.Angle(axis, Vector3.right) > 0.0001f)
+		if (Vector3.Angle(axis, Vector3.right) > 0.0001f && Vector3.Angle(axis, -Vector3.right) > 0.0001f)
 			transform.rotation = Quaternion.LookRotation(axis, Vector3.right );
 		else
 			transform.rotation = Quaternion.LookRotation(axis, Vector3.up  );
