@@ -178,6 +178,31 @@ public class NetGameTests
 		});
 	}
 
+	[Fact]
+	public void APlayerWhoJoinsAfterTheHostWalkedSeesItsShoulderOverItsFoot()
+	{
+		hostFolder = Folder("Ann", () => { SingleGameTests.MakeRobot("bot1"); SingleGameTests.MakeLevel(); });
+		guestFolder = Folder("Bob", () => SingleGameTests.MakeRobot("bot2"));
+		int port = Peer.FreePort();
+		using (Peer master = Peer.MasterServer(port))
+		using (Peer host = Peer.Player(hostFolder, port))
+		using (Peer guest = Peer.Player(guestFolder, port))
+		{
+			Host(host);
+			host.Do("axis Vertical 1");
+			host.Do("frames 100");
+			host.Do("axis Vertical 0");
+			host.Do("frames 200");
+			Join(host, guest);
+			// Ann's robot (the first) stands away from where it was made, its shoulder 5 over its foot.
+			string objects = guest.Do("objects");
+			Vector3 foot = Foot(objects, "gundumBody(Clone)");
+			Assert.True(Math.Abs(foot.x - F(Regex.Match(objects, @"gundumBody\(Clone\) @\(([-\d.]+),").Groups[1])) > 1, objects);
+			Match shoulder = Regex.Match(objects, @"halo\(Clone\)[^\n]*\n\s*Shoulder @\(([-\d.]+), ([-\d.]+), ([-\d.]+)\)");
+			Near(foot + new Vector3(0, 5, 0), new Vector3(F(shoulder.Groups[1]), F(shoulder.Groups[2]), F(shoulder.Groups[3])));
+		}
+	}
+
 	// Talk, the line typed into the chat's field, Enter.
 	static void Talk(Peer peer, string line)
 	{

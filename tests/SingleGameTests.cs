@@ -200,6 +200,15 @@ public class SingleGameTests
 		Play.Do("axis Vertical 1");
 		Play.Do("frames 20");
 		Assert.NotEqual(blue.x, NetBirthPoint.focusBody.transform.Find("Foot").position.x, 1);
+
+		// The same body driven as a vehicle (a value only the inspector sets): Horizontal turns it.
+		Transform foot = NetBirthPoint.focusBody.transform.Find("Foot");
+		foot.GetComponent<RobotMove>().boolVehicleMode = true;
+		float heading = foot.eulerAngles.y;
+		Play.Do("axis Vertical 0");
+		Play.Do("axis Horizontal 1");
+		Play.Do("frames 2");
+		Assert.InRange(Mathf.Repeat(foot.eulerAngles.y - heading, 360), 1f, 90f);
 	}
 
 	[Fact]
@@ -343,6 +352,39 @@ public class SingleGameTests
 		NetBirthPoint.focusBody.GetComponentInChildren<Thrust>().Heat(90);
 		Play.Do("frames 60");
 		Assert.Equal(97, Mine.health, 3);
+	}
+
+	[Fact]
+	public void AMagnetHoldsAnArrowWhoseArchersBodyIsGone()
+	{
+		Play.Start("mainmenu");
+		Play.Click("Robot Laboratory");
+		RobotLabTests.Pick("gundum");
+		Play.Click("Play");
+		RobotLabTests.Attach("Bow", "Body/Shoulder");
+		Play.Click("None");
+		Play.Do("key F");
+		RobotLabTests.Attach("Magnet", "Body/Shoulder");
+		RobotLabTests.SaveAs("archer");
+		MakeLevel();
+		StartGame("0", "0.5", "100");
+		Play.Do("frames 600");
+		Play.Do("key F");
+		RobotMember archer = Mine;
+		Arrow arrow = Object.FindObjectsOfType(typeof(Arrow)).Cast<Arrow>().Single(a => a.teamMember == archer);
+		Play.Do("button Menu");
+		Play.Click("Suicide");
+		Play.Do("frames 520");
+		Assert.Null(arrow.FindBody());
+		Rigidbody held = arrow.rigidbody;
+
+		var printed = new StringWriter();
+		TextWriter console = System.Console.Out;
+		System.Console.SetOut(printed);
+		try { Play.Do("collide " + PathOf(NetBirthPoint.focusBody.GetComponentInChildren<Magnet>()) + " " + PathOf(arrow)); }
+		finally { System.Console.SetOut(console); }
+		Assert.DoesNotContain("Exception", printed.ToString());
+		Assert.Contains(NetBirthPoint.focusBody.GetComponentsInChildren<FixedJoint>(), j => ReferenceEquals(j.connectedBody, held));
 	}
 
 	[Fact]

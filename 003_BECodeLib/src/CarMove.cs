@@ -12,7 +12,7 @@ public class CarMove : BodyMove {
 	public Transform wheelBR;
 	public Transform wheelBL;
 
-	private Transform groundDustEffect;
+	public Transform groundDustEffect;
 	/// <summary>
 	/// Per-wheel state; index 0 and 1 are front and steer, 2 and 3 are rear, powered and
 	/// handbraked.

@@ -29,7 +29,7 @@ public class Magnet:BodyObj {
 		{
 			MeleeObj meleeObj=(MeleeObj)other;
 			StickTo(meleeObj);
-			if(otherBody.Find("Foot"))
+			if(otherBody&&otherBody.Find("Foot"))
 				otherBody.Find("Foot").GetComponent<BodyMove>().Slow(1f);//接受磁力的部分受到牵制速度变慢
 
 		}

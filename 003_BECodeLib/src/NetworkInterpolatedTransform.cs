@@ -70,12 +70,12 @@ public class NetworkInterpolatedTransform : MonoBehaviour {
 			// filled up and that uninitalized slots aren't used.
 			m_TimestampCount = Mathf.Min(m_TimestampCount + 1, m_BufferedState.Length);
 
-			// On the first received state the shoulder is placed 5 units above the body before
-			// attachments are reset.
+			// On the first received state the shoulder is placed 5 units above the received position
+			// before attachments are reset.
 			if (boolFirstRead){
 				boolFirstRead=false;
 				Transform shoulder=transform.parent.Find("Shoulder");
-				shoulder.localPosition=transform.localPosition+new Vector3(0,5,0);
+				shoulder.localPosition=pos+new Vector3(0,5,0);
 				AttachObj.ResetPosition(shoulder.GetComponent<AttachObj>());
 			}
 		}

@@ -15,7 +15,7 @@ public class Piece : MonoBehaviour {
     void OnCollisionEnter( Collision collisionInfo)
     {
         MeleeObj o = collisionInfo.contacts[0].otherCollider.GetComponent<MeleeObj>();
-        if (!o)
+        if (!o || CrossScene.Instance().state != CrossScene.State.Game)
         {
             return;
         }

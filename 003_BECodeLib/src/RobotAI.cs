@@ -13,7 +13,7 @@ public class RobotAI : MonoBehaviour {
 	float changeMindTimer;//改变主意计时器
 	List<Weapon> weapons;//武器炮塔列表
 	Vector2 randomMove;//随机移动
-	float jumpTimer=Time.time;//跳起计时器
+	float jumpTimer;//跳起计时器
 	float jumpElapse=2;
 	bool boolJump;//是否跳起
 	float lastShootTime;//最后射击时间
@@ -23,6 +23,7 @@ public class RobotAI : MonoBehaviour {
     bodyMove=transform.Find("Foot").GetComponent<RobotMove>();
     teamMember=GetComponent<TeamMember>();
     animSet=GetComponent<AnimSet>();
+    jumpTimer=Time.time;
 	weapons=new List<Weapon>();
 	AddWeapon(teamMember.transform);
   }

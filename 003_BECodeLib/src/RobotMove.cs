@@ -24,7 +24,7 @@ public class RobotMove : BodyMove {
 	public bool boolRush=true;//允许冲刺
 	public float vehicleMaxSpeed=2;//车后退最大速度
 
-	float timer=Time.time;//时间 
+	float timer;//时间 
 
 	public float slowSpeed=0.1f;//当处在减速状态中，想前走会速度慢
 	
@@ -32,6 +32,7 @@ public class RobotMove : BodyMove {
 	protected override void Start(){
 	  base.Start();
       controller=GetComponent<CharacterController>();
+      timer=Time.time;
 	}
 	#endregion
     #region 摄像机相关
@@ -101,6 +102,7 @@ public class RobotMove : BodyMove {
 		    vehicleRPM=Mathf.Min(vehicleRPM,vehicleMaxSpeed);
 		    vehicleRPM=Mathf.Max(vehicleRPM,-0.2f*vehicleMaxSpeed);
 		    transform.RotateAround(Vector3.up,Time.fixedDeltaTime*Input.GetAxis("Horizontal")*20/(magnitude+2));
+		    rotY=transform.rotation.eulerAngles.y;//车的转向要记进rotY，下面按rotY设朝向
 			Vector3 dir=transform.TransformDirection(new Vector3(0,0,vehicleRPM));//转为世界坐标
 			vehicleRPM*=0.99f;
 		    moveDirection+=dir;

@@ -45,7 +45,7 @@ public class Scabbard : Weapon {
 			power-=coldRate*Time.fixedDeltaTime;
 			power=Mathf.Max(0,power);
 			// From full power the blade lasts (100-50)/20=2.5 seconds out, then needs about
-			// (50-40)/5=2 seconds in before it is active again.
+			// (60-50)/5=2 seconds in before it is active again.
 			if(boolActive&&power<=50)
 				SetActive(false);
 		}
@@ -53,7 +53,7 @@ public class Scabbard : Weapon {
 		{
 			power+=fillRate*Time.fixedDeltaTime;
 			power=Mathf.Min(100,power);
-			if(!boolActive&&power>50)
+			if(!boolActive&&power>60)
 				SetActive(true);
 		}
 	}

@@ -79,7 +79,7 @@ public class WeaponBuildingAI : MonoBehaviour {
 		if (focusEnemy){
 			// Ballistic elevation for flat ground: sin(2θ)=d·g/v², so θ=asin(d·g/v²)/2. With d=20,
 			// g=9.81, v=20 this gives asin(0.49)/2 ≈ 14.7°.
-			float trueSpeed=minDis*-Physics.gravity.y/2/bulletSpeed/bulletSpeed;
+			float trueSpeed=minDis*-Physics.gravity.y/bulletSpeed/bulletSpeed;
 			// The clamp to 1 keeps Asin defined for targets beyond maximum range, aiming at 45°
 			// instead of producing NaN.
 			float degX=Mathf.Asin(Mathf.Min(trueSpeed,1))*Mathf.Rad2Deg/2;
