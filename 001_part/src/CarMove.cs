@@ -23,7 +23,7 @@ public class CarMove : BodyMove {
     public Transform wheelFL;
     public Transform wheelBR;
     public Transform wheelBL;
-    Transform groundDustEffect;
+    public Transform groundDustEffect;
 
     float engineRPM;
     float steerVelo;
@@ -147,7 +147,7 @@ public class CarMove : BodyMove {
                 // contact point.
                 t.localPosition -= new Vector3(0, Vector3.Dot(wd.graphic.position - wh.point, transform.up) - wd.coll.radius, 0);
 
-                if (wheelSlip > 0.5f && wh.collider.tag == "Dusty")
+                if (wheelSlip > 0.5f && wh.collider.tag == "Dusty" && groundDustEffect)
                 {
                     groundDustEffect.position = wh.point;
                     groundDustEffect.particleEmitter.worldVelocity = rigidbody.velocity * 0.5f;

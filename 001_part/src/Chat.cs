@@ -50,11 +50,11 @@ public class  Chat : MonoBehaviour
 			{
 				if(text.Length > 0)
 				{
-					// The sender shows the line locally at once and also sends it to the server by
+					// The sender shows the line locally at once and also sends it to the other players by
 					// RPC.
 					ApplyGlobalChatText(text,CrossScene.Instance().yourName);
 					
-					networkView.RPC("ApplyGlobalChatText", RPCMode.Server, text,CrossScene.Instance().yourName);
+					networkView.RPC("ApplyGlobalChatText", RPCMode.Others, text,CrossScene.Instance().yourName);
 				}
 				
 				text = "";

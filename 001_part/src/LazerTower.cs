@@ -44,6 +44,8 @@ public class LazerTower : BuildingBase
                 lazer.SetPosition(0, Vector3.zero);
                 lazer.SetPosition(1, lazer.transform.worldToLocalMatrix.MultiplyVector(tower.transform.position - transform.position));
             }
+            else
+                tower = null;
         }
         lazer.gameObject.active = tower != null;
 

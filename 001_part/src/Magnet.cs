@@ -16,7 +16,7 @@ public class Magnet : BodyObj {
 		if (other is MeleeObj) {
 			MeleeObj mObj = other as MeleeObj;
 			StickTo(mObj);
-			if (enemy.Find("Foot")) {
+			if (enemy && enemy.Find("Foot")) {
 				enemy.Find("Foot").GetComponent<BodyMove>().Slow(1);
 			}
 		}

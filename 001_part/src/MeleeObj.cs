@@ -18,7 +18,7 @@ public class MeleeObj : GameObj {
 	
 	protected float needCoolDownTime = 0.5f;
 	
-	protected float cooldownTimer = Time.time;
+	protected float cooldownTimer;
 	
 	private float jointSpeed;
 	private float jointAffectMaxTime = 0.5f;

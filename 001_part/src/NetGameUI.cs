@@ -128,7 +128,7 @@ public class NetGameUI : MonoBehaviour
         networkView.RPC("NetSetTimer", p, new object[]{matchTime, elapse});
     }
 
-    void OnEnable()
+    void Awake()
     {
         beginTime = Time.time;
     }

@@ -66,12 +66,12 @@ public class NetworkInterpolatedTransform : MonoBehaviour {
                 if (m_BufferedState[j].timestamp < m_BufferedState[j + 1].timestamp)
                     Debug.Log("State inconsistent");
             }
-            // On the first snapshot the shoulder is placed 5 units above the body and the
+            // On the first snapshot the shoulder is placed 5 units above the received position and the
             // attachments are reset, so they do not stretch across from the spawn point.
             if (boolFirstRead) {
                 boolFirstRead = false;
                 Transform t = transform.parent.Find("Shoulder");
-                t.localPosition = transform.localPosition + new Vector3(0, 5, 0);
+                t.localPosition = pos + new Vector3(0, 5, 0);
                 AttachObj.ResetPosition(t.GetComponent<AttachObj>());
             }
 

@@ -18,7 +18,7 @@ public class RobotMove : BodyMove {
 	public float vehicleDamping=0.05f;
 	public float vehicleTorque=0.02f;
 	public float rotY;
-	float timer=Time.time;
+	float timer;
 	public float vehicleMaxSpeed=2;
 	public float slowSpeed=0.1f;
 	KeyCode lastPressKey;
@@ -28,6 +28,7 @@ public class RobotMove : BodyMove {
 	{
 		base.Start ();
 		controller=GetComponent<CharacterController>();
+		timer=Time.time;
 	}
 	void LateUpdate(){
 		// Steps are capped at 1/30 s so a long frame cannot jump the camera.
@@ -68,6 +69,7 @@ public class RobotMove : BodyMove {
 				// Turning slows as speed rises: at speed 0 the rate is 10 per unit of input, at
 				// speed 8 it is 2.
 				transform.RotateAround(Vector3.up, Time.fixedDeltaTime*Input.GetAxis("Horizontal")*20/(speed+2));
+				rotY=transform.rotation.eulerAngles.y;
 				Vector3 force=transform.TransformDirection(new Vector3(0,0,vehicleRPM));
 				// Throttle decays 1% per physics step when no key is held.
 				vehicleRPM*=0.99f;
@@ -77,9 +79,8 @@ public class RobotMove : BodyMove {
 			}
 			if (grounded) {
 				if(Input.GetButton("Jump") ){
-					if(slowTimer>0)
-						return;
-					moveDirection+=jumpDir * jumpSpeed;  
+					if(slowTimer<=0)
+						moveDirection+=jumpDir * jumpSpeed;  
 				}
 			}
 		}

@@ -5,11 +5,12 @@ public class ScoreUI : MonoBehaviour
 {
 	public List<PlayerInfor> blueTeam = new List<PlayerInfor>();
 	public List<PlayerInfor> redTeam = new List<PlayerInfor>();
-	float timer = Time.time;
+	float timer;
 	
 	public Rect[] rects = new Rect[8];
 	public Rect[] topRects = new Rect[2];
-	Vector2 scrollPosition = Vector2.zero;
+	Vector2 blueScrollPosition = Vector2.zero;
+	Vector2 redScrollPosition = Vector2.zero;
 	
 	public PlayerInfor GetPlayer(int playerIndex)
 	{
@@ -146,14 +147,14 @@ public class ScoreUI : MonoBehaviour
 		GUI.Box(rects[0],"");
 		Color blue = new Color(0,0,1);
 		GUI.contentColor = blue;
-		DrawList(rects[1],topRects[0],blueTeam);
+		DrawList(rects[1],topRects[0],blueTeam,ref blueScrollPosition);
 
 		Color red = new Color(1,0,0);
 		GUI.contentColor = red;
-		DrawList(rects[2],topRects[1],redTeam);
+		DrawList(rects[2],topRects[1],redTeam,ref redScrollPosition);
 	}
 	
-	void DrawList(Rect rect,Rect top,List<PlayerInfor> list)
+	void DrawList(Rect rect,Rect top,List<PlayerInfor> list,ref Vector2 scrollPosition)
 	{
 		Rect nameTop = new Rect(rects[3].xMin+top.xMin,rects[3].yMin+top.yMin,
 		                      		rects[3].width,rects[3].height);

@@ -40,13 +40,14 @@ public class StoneBlock : Block {
         GameObject g = PiecePool.Instance().NewPrefab(piecePrefab, p, q);
         // The block above, if any, is told its floor broke, and a stone block above breaks in
         // turn, so whole columns collapse.
-        if (plane.buildings[(int)posX, posY + 1, (int)posZ])
+        if (posY + 1 < plane.blockNumY && plane.buildings[(int)posX, posY + 1, (int)posZ])
             plane.buildings[(int)posX, posY + 1, (int)posZ].NotifyFloorBreak();
         return g;
     }
     public override void NotifyFloorBreak() {
 
-        Break();
+        if (gameObject.active)
+            Break();
     }
     public override void Reset() {
         if (gameObject.active)

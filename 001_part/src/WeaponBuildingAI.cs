@@ -68,7 +68,7 @@ public class WeaponBuildingAI : MonoBehaviour {
             float theta;
             // Projectile range formula: R = v^2 sin(2θ)/g, so sin(2θ) = R g / v^2. The value is
             // clamped to 1, so targets out of range get the 45 degree maximum-range angle.
-            float s = maxDis * -Physics.gravity.y / 2 / bulletSpeed / bulletSpeed;
+            float s = maxDis * -Physics.gravity.y / bulletSpeed / bulletSpeed;
             theta = Mathf.Asin(Mathf.Min(1, s)) * Mathf.Rad2Deg / 2;
             jointWeapon.angle = new Vector3(theta, 0, 0);
 
