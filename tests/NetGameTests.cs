@@ -249,5 +249,8 @@ public class NetGameTests
 		int got = 0;
 		transfer.WantFileFromHost(outside, p => got++);
 		Assert.Equal(0, got);
+		// Asked again while the first request is still open: it waits with it.
+		transfer.WantFileFromHost(outside, p => got++);
+		Assert.Equal(0, got);
 	}
 }

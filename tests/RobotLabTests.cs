@@ -353,9 +353,24 @@ public class RobotLabTests
 	}
 
 	[Fact]
-	public void AShortNameDropsTheChecksumOfABe5FileOnly()
+	public void TheChecksumIsAddedAndDroppedWithinTheFileNameOnly()
 	{
 		Assert.Equal("robots\\bot1", MD5Helper.Instance().GetShortName("robots\\bot1_ABC123.be5"));
 		Assert.Equal("my_bot", MD5Helper.Instance().GetShortName("my_bot"));
+		Assert.Equal("my_games/robots/bot.be5", MD5Helper.Instance().GetShortName("my_games/robots/bot.be5"));
+
+		// The game in a folder named with '_': a robot saved, then saved again unchanged over its own file.
+		Play.Start("mainmenu");
+		Directory.SetCurrentDirectory(Directory.CreateDirectory("my_games").FullName);
+		Play.Restart("mainmenu");
+		Play.Click("Robot Laboratory");
+		Play.Click("Play");
+		SaveAs("bot");
+		string file = Directory.GetFiles("robots").Single();
+		Assert.Matches("^bot_[0-9A-F]{32}\\.be5$", Path.GetFileName(file));
+		Play.Click("Save");
+		Play.Click("bot");
+		Play.Click("OK");
+		Assert.Equal(new[] { file }, Directory.GetFiles("robots"));
 	}
 }

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using BECodeLib;
 using UnityEngine;
 using Xunit;
@@ -16,6 +17,8 @@ public class SaveFileTests
 		be.AddNode<int>("count", 42);
 		be.AddNode<Vector3>("pos", new Vector3(1, 2.5f, -3));
 		be.AddNode<byte[]>("data", new byte[] { 1, 2, 250 });
+		be.AddNode<char>("sign", '\u4e2d');
+		be.AddNode<decimal>("price", 12.5m);
 		be.Save(file, false);
 
 		var back = new BECode();
@@ -36,5 +39,32 @@ public class SaveFileTests
 		Assert.Equal(42, count);
 		Assert.Equal(new Vector3(1, 2.5f, -3), pos);
 		Assert.Equal(new byte[] { 1, 2, 250 }, data);
+		char sign;
+		decimal price;
+		back.FindNode("/sign");
+		back.Read(out sign);
+		back.FindNode("/price");
+		back.Read(out price);
+		Assert.Equal('\u4e2d', sign);
+		Assert.Equal(12.5m, price);
+	}
+
+	[Fact]
+	public void TheFirstStartWritesAWholeSaveBeforeAnyTypeIsRegistered()
+	{
+		// As in a new game process: no custom type registered yet when a scene's first text is looked up.
+		foreach (string field in new[] { "typeHash", "types" })
+			typeof(BECode.Node).GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+		Play.Start("RobotType");
+		var be = new BECode();
+		be.Load("savegame.besharp", false);
+		string name;
+		int area;
+		be.FindNode("/name");
+		be.Read(out name);
+		be.FindNode("/netarea");
+		be.Read(out area);
+		Assert.Equal("Player", name);
+		Assert.Equal(125, area);
 	}
 }

@@ -26,6 +26,8 @@ public class GameSave {
 			be.AddNode<string>("robot", "");
 			be.AddNode<string>("name", "Player");
 			be.AddNode<string>("password", "");
+			be.AddNode<uint>("levelnum", 0);
+			be.AddNode<uint>("maxlevel", 0);
 			be.Save(file, false);
 		}else{
 			be.Load(file, false);

@@ -41,7 +41,7 @@ public class GameUI : MonoBehaviour {
 		
 		BECode be = GameSave.Instance().be;
 		
-		be.FindNode("/level");
+		be.FindNode("/levelnum");
 				
 		be.Read(ref level);
 		
@@ -111,7 +111,7 @@ public class GameUI : MonoBehaviour {
 		// focusNode still points at "/maxlevel" from the FindNode call above.
 		be.focusNode.SetObj(maxlevel);
 				
-		be.FindNode("/level").SetObj(level);
+		be.FindNode("/levelnum").SetObj(level);
 		
 		GameSave.Instance().Save();
 		

@@ -41,7 +41,7 @@ public class MD5Helper
 	{
 		string shortName = null;
 		// Strips the hash only when the name looks like a renamed .be5 file.
-		if(file.LastIndexOf(".be5") >= 0 && file.LastIndexOf('_') >= 0)
+		if(file.LastIndexOf(".be5") >= 0 && file.LastIndexOf('_') > file.LastIndexOfAny(new char[]{'/','\\'}))
 			shortName = file.Substring(0,file.LastIndexOf('_'));
 		else
 			shortName  = file;
@@ -52,13 +52,16 @@ public class MD5Helper
 	{
 		string md5Str = GetMD5(file);
 		string shortName = null;
-		// Whatever follows the last '_' is treated as an old hash. For example, "castle_ab12.be5"
-		// becomes "castle_<32 hex>.be5".
-		if(file.LastIndexOf('_') >=0)
+		// Whatever follows the last '_' of the file name is treated as an old hash. For example,
+		// "castle_ab12.be5" becomes "castle_<32 hex>.be5".
+		if(file.LastIndexOf('_') > file.LastIndexOfAny(new char[]{'/','\\'}))
 			shortName = file.Substring(0 , file.LastIndexOf('_') );
 		else
 			shortName = file;
 		string needFileName = shortName + "_" + md5Str + ".be5";
+		// A file already named after its content keeps its name.
+		if(needFileName == file)
+			return;
 		/// 存在同名，影响改名,删除同名，再改名
 		if(File.Exists( needFileName ) )
 		{

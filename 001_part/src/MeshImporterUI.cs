@@ -103,7 +103,7 @@ public class MeshImporterUI : MonoBehaviour
         be.GetLastSon();
         foreach (FileInfo objFile in objFiles)
         {
-            string mainName = objFile.Name.Remove(objFile.Name.IndexOf("."));
+            string mainName = objFile.Name.Split('.')[0];
             Debug.Log("mainName=" + mainName);
             SaveMesh(mainName, objFile.FullName, be);
         }

@@ -34,11 +34,6 @@ public class MeshSuitLoader : ScriptableObject {
         m1.meshes = new List<Mesh>();
         m1.subMeshes = new List<Mesh>();
 
-
-        // The suit is cached before loading, so a failed load still leaves this partly filled
-        // entry for later calls.
-        suits.Add(m1);
-
         byte[] bs = null;
         BECodeLib.BECode be = new BECodeLib.BECode();
         be.Load("MeshSuit\\"+filename);
@@ -81,9 +76,10 @@ public class MeshSuitLoader : ScriptableObject {
             m.name = be.GetName();
             m1.subMeshes.Add(m);
 
-            // Returns to "mesh", not "submesh", after reading each submesh child.
-            be.ToParent("mesh");
+            be.ToParent("submesh");
         } 
+        // Cached only once filled, so a load that throws is tried again next time.
+        suits.Add(m1);
         
         return m1;
     }

@@ -57,14 +57,16 @@ public class RobotViewPlatform : MonoBehaviour {
 	
     public void Rotate(bool clockwise, int toindex,int delindex)
     {
-      
+        // With no robot files there is nothing to turn to.
+        if (robotFiles.Count == 0)
+            return;
         birthPoints[state].Disable();
         state = toindex;
         if (clockwise)
             focusFileIndex++;
         else
             focusFileIndex--;
-        // Wraps the index both ways, e.g. -1 with 4 files becomes 3. Needs at least one file.
+        // Wraps the index both ways, e.g. -1 with 4 files becomes 3.
         focusFileIndex = (focusFileIndex +robotFiles.Count) % robotFiles.Count;
         birthPoints[toindex].Load(robotFiles[focusFileIndex].Name);
 

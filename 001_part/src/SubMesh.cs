@@ -41,23 +41,23 @@ public class SubMesh : BasicObj
 	
 	public override void Load(BECode be, Transform uplevel,MeshSuit suit)
 	{	
-		// Each field read returns the cursor to the node named "obj", so the reads do not depend
-		// on one another's order.
+		// Each field read returns the cursor to this piece's node, named "mesh" as Save writes it,
+		// so the reads do not depend on one another's order.
 		be.GetSon("pos");
 			be.Read<Vector3>(ref bindPosInParent);
-		be.ToParent("obj");
+		be.ToParent("mesh");
 
 		be.GetSon("n");
 			be.Read<Vector3>(ref bindNormalInParent);
-		be.ToParent("obj");
+		be.ToParent("mesh");
 
 		be.GetSon("meshIndex");
 			be.Read<int>(ref meshIndex);
-		be.ToParent("obj");
+		be.ToParent("mesh");
 		
 		be.GetSon("rotationZ");
 			be.Read<float>(ref rotationZ);
-		be.ToParent("obj");
+		be.ToParent("mesh");
 		
 		// The mesh has to be swapped before the collider takes it, or the collider keeps the old
 		// shape.
@@ -103,7 +103,7 @@ public class SubMesh : BasicObj
 				creatingObj.Load(be,transform,suit);
 				be.ToParent("sons");
 			}
-		be.ToParent("obj");
+		be.ToParent("mesh");
 	
 	}
 }

@@ -144,8 +144,11 @@ public BECode()
 					bytes = encoding.GetBytes(s);
 				}
 				else
-					if (this.type == (TypeCode)typeHash[typeof(byte[])])
+					if (typeHash != null && typeHash.ContainsKey(typeof(byte[])) && this.type == (TypeCode)typeHash[typeof(byte[])])
 						bytes = (byte[])obj;
+					else if (this.type == TypeCode.Char)
+						// Two bytes, as BitConverter reads it back; the marshalled char is one.
+						bytes = BitConverter.GetBytes((char)obj);
 					else
 						bytes = SerializeExact(obj);
 
@@ -162,7 +165,7 @@ public BECode()
 			public void Read(Stream stream)
             {
                 
-                byte len =   (byte)(stream.ReadByte()*2);
+                int len =   stream.ReadByte()*2;
 				byte[] bytes = new byte[len];
 				stream.Read(bytes, 0, len);
 				name = encoding.GetString(bytes);
@@ -224,6 +227,8 @@ public BECode()
 					case TypeCode.Char:
 						return BitConverter.ToChar(bytes, 0);
 
+					case TypeCode.Decimal:
+						return RawDeserialize(bytes, typeof(decimal));
 					case TypeCode.Double:
 						return BitConverter.ToDouble(bytes, 0);
 					case TypeCode.Int16:
@@ -271,23 +276,29 @@ public BECode()
 		public void Save(string filename,bool tobase64)
 		{
 			FileStream stream = new FileStream(filename, FileMode.Create, FileAccess.Write);
-			if (!tobase64)
+			try
 			{
-				//write tree
-				rootNode.Save(stream);
+				if (!tobase64)
+				{
+					//write tree
+					rootNode.Save(stream);
+				}
+				else
+				{
+					MemoryStream mstream = new MemoryStream();
+					rootNode.Save(mstream);
+					byte[] bytes = new byte[mstream.Length];
+					mstream.Seek(0, SeekOrigin.Begin);
+					mstream.Read(bytes, 0, bytes.Length);
+					string str = System.Convert.ToBase64String(bytes);
+					bytes = encoding.GetBytes(str);
+					stream.Write(bytes, 0, bytes.Length);
+				}
 			}
-			else
+			finally
 			{
-				MemoryStream mstream = new MemoryStream();
-				rootNode.Save(mstream);
-				byte[] bytes = new byte[mstream.Length];
-				mstream.Seek(0, SeekOrigin.Begin);
-				mstream.Read(bytes, 0, bytes.Length);
-				string str = System.Convert.ToBase64String(bytes);
-				bytes = encoding.GetBytes(str);
-				stream.Write(bytes, 0, bytes.Length);
+				stream.Close();
 			}
-			stream.Close();
 		}
 
 
@@ -296,26 +307,32 @@ public BECode()
 			rootNode = focusNode = new Node();
 			FileStream stream = new FileStream(filename, FileMode.Open, FileAccess.Read);
 			Debug.Assert(stream.CanRead, "cant read file" + filename);
-			if (!frombase64)
+			try
 			{
-				rootNode.Read(stream);
+				if (!frombase64)
+				{
+					rootNode.Read(stream);
+				}
+				else
+				{
+
+					byte[] bytes = new byte[ stream.Length];
+					stream.Read(bytes,0,(int) stream.Length);
+					string str =   encoding.GetString(bytes);
+					bytes = System.Convert.FromBase64String (str);
+					MemoryStream mstream = new MemoryStream();
+					mstream.Write(bytes, 0, bytes.Length);
+					mstream.Seek(0, SeekOrigin.Begin);
+					rootNode.Read(mstream);
+
+
+				}
+				focusNode = rootNode;
 			}
-			else
+			finally
 			{
-
-				byte[] bytes = new byte[ stream.Length];
-				stream.Read(bytes,0,(int) stream.Length);
-				string str =   encoding.GetString(bytes);
-				bytes = System.Convert.FromBase64String (str);
-				MemoryStream mstream = new MemoryStream();
-				mstream.Write(bytes, 0, bytes.Length);
-				mstream.Seek(0, SeekOrigin.Begin);
-				rootNode.Read(mstream);
-
-
+				stream.Close();
 			}
-			focusNode = rootNode;
-			stream.Close();
 		}
 		public void Load(byte[] base64bytes)
 		{

@@ -24,6 +24,8 @@ public class GameSave {
       be.AddNode<string>("name","Player");
       be.AddNode<string>("password","");
       be.AddNode<int>("netarea",125);
+      be.AddNode<uint>("levelnum",0);
+      be.AddNode<uint>("maxlevel",0);
       be.Save(file,false);
     }
     else{

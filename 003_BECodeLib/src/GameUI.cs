@@ -30,7 +30,7 @@ using UnityEngine;
         void Start()
         {
             var be = GameSave.Instance().be;
-            be.FindNode("/level");
+            be.FindNode("/levelnum");
             be.Read(out level);
 
             GUIHelper.skin = globalSkin;
@@ -92,7 +92,7 @@ using UnityEngine;
             // This must run right after FindNode("/maxlevel"), because focusNode is whatever node
             // was found last.
             be.focusNode.SetObj(maxlevel);
-            be.FindNode("/level").SetObj(level);
+            be.FindNode("/levelnum").SetObj(level);
 
             GameSave.Instance().Save();
 

@@ -45,8 +45,7 @@ public class HallUI : MonoBehaviour {
 
         var be = GameSave.Instance().be;
         be.FindNode("/level");
-        // The saved level is read as a string into selectLevel, while GameUI reads the same node
-        // as a number.
+        // The saved level is the chosen level's file name, read as a string into selectLevel.
         be.Read<string>(out CrossScene.Instance().selectLevel);
         CrossScene.Instance().isServer = false;
 	}

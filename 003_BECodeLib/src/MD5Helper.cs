@@ -50,9 +50,9 @@ public class MD5Helper
     /// </param>
     public string GetShortName(string file){
 	string result;
-	// Cuts at the last underscore in the whole path and keeps the directory: "maps/arena_9F3C.be5"
+	// Cuts at the last underscore of the file name and keeps the directory: "maps/arena_9F3C.be5"
 	// gives "maps/arena".
-	if (file.LastIndexOf(".be5")>=0 && file.LastIndexOf('_')>=0){
+	if (file.LastIndexOf(".be5")>=0 && file.LastIndexOf('_')>file.LastIndexOfAny(new char[]{'/','\\'})){
 	     result = file.Substring(0,file.LastIndexOf('_'));
 	}else{
 	    result = file;
@@ -70,12 +70,16 @@ public class MD5Helper
 	{
 	    String md5 = GetMD5(file);
             string shortName;
-	    if (file.LastIndexOf('_')>=0){
+	    if (file.LastIndexOf('_')>file.LastIndexOfAny(new char[]{'/','\\'})){
 		shortName = file.Substring(0,file.LastIndexOf('_'));
 	    }else{
 		shortName = file;
 	    }
 	    string newfile = shortName+"_"+md5+".be5";
+		// A file already named after its content keeps its name.
+		if (newfile==file){
+		    return;
+		}
 		// File.Move throws if the destination exists, so an existing file with that name is
 		// deleted first.
 		if (File.Exists(newfile)){

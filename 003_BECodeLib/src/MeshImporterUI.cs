@@ -78,7 +78,7 @@ public class MeshImporterUI : MonoBehaviour {
 		be.GetLastSon();
 		foreach(FileInfo file in meshes)
 		{	
-			string name = file.Name.Remove(file.Name.IndexOf("."));
+			string name = file.Name.Split('.')[0];
 			Debug.Log("mainName="+name);
 			SaveMesh(name,file.FullName,be);
 		}

@@ -30,9 +30,6 @@ public class MeshSuitLoader:ScriptableObject {
 		ret.textures=new List<Texture2D>();
 		ret.meshes=new List<Mesh>();
 		ret.subMeshes=new List<Mesh>();
-		// The suit is cached before it is filled, so a load that throws still leaves an entry,
-		// possibly a partial one, under this name.
-		suits.Add(ret);
 
 		
 		byte[] sons;
@@ -65,6 +62,8 @@ public class MeshSuitLoader:ScriptableObject {
 			bec.ToParent("mesh");
 		}
 		bec.ToParent("root");
+		// Cached only once filled, so a load that throws is tried again next time.
+		suits.Add(ret);
 		
 		return ret;
 	}

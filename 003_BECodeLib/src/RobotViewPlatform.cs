@@ -60,6 +60,10 @@ public class RobotViewPlatform : MonoBehaviour {
 	}
 
 	public void Rotate(bool clockwise,int toindex,int delindex){
+		// With no robot files there is nothing to turn to.
+		if (robotFiles.Count==0){
+			return;
+		}
 		birthPoints[state].Disable();
 		state=toindex;
 		if (clockwise){
@@ -67,7 +71,7 @@ public class RobotViewPlatform : MonoBehaviour {
 		}else{
 			focusFileIndex--;
 		}
-		// Wraps -1 to Count-1 and Count to 0. With no robot files this divides by zero.
+		// Wraps -1 to Count-1 and Count to 0.
 		focusFileIndex=(focusFileIndex+robotFiles.Count)%robotFiles.Count;
 		birthPoints[toindex].Load(robotFiles[focusFileIndex].Name);
 		birthPoints[delindex].Clear();

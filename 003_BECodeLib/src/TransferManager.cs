@@ -72,6 +72,12 @@ public class TransferManager : MonoBehaviour {
 	//ask for file from the host
 	public void WantFileFromHost(string filename, CBOnGetFile cb)
 	{
+		// A transfer of that file still on its way answers this request too.
+		if (recvFiles.ContainsKey(filename))
+		{
+			recvFiles[filename].cb += cb;
+			return;
+		}
 		recvFiles.Add (filename, new RecvFileInfor());
 		RecvFileInfor infor = recvFiles[filename];
 		infor.cb = cb;
@@ -81,6 +87,12 @@ public class TransferManager : MonoBehaviour {
 	//ask for file from other player
 	public void WantFile(NetworkPlayer player, string filename, CBOnGetFile cb)
 	{
+		// A transfer of that file still on its way answers this request too, called back for this player.
+		if (recvFiles.ContainsKey(filename))
+		{
+			recvFiles[filename].cb += delegate(NetworkPlayer sender) { cb(player); };
+			return;
+		}
 		recvFiles.Add (filename, new RecvFileInfor());
 		RecvFileInfor infor = recvFiles[filename];
 		infor.cb = cb;

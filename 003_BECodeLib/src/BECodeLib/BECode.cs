@@ -73,9 +73,14 @@ namespace BECodeLib
                     string str = (string)obj;
                     bytes = encoding.GetBytes(str);
                 }
-                else if (type == (TypeCode)typeHash[typeof(byte[])])
+                else if (typeHash != null && typeHash.ContainsKey(typeof(byte[])) && type == (TypeCode)typeHash[typeof(byte[])])
                 {
                     bytes = (byte[])obj;
+                }
+                else if (type == TypeCode.Char)
+                {
+                    // Two bytes, as BitConverter reads it back; the marshalled char is one.
+                    bytes = BitConverter.GetBytes((char)obj);
                 }
                 else
                 {
@@ -103,7 +108,7 @@ namespace BECodeLib
             {
                 // Doubles the stored character count because Encoding.Unicode uses two bytes per
                 // character here.
-                byte len = (byte)(stream.ReadByte() * 2);
+                int len = stream.ReadByte() * 2;
 
                 // name 
                 byte[] bytes = new byte[len];
@@ -189,6 +194,8 @@ namespace BECodeLib
                         return bytes[0];
                     case TypeCode.Char:
                         return BitConverter.ToChar(bytes, 0);
+                    case TypeCode.Decimal:
+                        return RawDeserialize(bytes, typeof(decimal));
                     case TypeCode.Double:
                         return BitConverter.ToDouble(bytes, 0);
                     case TypeCode.Int16:
@@ -214,7 +221,7 @@ namespace BECodeLib
                         return BitConverter.ToUInt64(bytes, 0);
                     default:
                         {
-                            if (code == (TypeCode)typeHash[typeof(byte[])])
+                            if (typeHash != null && typeHash.ContainsKey(typeof(byte[])) && code == (TypeCode)typeHash[typeof(byte[])])
                             {
                                 return bytes;
                             }
@@ -379,25 +386,31 @@ namespace BECodeLib
         public void Save(string filename, bool tobase64)
         {
             FileStream fstream = new FileStream(filename, FileMode.Create, FileAccess.Write);
-            if (!tobase64)
+            try
             {
-                rootNode.Save(fstream);
+                if (!tobase64)
+                {
+                    rootNode.Save(fstream);
+                }
+                else
+                {
+                    MemoryStream mstream = new MemoryStream();
+                    rootNode.Save(mstream);
+
+                    byte[] bytes = new byte[mstream.Length];
+                    mstream.Seek(0, SeekOrigin.Begin);
+                    mstream.Read(bytes, 0, bytes.Length);
+
+                    string str = Convert.ToBase64String(bytes);
+
+                    bytes = encoding.GetBytes(str);
+                    fstream.Write(bytes, 0, bytes.Length);
+                }
             }
-            else
+            finally
             {
-                MemoryStream mstream = new MemoryStream();
-                rootNode.Save(mstream);
-
-                byte[] bytes = new byte[mstream.Length];
-                mstream.Seek(0, SeekOrigin.Begin);
-                mstream.Read(bytes, 0, bytes.Length);
-
-                string str = Convert.ToBase64String(bytes);
-
-                bytes = encoding.GetBytes(str);
-                fstream.Write(bytes, 0, bytes.Length);
+                fstream.Close();
             }
-            fstream.Close();
         }
 
         /// <summary>
@@ -412,26 +425,32 @@ namespace BECodeLib
 
             FileStream fstream = new FileStream(filename, FileMode.Open, FileAccess.Read);
 
-            if (!frombase64)
+            try
             {
-                rootNode.Read(fstream);
+                if (!frombase64)
+                {
+                    rootNode.Read(fstream);
+                }
+                else
+                {
+                    byte[] bytes = new byte[fstream.Length];
+                    fstream.Read(bytes, 0, (int)fstream.Length);
+
+                    string str = encoding.GetString(bytes);
+
+                    bytes = Convert.FromBase64String(str);
+
+                    MemoryStream mstream = new MemoryStream();
+                    mstream.Write(bytes, 0, bytes.Length);
+                    mstream.Seek(0, SeekOrigin.Begin);
+                    rootNode.Read(mstream);
+                }
+                focusNode = rootNode;
             }
-            else
+            finally
             {
-                byte[] bytes = new byte[fstream.Length];
-                fstream.Read(bytes, 0, (int)fstream.Length);
-
-                string str = encoding.GetString(bytes);
-
-                bytes = Convert.FromBase64String(str);
-
-                MemoryStream mstream = new MemoryStream();
-                mstream.Write(bytes, 0, bytes.Length);
-                mstream.Seek(0, SeekOrigin.Begin);
-                rootNode.Read(mstream);
+                fstream.Close();
             }
-            focusNode = rootNode;
-            fstream.Close();
         }
 
         /// <summary>
