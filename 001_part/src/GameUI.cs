@@ -51,7 +51,7 @@ public class GameUI : MonoBehaviour {
 	
 	void Update () {
 		
-		if(Input.GetButton("Menu"))
+		if(Input.GetButtonDown("Menu"))
 		{
 			
 			GetComponent<InGameMenu>().enabled = true;

@@ -82,7 +82,7 @@ public class LevelEditorUI : MonoBehaviour {
 	
 	void Update()
 	{
-		if(Input.GetButton("Menu"))
+		if(Input.GetButtonDown("Menu"))
 		{
 			// GetButton stays true while Menu is held, so Show and the callback are set again
 			// every frame.

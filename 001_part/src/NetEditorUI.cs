@@ -78,9 +78,7 @@ public class NetEditorUI : MonoBehaviour
     void Update()
     {
 
-        // GetButton is true on every frame the key is held, so Show runs again each frame and the
-        // callback is reassigned each time.
-        if (Input.GetButton("Menu"))
+        if (Input.GetButtonDown("Menu"))
         {
             GameObject.Find("Main Camera").GetComponent<QuestionDlg>().Show(Lang.S(Lang.V.Menu), Lang.S(Lang.V.Back_to_Main_Menu));
             GameObject.Find("Main Camera").GetComponent<QuestionDlg>().cbOnOK = OnMainMenu;

@@ -137,7 +137,7 @@ public class WeaponRack : MonoBehaviour
 	
 	void Update()
 	{
-		if (Input.GetButton("Menu"))
+		if (Input.GetButtonDown("Menu"))
 		{
 			GameObject.Find("Main Camera").GetComponent<QuestionDlg>().Show(Lang.S(Lang.V.Menu),Lang.S(Lang.V.Back_to_Main_Menu));
 			GameObject.Find("Main Camera").GetComponent<QuestionDlg>().cbOnOK = OnMainMenu;

@@ -37,7 +37,7 @@ using UnityEngine;
         }
         void Update()
         {
-            if (Input.GetButton("Menu"))
+            if (Input.GetButtonDown("Menu"))
             {
                 GetComponent<InGameMenu>().enabled = true;
             }

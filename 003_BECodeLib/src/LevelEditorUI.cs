@@ -76,7 +76,7 @@ using UnityEngine;
 
         void Update()
         {
-            if (Input.GetButton("Menu"))
+            if (Input.GetButtonDown("Menu"))
             {
                 // Input.GetButton holds true for every frame the key is down, so Show and the
                 // callback are set again on each of those frames.

@@ -60,9 +60,7 @@ public class NetEditorUI : MonoBehaviour
 	}
 	void Update()
 	{
-		// GetButton, not GetButtonDown, so while the button is held the dialog is shown and its
-		// callback reassigned every frame.
-		if(Input.GetButton("Menu"))
+		if(Input.GetButtonDown("Menu"))
         {
             GameObject.Find("Main Camera").GetComponent<QuestionDlg>().Show(Lang.S(Lang.V.Menu),Lang.S(Lang.V.Back_to_Main_Menu));
             GameObject.Find("Main Camera").GetComponent<QuestionDlg>().cbOnOK = OnMainMenu;
