@@ -51,7 +51,7 @@ public class GameUI : MonoBehaviour {
 	
 	void Update () {
 		
-		if(Input.GetButtonDown("Menu"))
+		if(Input.GetButton("Menu"))
 		{
 			
 			GetComponent<InGameMenu>().enabled = true;

@@ -84,8 +84,6 @@ public class LevelEditorUI : MonoBehaviour {
 	{
 		if(Input.GetButtonDown("Menu"))
 		{
-			// GetButton stays true while Menu is held, so Show and the callback are set again
-			// every frame.
 			GameObject.Find("Main Camera").GetComponent<QuestionDlg>().Show(Lang.S(Lang.V.Menu),
 				Lang.S(Lang.V.Back_to_Main_Menu));
 			

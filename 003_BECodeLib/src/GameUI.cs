@@ -37,7 +37,7 @@ using UnityEngine;
         }
         void Update()
         {
-            if (Input.GetButtonDown("Menu"))
+            if (Input.GetButton("Menu"))
             {
                 GetComponent<InGameMenu>().enabled = true;
             }

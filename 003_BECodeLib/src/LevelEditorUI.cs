@@ -78,8 +78,6 @@ using UnityEngine;
         {
             if (Input.GetButtonDown("Menu"))
             {
-                // Input.GetButton holds true for every frame the key is down, so Show and the
-                // callback are set again on each of those frames.
                 GameObject.Find("Main Camera").GetComponent<QuestionDlg>().Show(Lang.S(Lang.V.Menu), Lang.S(Lang.V.Back_to_Main_Menu));
                 GameObject.Find("Main Camera").GetComponent<QuestionDlg>().cbOnOK = OnMainMenu;
             }
