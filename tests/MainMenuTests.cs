@@ -3,7 +3,7 @@ using Xunit;
 
 public class MainMenuTests
 {
-	static T Saved<T>(string path)
+	internal static T Saved<T>(string path)
 	{
 		var be = new BECode();
 		be.Load("savegame.besharp", false);

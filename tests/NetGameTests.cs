@@ -81,11 +81,11 @@ public class NetGameTests
 
 	static string hostFolder, guestFolder;
 
-	// A session: the master server stand-in, Ann hosting r1 (after 300 frames alone) and Bob, with a walking robot that
-	// swings a sword on G, joined.
-	static void Session(Action<Peer, Peer> steps)
+	// A session: the master server stand-in, Ann hosting r1 (after 300 frames alone, once her first steps are taken) and
+	// Bob, with a walking robot that swings a sword on G, joined. Ann's folder is HostFolder's unless makeHost is given.
+	static void Session(Action<Peer, Peer> steps, Func<string> makeHost = null, Action<Peer> hostAlone = null)
 	{
-		hostFolder = HostFolder();
+		hostFolder = (makeHost ?? HostFolder)();
 		guestFolder = Folder("Bob", () => SingleGameTests.MakeRobot("bot2"));
 		int port = Peer.FreePort();
 		using (Peer master = Peer.MasterServer(port))
@@ -93,6 +93,8 @@ public class NetGameTests
 		using (Peer guest = Peer.Player(guestFolder, port))
 		{
 			Host(host);
+			if (hostAlone != null)
+				hostAlone(host);
 			host.Do("frames 300");
 			Join(host, guest);
 			steps(host, guest);
@@ -181,26 +183,20 @@ public class NetGameTests
 	[Fact]
 	public void APlayerWhoJoinsAfterTheHostWalkedSeesItsShoulderOverItsFoot()
 	{
-		hostFolder = Folder("Ann", () => { SingleGameTests.MakeRobot("bot1"); SingleGameTests.MakeLevel(); });
-		guestFolder = Folder("Bob", () => SingleGameTests.MakeRobot("bot2"));
-		int port = Peer.FreePort();
-		using (Peer master = Peer.MasterServer(port))
-		using (Peer host = Peer.Player(hostFolder, port))
-		using (Peer guest = Peer.Player(guestFolder, port))
+		Session((host, guest) =>
 		{
-			Host(host);
-			host.Do("axis Vertical 1");
-			host.Do("frames 100");
-			host.Do("axis Vertical 0");
-			host.Do("frames 200");
-			Join(host, guest);
 			// Ann's robot (the first) stands away from where it was made, its shoulder 5 over its foot.
 			string objects = guest.Do("objects");
 			Vector3 foot = Foot(objects, "gundumBody(Clone)");
 			Assert.True(Math.Abs(foot.x - F(Regex.Match(objects, @"gundumBody\(Clone\) @\(([-\d.]+),").Groups[1])) > 1, objects);
 			Match shoulder = Regex.Match(objects, @"halo\(Clone\)[^\n]*\n\s*Shoulder @\(([-\d.]+), ([-\d.]+), ([-\d.]+)\)");
 			Near(foot + new Vector3(0, 5, 0), new Vector3(F(shoulder.Groups[1]), F(shoulder.Groups[2]), F(shoulder.Groups[3])));
-		}
+		}, () => Folder("Ann", () => { SingleGameTests.MakeRobot("bot1"); SingleGameTests.MakeLevel(); }), host =>
+		{
+			host.Do("axis Vertical 1");
+			host.Do("frames 100");
+			host.Do("axis Vertical 0");
+		});
 	}
 
 	// Talk, the line typed into the chat's field, Enter.

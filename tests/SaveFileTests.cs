@@ -56,15 +56,7 @@ public class SaveFileTests
 		foreach (string field in new[] { "typeHash", "types" })
 			typeof(BECode.Node).GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		Play.Start("RobotType");
-		var be = new BECode();
-		be.Load("savegame.besharp", false);
-		string name;
-		int area;
-		be.FindNode("/name");
-		be.Read(out name);
-		be.FindNode("/netarea");
-		be.Read(out area);
-		Assert.Equal("Player", name);
-		Assert.Equal(125, area);
+		Assert.Equal("Player", MainMenuTests.Saved<string>("/name"));
+		Assert.Equal(125, MainMenuTests.Saved<int>("/netarea"));
 	}
 }

@@ -341,10 +341,7 @@ public class SingleGameTests
 	[Fact]
 	public void AThrusterHeatedPastItsBurnPointBurnsItsRobot()
 	{
-		Play.Start("mainmenu");
-		Play.Click("Robot Laboratory");
-		RobotLabTests.Pick("gundum");
-		Play.Click("Play");
+		RobotLabTests.OpenLab("gundum");
 		RobotLabTests.Attach("Thrust", "Body/Shoulder");
 		RobotLabTests.SaveAs("jet");
 		MakeLevel();
@@ -357,10 +354,7 @@ public class SingleGameTests
 	[Fact]
 	public void AMagnetHoldsAnArrowWhoseArchersBodyIsGone()
 	{
-		Play.Start("mainmenu");
-		Play.Click("Robot Laboratory");
-		RobotLabTests.Pick("gundum");
-		Play.Click("Play");
+		RobotLabTests.OpenLab("gundum");
 		RobotLabTests.Attach("Bow", "Body/Shoulder");
 		Play.Click("None");
 		Play.Do("key F");
