@@ -1,0 +1,6 @@
+public class Axe : MeleeObj {
+	protected void Start () {
+		base.Start ();
+		objtype = GameObjType.Axe;
+	}
+}
