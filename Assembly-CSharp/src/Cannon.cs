@@ -1,8 +1,5 @@
 using UnityEngine;
 
-public class BulletObj : MeleeObj {
-	public TeamMember teamMember;
-}
 /// <summary>
 /// The fired cannon ball records its shooter's body.
 /// </summary>

@@ -1,0 +1,3 @@
+public class BulletObj : MeleeObj {
+	public TeamMember teamMember;
+}
