@@ -1,4 +1,3 @@
-class f{};
 public enum GameObjType{
 	Body,Sword,Arrow,Axe,Shield,Magnet,Hammer,CannonBall,Ground
 }
