@@ -1,11 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public class MeshSuit : ScriptableObject {
-    public List<Texture2D> textures;
-    public List<Mesh> meshes,subMeshes;
-}
-
 public class MeshSuitLoader : ScriptableObject {
     static MeshSuitLoader instance;
     List<MeshSuit> suits = new List<MeshSuit>();
