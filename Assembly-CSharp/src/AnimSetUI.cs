@@ -25,7 +25,7 @@ public class AnimSetUI : MonoBehaviour
 		GUIHelper.SetMatrix( skin );
 
 		// Window id 3 must differ from the ids of the other windows, such as KeyCodeUI's 5.
-		windowRect = GUI.Window(3, windowRect, WindowFunction, Lang.S(Lang.V.Animations) );
+		windowRect = GUI.Window((int)WindowID.Anims, windowRect, WindowFunction, Lang.S(Lang.V.Animations) );
 		
 		GUIHelper.ShowToolTip();
 	}
@@ -33,17 +33,17 @@ public class AnimSetUI : MonoBehaviour
 	void WindowFunction(int windowID)
 	{	
 		// 添加
-		if( GUI.Button( rects[0], new GUIContent(icons.icons[8], Lang.S(Lang.V.Add_Animation) ) ) )
+		if( GUI.Button( rects[0], new GUIContent(icons.icons[(int)Icons.Index.Add_Animation], Lang.S(Lang.V.Add_Animation) ) ) )
 		{
 			animSet.AddAnim();
 		}
 		// 删除
-		if( GUI.Button( rects[1], new GUIContent(icons.icons[6], Lang.S(Lang.V.Delete) )) )
+		if( GUI.Button( rects[1], new GUIContent(icons.icons[(int)Icons.Index.Delete], Lang.S(Lang.V.Delete) )) )
 		{
 			animSet.DelAnim(timeAnimUI.focusAnim);
 		}
 		// 重命名
-		if( GUI.Button( rects[4], new GUIContent(icons.icons[3], Lang.S(Lang.V.ChangeName) )) )
+		if( GUI.Button( rects[4], new GUIContent(icons.icons[(int)Icons.Index.ChangeName], Lang.S(Lang.V.ChangeName) )) )
 		{
 			GameObject.Find("Main Camera").GetComponent<RenameDlg> ().Show(Lang.S(Lang.V.ChangeName), timeAnimUI.focusAnim.name );
 			// The callback renames the anim the dialog was opened for, even if another gets focus.

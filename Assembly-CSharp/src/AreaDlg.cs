@@ -16,7 +16,7 @@ public class AreaDlg : MonoBehaviour {
 	{
 		GUIHelper.SetMatrix();
 		
-		windowRect = GUI.Window(17, windowRect, WindowFunction, Lang.S(Lang.V.NetArea));
+		windowRect = GUI.Window((int)WindowID.Area, windowRect, WindowFunction, Lang.S(Lang.V.NetArea));
 	}
 	
 

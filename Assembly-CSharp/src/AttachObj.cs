@@ -234,12 +234,12 @@ public class AttachObj : BasicObj {
 	{
 		for(int i=0;i<trans.childCount;i++)
 		{
-			Transform renator=trans.GetChild(i);
-			AttachObj part=renator.GetComponent<AttachObj>();
+			Transform child=trans.GetChild(i);
+			AttachObj part=child.GetComponent<AttachObj>();
 			if(part!=null)
 			{
 				part.enabled=false;
-				DisableAll(renator);	
+				DisableAll(child);	
 			}
 		}
 	}
@@ -249,10 +249,9 @@ public class AttachObj : BasicObj {
 		//有parent肯定就要更正位置发射角度
 		if(obj.parent)
 		{
-			Matrix4x4 m=obj.parent.localToWorldMatrix;
 			// The stored bind point and normal are in the parent's local space; they are turned
 			// into world space here, and children are then updated recursively.
-			Vector3 pos= (m.MultiplyPoint(obj.bindPosInParent));
+			Vector3 pos=obj.parent.localToWorldMatrix.MultiplyPoint(obj.bindPosInParent);
 			Vector3 normal=obj.parent.localToWorldMatrix.MultiplyVector(obj.bindNormalInParent);
 			obj.transform.position=pos;
 			obj.ResetRotation(normal);
@@ -332,8 +331,7 @@ public class AttachObj : BasicObj {
 		if(uplevel!=null)
 		{
 			//set pos and rot
-			Matrix4x4 m=uplevel.localToWorldMatrix;
-			Vector3 pos= (m.MultiplyPoint(bindPosInParent));
+			Vector3 pos=uplevel.localToWorldMatrix.MultiplyPoint(bindPosInParent);
 			Vector3 normal=uplevel.localToWorldMatrix.MultiplyVector(bindNormalInParent);
 			transform.position=pos;
 			ResetRotation(normal);
@@ -388,8 +386,7 @@ public class AttachObj : BasicObj {
 			GameObject childObj=parts.CreatePrefab(childobjkey);
 			childObj.name=childobjkey;
 			//load
-			BasicObj renator=childObj.GetComponent<BasicObj>();
-			renator.Load(be,transform,parts);
+			childObj.GetComponent<BasicObj>().Load(be,transform,parts);
 			be.ToParent("sons");
 		}
 		be.ToParent("obj");

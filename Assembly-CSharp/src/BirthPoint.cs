@@ -33,7 +33,7 @@ public class BirthPoint : MonoBehaviour {
 
 		body = (GameObject)Instantiate(parts.bodyPrefab, this.transform.position, Quaternion.identity);
 		body.GetComponent<BodyState>().Initial(code, team, parts);
-		RobotMember member = (RobotMember)body.GetComponent<RobotMember>();
+		RobotMember member = body.GetComponent<RobotMember>();
 		member.team = team;
 		member.creator = gameObject;
 		member.boolCanCut = false;

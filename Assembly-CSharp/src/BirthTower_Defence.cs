@@ -13,12 +13,12 @@ public class BirthTower_Defence : BirthTower {
 		if (birth){
 			Transform shoulder = birth.transform.Find("Shoulder");
 			
-			GameObject obj = (GameObject)GameObject.Instantiate(spherePrefab, shoulder.position , Quaternion.identity) as GameObject;
+			GameObject sphere = (GameObject)GameObject.Instantiate(spherePrefab, shoulder.position , Quaternion.identity);
 			
-			obj.transform.parent=birth.transform;
+			sphere.transform.parent=birth.transform;
 			// A FixedJoint to the shoulder rigidbody makes the sphere move with the robot
 			// physically, beyond just being parented to it.
-			FixedJoint joint = obj.AddComponent<FixedJoint>();
+			FixedJoint joint = sphere.AddComponent<FixedJoint>();
 			joint.connectedBody = shoulder.rigidbody;
 			
 		}

@@ -15,7 +15,7 @@ public class BlockUI : MonoBehaviour {
 	{
 		GUIHelper.SetMatrix();
 		
-		windowRect = GUI.Window(9, windowRect, WindowFunction, name);
+		windowRect = GUI.Window((int)WindowID.Buliding, windowRect, WindowFunction, name);
 	}
 	
 	

@@ -92,7 +92,7 @@ void Start () {
 	
 	public void Load(BECode be){
 		Transform shoulder = transform.Find("Shoulder");
-		BECode.Node subnode = be.GetSon("obj");
+		be.GetSon("obj");
 		shoulder.GetComponent<BasicObj>().Load(be, null, parts);
 		GetComponent<AnimSet>().Load(be);
 	}

@@ -23,7 +23,7 @@ public class BuildingUI : MonoBehaviour {
 	void OnGUI()
 	{
 		GUIHelper.SetMatrix();
-		windowRect = GUI.Window(9, windowRect, WindowFunction, transform.parent.name);
+		windowRect = GUI.Window((int)WindowID.Buliding, windowRect, WindowFunction, transform.parent.name);
 	}
 
 	protected virtual void WindowFunction(int windowID) {
@@ -32,13 +32,11 @@ public class BuildingUI : MonoBehaviour {
 	GUI.TextArea(rects[0], Lang.S(descEnum));
 	
 
-    if (GUI.Button(rects[1], new GUIContent(icons.icons[6], Lang.S(Lang.V.Delete))))
+    if (GUI.Button(rects[1], new GUIContent(icons.icons[(int)Icons.Index.Delete], Lang.S(Lang.V.Delete))))
     {
         GameObject.Find("/Plane").GetComponent<GroundPlane>().DelBuilding(GetComponent<BuildingBase>());
         GameObject.Destroy(transform.parent.gameObject);
-        Transform tr = GameObject.Find("/SelectArrow").transform;
-        Vector3 v = new Vector3(0f, 100000f, 0f);
-        tr.position = v;
+        GameObject.Find("/SelectArrow").transform.position = new Vector3(0f, 100000f, 0f);
     }
 
 	GUI.Label(rects[2], Lang.S(Lang.V.Health)+member.maxHealth.ToString());

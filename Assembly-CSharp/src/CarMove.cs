@@ -129,9 +129,9 @@ public class CarMove : BodyMove {
 	void UpdateWheels () {
 		// Handbrake effect grows with speed and is capped at 1, so at 10 units per second full
 		// handbrake gives 1.
-		float handbrake = this.handbrake * rigidbody.velocity.magnitude * 0.1f;
-		if (handbrake > 1.0f)
-			handbrake = 1.0f;
+		float handbrakeSlip = this.handbrake * rigidbody.velocity.magnitude * 0.1f;
+		if (handbrakeSlip > 1.0f)
+			handbrakeSlip = 1.0f;
 		float slip = 0;
 		
 		onGround = false;
@@ -144,12 +144,11 @@ public class CarMove : BodyMove {
 			if (w.coll.isGrounded) {
 				onGround = true;
 			}
-			float localSlip = cornerSlip + (w.powered ? driveSlip : 0) + (w.handbraked ? handbrake : 0);
+			float localSlip = cornerSlip + (w.powered ? driveSlip : 0) + (w.handbraked ? handbrakeSlip : 0);
 			slip += localSlip;
 			
-			WheelCollider coll = w.coll;
 			WheelHit wheelHit;
-			if (coll.GetGroundHit(out wheelHit)) {
+			if (w.coll.GetGroundHit(out wheelHit)) {
 				// Moves the wheel graphic so it rests one radius above the ground contact point.
 				w.graphic.localPosition -= new Vector3(0, Vector3.Dot(w.graphic.position - wheelHit.point, transform.up) - w.coll.radius, 0);
 				
@@ -221,11 +220,11 @@ public class CarMove : BodyMove {
 
 		Vector3 beforeForward = transform.TransformDirection(Vector3.forward);
 		Vector3 beforeForwardProj = Vector3.Normalize(new Vector3(beforeForward.x, 0, beforeForward.z));
-		Vector3 groundRight = new Vector3(vel.x, 0, vel.z);
+		Vector3 groundVelocity = new Vector3(vel.x, 0, vel.z);
 
-		rev = Mathf.Sign(Vector3.Dot(groundRight, beforeForwardProj));
+		rev = Mathf.Sign(Vector3.Dot(groundVelocity, beforeForwardProj));
 		// Braking while stopped or rolling backwards selects reverse gear.
-		if (!(rev >= 0) || groundRight.sqrMagnitude < .5f) {
+		if (!(rev >= 0) || groundVelocity.sqrMagnitude < .5f) {
 			if (brake > 0.1f) {
 				gear = 0;
 			}
@@ -237,7 +236,7 @@ public class CarMove : BodyMove {
 			float tmp = brake;
 			brake = motor;
 			motor = tmp;
-			if (!(rev <= 0) || groundRight.sqrMagnitude < .5f) {
+			if (!(rev <= 0) || groundVelocity.sqrMagnitude < .5f) {
 				if (brake > 0.1f) {
 					gear = 1;
 				}
@@ -246,22 +245,22 @@ public class CarMove : BodyMove {
 		Vector3 gforce = beforeForwardProj * CalcEngine();
 		float totalBrake = brake + handbrake * .5f;
 		if (totalBrake > 1) totalBrake = 1;
-		Vector3 bforce = -groundRight.normalized * totalBrake * rigidbody.mass * maxBrakeAccel;
+		Vector3 bforce = -groundVelocity.normalized * totalBrake * rigidbody.mass * maxBrakeAccel;
 
 		// Target velocity is the current speed along the steered heading; the corner force pulls
 		// velocity toward it, capped at maxCornerAccel.
-		beforeForwardProj *= groundRight.magnitude;
+		beforeForwardProj *= groundVelocity.magnitude;
 
 
 		beforeForwardProj = Quaternion.AngleAxis(steer*30, Vector3.up) * beforeForwardProj;
 		beforeForwardProj *= rev;
 		
-		float velCornerDif = (groundRight - beforeForwardProj).magnitude;
+		float velCornerDif = (groundVelocity - beforeForwardProj).magnitude;
 		float cornerAccel = maxCornerAccel;
 		if (cornerAccel > velCornerDif) {
 			cornerAccel = velCornerDif;
 		}
-		Vector3 cforce = -(groundRight-beforeForwardProj).normalized * cornerAccel * rigidbody.mass;
+		Vector3 cforce = -(groundVelocity-beforeForwardProj).normalized * cornerAccel * rigidbody.mass;
 
 		// Slip is the cube of the corner force fraction, so half force gives 0.125.
 		cornerSlip = Mathf.Pow(cornerAccel/maxCornerAccel, 3);
@@ -349,20 +348,19 @@ public class CarMove : BodyMove {
 		// camera.
 		float dTime = Mathf.Min (Time.deltaTime, 0.033333333f);
 		if (boolControl) {
-			twist += dTime * Input.GetAxis ("Mouse X") * turnSpeed / 0.017453292f;
-			pitch -= dTime * Input.GetAxis ("Mouse Y") * turnSpeed / 0.017453292f;
+			twist += dTime * Input.GetAxis ("Mouse X") * turnSpeed / Mathf.Deg2Rad;
+			pitch -= dTime * Input.GetAxis ("Mouse Y") * turnSpeed / Mathf.Deg2Rad;
 		
 			// 不翻转
 			pitch = Mathf.Min (pitch, 45);
 			pitch = Mathf.Max (pitch, -45);
 
 			// Camera orbits a point 2 units above the body at cameraDis, pitched then twisted.
-			Vector3 camrot = Quaternion.AngleAxis(pitch, Vector3.right) * Vector3.back * cameraDis;
-			camrot = Quaternion.AngleAxis(twist, Vector3.up) * camrot;
+			Vector3 camOffset = Quaternion.AngleAxis(pitch, Vector3.right) * Vector3.back * cameraDis;
+			camOffset = Quaternion.AngleAxis(twist, Vector3.up) * camOffset;
 			
-			Vector3 look = transform.position;
-			Vector3 lookPnt = look + new Vector3(0, 2, 0);
-			cam.transform.position = lookPnt + camrot;
+			Vector3 lookPnt = transform.position + new Vector3(0, 2, 0);
+			cam.transform.position = lookPnt + camOffset;
 			cam.transform.LookAt (lookPnt);
 			cameraDis += -Input.GetAxis ("Mouse ScrollWheel") * 0.1f;
 			cameraDis = Mathf.Min (cameraDis, cameraDisMax);
@@ -370,7 +368,7 @@ public class CarMove : BodyMove {
 
 			// Turns the shoulder to face away from the camera, so the upper body aims where the
 			// camera looks.
-			Vector3 bodyFoward = transform.worldToLocalMatrix.MultiplyVector(camrot);
+			Vector3 bodyFoward = transform.worldToLocalMatrix.MultiplyVector(camOffset);
 			bodyFoward.y = 0;
 			float ang = 180 + Vector3.Angle(bodyFoward, Vector3.forward);
 			if (bodyFoward.x < 0) ang = -ang;

@@ -82,17 +82,11 @@ public class Chat : MonoBehaviour {
 		ScoreUI.PlayerInfor player = GetComponent<ScoreUI>().GetPlayer(sender);
 		if(player.team ==  Team.Blue)
 		{
-			string text = player.name+":"+str;
-			Color color = new Color(0.5f, 0.5f,1);
-			
-			AddMessage(text, color);
+			AddMessage(player.name+":"+str, new Color(0.5f, 0.5f,1));
 		}
 		else
 		{
-			string text = player.name+":"+str;
-			Color color = new Color(1, 0.5f,0.5f);
-			
-			AddMessage(text, color);
+			AddMessage(player.name+":"+str, new Color(1, 0.5f,0.5f));
 		}
 	}
 	

@@ -7,7 +7,7 @@ public class CoreShereTrigger : MonoBehaviour {
 
 	private CoreTower tower;
 	private void Start(){
-		tower = (CoreTower)transform.parent.Find ("Base").GetComponent<CoreTower>() ;
+		tower = transform.parent.Find ("Base").GetComponent<CoreTower>() ;
 	} 
 	
 	private void OnTriggerEnter(Collider other){

@@ -10,17 +10,17 @@ public class DeadBlock : Block {
 		// Only a robot's BoxCollider that also has a CharacterController counts as a hit.
 		if (other.GetComponent<CharacterController>() && other is BoxCollider){
 
-			RobotMember coreShoulder = other.transform.parent.GetComponent<RobotMember>();
+			RobotMember robotMember = other.transform.parent.GetComponent<RobotMember>();
 			if (CrossScene.Instance().boolOnline){
 				// Online, only the owning peer sends the HP change and the block hit, so it is
 				// applied once for all peers.
-				if (coreShoulder.networkView.isMine){
-					coreShoulder.networkView.RPC("RPCChangeHP",RPCMode.All,coreShoulder.health-damageRate);
+				if (robotMember.networkView.isMine){
+					robotMember.networkView.RPC("RPCChangeHP",RPCMode.All,robotMember.health-damageRate);
 					
 					plane.GetComponents<NetworkView>()[0].RPC("RPCDeadBlock",RPCMode.All,(int)posX,(int)posY,(int)posZ);
 				}
 			}else{
-				coreShoulder.health -= damageRate;
+				robotMember.health -= damageRate;
 				print("damageRate="+damageRate);
 				Damage();
 			}

@@ -10,7 +10,7 @@ public class DifficultDlg : MonoBehaviour {
 	{
 		GUIHelper.SetMatrix();
 		
-		windowRect = GUI.Window(18, windowRect, WindowFunction, Lang.S(Lang.V.DifficultSetup));
+		windowRect = GUI.Window((int)WindowID.Difficult, windowRect, WindowFunction, Lang.S(Lang.V.DifficultSetup));
 	}
 	
 	

@@ -30,7 +30,7 @@ using UnityEngine;
         void OnGUI()
         {
             GUIHelper.SetMatrix(skin);
-            windowRect=GUI.Window(7, windowRect, WindowFunction, Lang.S(Lang.V.File_Browser));
+            windowRect=GUI.Window((int)WindowID.File, windowRect, WindowFunction, Lang.S(Lang.V.File_Browser));
         }
 
         /// <summary>
@@ -155,8 +155,7 @@ using UnityEngine;
 			selectIndex = -1;
 			foreach (string name in Directory.GetLogicalDrives())
             {
-                DirectoryInfo di = new DirectoryInfo(name);
-                files.Add(di);
+                files.Add(new DirectoryInfo(name));
             }
 		}
 		

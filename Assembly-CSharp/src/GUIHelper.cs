@@ -32,12 +32,9 @@ class GUIHelper
 
     public static Vector2 GetMousePos()
     {
-        Vector2 v;
         // Converts mouse pixels into design units. Input's y still counts up from the bottom,
         // unlike GUI coordinates.
-        v = new Vector2(Input.mousePosition.x / Screen.width * designWidth, Input.mousePosition.y / Screen.height * designHeight);
-
-        return v;	
+        return new Vector2(Input.mousePosition.x / Screen.width * designWidth, Input.mousePosition.y / Screen.height * designHeight);
 	}
 	
 	public static void ShowToolTip()

@@ -9,7 +9,7 @@ using UnityEngine;
 	    void OnGUI ()
 	    {
             GUIHelper.SetMatrix();
-            windowRect=GUI.Window(15, windowRect, WindowFunction, boolWin==false?(Lang.S(Lang.V.You_Lose)):(Lang.S(Lang.V.You_Win)));
+            windowRect=GUI.Window((int)WindowID.GameOver, windowRect, WindowFunction, boolWin==false?(Lang.S(Lang.V.You_Lose)):(Lang.S(Lang.V.You_Win)));
         }
 
         void WindowFunction(int windowID)

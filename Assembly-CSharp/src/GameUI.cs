@@ -18,12 +18,11 @@ using UnityEngine;
         {
             CrossScene.Instance().state = CrossScene.State.Game;
 
-            GameObject plane = GameObject.Find("/Plane") as GameObject;
+            GameObject plane = GameObject.Find("/Plane");
             // Makes the plane build the level from the edited or saved data instead of its default
             // layout.
             plane.GetComponent<GroundPlane>().boolLoadEditLevel = true;
-            GameObject bp = GameObject.Find("BirthPoint") as GameObject;
-            birthPoint = bp.GetComponent<BirthPoint>();
+            birthPoint = GameObject.Find("BirthPoint").GetComponent<BirthPoint>();
         }
 
 

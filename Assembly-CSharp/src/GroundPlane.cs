@@ -126,13 +126,11 @@ public class GroundPlane : MonoBehaviour {
 
         if(blockX >= blockNumX || blockZ >= blockNumZ)
         {
-            Vector3 otherPos = new Vector3(10000,10000,10000);
-            return otherPos;
+            return new Vector3(10000,10000,10000);
         }
 		if(buildings[blockX,0,blockZ])
         {
-			Vector3 otherPos = new Vector3(10000,10000,10000);
-			return otherPos;
+			return new Vector3(10000,10000,10000);
 		}
 
 		return GetWorldPos(blockX,0,blockZ);
@@ -175,8 +173,7 @@ public class GroundPlane : MonoBehaviour {
 
         for (int i = 0; i < ts.transform.childCount; i++)
         {
-            Transform t = ts.transform.GetChild(i);
-            ChangeLayerState(t, ignore);
+            ChangeLayerState(ts.transform.GetChild(i), ignore);
         }
     }
     public Vector3 GetWorldPos(int blockX, int blockY, int blockZ)
@@ -201,10 +198,10 @@ public class GroundPlane : MonoBehaviour {
     {
         for (int i = 0; i < transform.childCount; i++)
         {
-            Block gb = transform.GetChild(i).GetComponent<Block>();
-            if (gb)
+            Block block = transform.GetChild(i).GetComponent<Block>();
+            if (block)
             {
-                gb.Reset();
+                block.Reset();
             }
         }
     }
@@ -215,10 +212,10 @@ public class GroundPlane : MonoBehaviour {
             Transform ts = transform.GetChild(i);
             if (ts)
             {
-                Block gb = ts.GetComponent<Block>();
-                if (gb)
+                Block block = ts.GetComponent<Block>();
+                if (block)
                 {
-                    gb.Save(be);
+                    block.Save(be);
                 }
             }
         }
@@ -270,18 +267,18 @@ public class GroundPlane : MonoBehaviour {
     {
         if (!boolLoad)
             return;
-        DeadBlock sb = buildings[posX, posY, posZ] as DeadBlock;
-        sb.Damage();
+        DeadBlock deadBlock = buildings[posX, posY, posZ] as DeadBlock;
+        deadBlock.Damage();
     }
     [RPC]
     void RPCHealthPickup(int posX, int posY, int posZ)
     {
         if (!boolLoad)
             return;
-        GeneratorBlock sb = buildings[posX, posY, posZ] as GeneratorBlock;
-        if (!sb)
+        GeneratorBlock generatorBlock = buildings[posX, posY, posZ] as GeneratorBlock;
+        if (!generatorBlock)
             return;
-        HealthPickup hp = sb.obj.transform.Find("pickup").GetComponent<HealthPickup>() as HealthPickup;
+        HealthPickup hp = generatorBlock.obj.transform.Find("pickup").GetComponent<HealthPickup>();
         if (!hp)
             return;
         hp.Pick();
@@ -291,10 +288,10 @@ public class GroundPlane : MonoBehaviour {
     {
         if (!boolLoad)
             return;
-        GeneratorBlock sb = buildings[posX, posY, posZ] as GeneratorBlock;
-        if (!sb)
+        GeneratorBlock generatorBlock = buildings[posX, posY, posZ] as GeneratorBlock;
+        if (!generatorBlock)
             return;
-        EnergyPickup ep = sb.obj.transform.Find("pickup").GetComponent<EnergyPickup>() as EnergyPickup;
+        EnergyPickup ep = generatorBlock.obj.transform.Find("pickup").GetComponent<EnergyPickup>();
         if (!ep)
             return;
         ep.Pick();
