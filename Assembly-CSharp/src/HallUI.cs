@@ -53,7 +53,7 @@ public class HallUI : MonoBehaviour {
 	void OnGUI ()
 	{
         GUIHelper.SetMatrix();
-        windowRect=GUI.Window(16, windowRect, WindowFunction, Lang.S(Lang.V.NetWork));
+        windowRect=GUI.Window((int)WindowID.Net, windowRect, WindowFunction, Lang.S(Lang.V.NetWork));
 
 	}
 
@@ -99,16 +99,16 @@ new Rect(0, 0, 1, data.Length * rects[8].yMin));
                     // The host comment is expected as "map?area". The part before '?' is the map,
                     // and the number after it is an area enum value. Without a '?' the whole
                     // comment is shown as the map and the area is left blank.
-                    int b = dat.comment.IndexOf('?');
-                    String s1 = b >= 0 ? dat.comment.Substring(0, b) : dat.comment;
+                    int sep = dat.comment.IndexOf('?');
+                    String mapName = sep >= 0 ? dat.comment.Substring(0, sep) : dat.comment;
                     var r3 = new Rect(rects[10].xMin, rects[10].yMin * i, rects[10].width, rects[10].height);
-                    GUI.Label(r3, s1);
-                    string s2 = "";
+                    GUI.Label(r3, mapName);
+                    string areaName = "";
                     int areaValue;
-                    if (b >= 0 && int.TryParse(dat.comment.Substring(b + 1), out areaValue))
-                        s2 = Lang.S((Lang.V)areaValue);
+                    if (sep >= 0 && int.TryParse(dat.comment.Substring(sep + 1), out areaValue))
+                        areaName = Lang.S((Lang.V)areaValue);
                     var r5 = new Rect(rects[12].xMin, rects[12].yMin * i, rects[12].width, rects[12].height);
-                    GUI.Label(r5, s2);
+                    GUI.Label(r5, areaName);
 
                     var r4 = new Rect(rects[11].xMin, rects[11].yMin * i, rects[11].width, rects[11].height);
 
@@ -118,8 +118,7 @@ new Rect(0, 0, 1, data.Length * rects[8].yMin));
                         // connection itself is made in the NetGame scene using the stored
                         // hostData.
                         Network.useNat = dat.useNat;
-                        String[] ips = dat.ip;
-                        foreach (String ip in ips)
+                        foreach (String ip in dat.ip)
                             print("connect to ip=" + ip);
                         CrossScene.Instance().hostData = dat;
 
@@ -157,7 +156,6 @@ new Rect(0, 0, 1, data.Length * rects[8].yMin));
 			TestConnection();
 	}
 
-	// Test the network connection
 	// Test the network connection
 	void TestConnection()
 	{

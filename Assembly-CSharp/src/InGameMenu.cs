@@ -8,7 +8,7 @@ using UnityEngine;
         void OnGUI()
         {
             GUIHelper.SetMatrix();
-            windowRect = GUI.Window(12, windowRect, WindowFunction, Lang.S(Lang.V.Game_Menu));
+            windowRect = GUI.Window((int)WindowID.InGame, windowRect, WindowFunction, Lang.S(Lang.V.Game_Menu));
         }
 
         void WindowFunction(int windowID)

@@ -13,7 +13,7 @@ public class KeyCodeUI : MonoBehaviour
 	{
 		GUIHelper.SetMatrix();
 
-		windowRect = GUI.Window(5, windowRect, WindowFunction, "KeyCode Record" );
+		windowRect = GUI.Window((int)WindowID.KeyCode, windowRect, WindowFunction, "KeyCode Record" );
 	}
 	
 	void Update()

@@ -233,9 +233,9 @@ public class Lang
 	// The saved language is read as a raw int and cast with no range check. Only 0 and 1 have
 	// columns, so any other stored value makes S throw IndexOutOfRangeException.
 	be.FindNode("/lang");
-	int L;
-	be.Read(out L);
-	type = (LanguageType)L;
+	int lang;
+	be.Read(out lang);
+	type = (LanguageType)lang;
 
         Fill(V.single_game,"Single Game","单人游戏");
 	Fill(V.single_game_Desc,"Play Single Game,include official levels and your custom levels","单人游戏,包括官方提供的关卡和用户自定义关卡");

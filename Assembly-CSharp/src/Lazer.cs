@@ -30,8 +30,8 @@ public class Lazer : MonoBehaviour {
 				// Every trigger entry deals the full damageRate, with no cooldown and no
 				// knockback.
 				bodyObj.OnDamage(damageRate,Vector3.zero);
-				GameObject point=(GameObject)Instantiate(hiteffect,other.transform.position,Quaternion.identity);
-				Destroy(point,0.5f);
+				GameObject effect=(GameObject)Instantiate(hiteffect,other.transform.position,Quaternion.identity);
+				Destroy(effect,0.5f);
 			}
 		}
 	}

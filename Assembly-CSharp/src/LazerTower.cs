@@ -34,11 +34,11 @@ public class LazerTower : BuildingBase
             tower = building.GetComponent<BuildingBase>() as LazerTower;
             if (tower && tower.transform.parent.GetComponent<BuildingMember>().team == member.team)
             {
-                Quaternion q3 = Quaternion.identity;
+                Quaternion rot1 = Quaternion.identity;
 
-                q3.SetLookRotation(tower.transform.position - this.transform.position);
-                Quaternion q2 = Quaternion.AngleAxis(-90, Vector3.right);
-                lazer.transform.rotation = q3 * q2;
+                rot1.SetLookRotation(tower.transform.position - this.transform.position);
+                Quaternion rot2 = Quaternion.AngleAxis(-90, Vector3.right);
+                lazer.transform.rotation = rot1 * rot2;
                 Vector3 v = lazer.transform.worldToLocalMatrix.MultiplyPoint(tower.transform.position);
 
                 lazer.GetComponent<RaycastCollider>().length = v.magnitude;

@@ -16,8 +16,7 @@ public class LevelEditCamera : MonoBehaviour {
 
         Quaternion q = Quaternion.AngleAxis(rotation.x, Vector3.up);
         q *= Quaternion.AngleAxis(rotation.y, Vector3.right);
-        Vector3 v = new Vector3(0, 0, 1);
-        lookDir = q * v;
+        lookDir = q * new Vector3(0, 0, 1);
 	}
 	
 	// Update is called once per frame

@@ -56,7 +56,7 @@ using UnityEngine;
             BECodeLib.BECode be = new BECodeLib.BECode();
             be.AddNode("root", "level");
 				
-            GameObject plane = GameObject.Find("Plane") as GameObject;
+            GameObject plane = GameObject.Find("Plane");
             plane.GetComponent<GroundPlane>().Save(be);
             if (word.IndexOf(".besharp")>=0)
                 be.Save(path + "\\" + word, false);

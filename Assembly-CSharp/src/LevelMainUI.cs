@@ -50,7 +50,7 @@ public class LevelMainUI : MonoBehaviour {
     void OnGUI()
     {
         GUIHelper.SetMatrix(skin);
-        windowRect = GUI.Window(11, windowRect, WindowFunction, Lang.S(Lang.V.Towers));
+        windowRect = GUI.Window((int)WindowID.LevelObj, windowRect, WindowFunction, Lang.S(Lang.V.Towers));
         GUIHelper.ShowToolTip();
     }
 

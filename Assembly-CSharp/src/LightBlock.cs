@@ -17,8 +17,7 @@ public class LightBlock : StoneBlock {
 	}
     public override void SaveOther(BECode be)
     {	
-		Color c = this.pointlight.color;
-		Vector3 vec = new Vector3(c.r,this.pointlight.color.g,this.pointlight.color.b);
+		Vector3 vec = new Vector3(this.pointlight.color.r,this.pointlight.color.g,this.pointlight.color.b);
 		be.AddNode<Vector3>("color", vec);
 		be.AddNode<float>("dis", this.pointlight.range);
     }
@@ -29,8 +28,7 @@ public class LightBlock : StoneBlock {
 	   be.Read<Vector3>(out vec);
 	   be.ToParent();
 		
-		Color color = new Color(vec.x,vec.y,vec.z);
-        this.lightcolor = color;
+        this.lightcolor = new Color(vec.x,vec.y,vec.z);
        if (be.GetSon("dis") != null)
 		{
 		   float v = 0;

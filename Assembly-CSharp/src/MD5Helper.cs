@@ -21,17 +21,17 @@ public class MD5Helper
     public string GetMD5(string file)
 	{
 
-		System.IO.FileStream _file = new System.IO.FileStream(file, System.IO.FileMode.Open, System.IO.FileAccess.Read);
+		System.IO.FileStream fileStream = new System.IO.FileStream(file, System.IO.FileMode.Open, System.IO.FileAccess.Read);
         // The whole file is read into memory; the checked cast throws OverflowException at 2 GB or
         // more.
-        byte[] _byte = new byte[checked((int)_file.Length)];
+        byte[] buffer = new byte[checked((int)fileStream.Length)];
 
-		_file.Read(_byte, 0, (int)_file.Length);
-        _file.Close();
+		fileStream.Read(buffer, 0, (int)fileStream.Length);
+        fileStream.Close();
 
-        System.Security.Cryptography.MD5CryptoServiceProvider _md5 = new System.Security.Cryptography.MD5CryptoServiceProvider();
+        System.Security.Cryptography.MD5CryptoServiceProvider md5Provider = new System.Security.Cryptography.MD5CryptoServiceProvider();
 		
-        string md5hash = BitConverter.ToString(_md5.ComputeHash(_byte));
+        string md5hash = BitConverter.ToString(md5Provider.ComputeHash(buffer));
 			
         // BitConverter gives "AB-01-…"; removing dashes leaves 32 uppercase hex digits, e.g.
         // "AB01…".

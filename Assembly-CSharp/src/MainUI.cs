@@ -48,7 +48,7 @@ public class MainUI : MonoBehaviour
 	
 		GUIHelper.SetMatrix(skin);
 	
-		if (GUI.Button(rects[4],new GUIContent(icons.icons[9],Lang.S(Lang.V.Save))))
+		if (GUI.Button(rects[4],new GUIContent(icons.icons[(int)Icons.Index.Save],Lang.S(Lang.V.Save))))
 		{
 			// A negative point total blocks saving; the player must delete weapons first.
 			if(points<0)
@@ -60,7 +60,7 @@ public class MainUI : MonoBehaviour
 				GetComponent<FileDlg>().SetPath(Application.dataPath+"\\..\\robots",true);
 			}
 		}
-		if (GUI.Button(rects[5],new GUIContent(icons.icons[10],Lang.S(Lang.V.Load))))
+		if (GUI.Button(rects[5],new GUIContent(icons.icons[(int)Icons.Index.Load],Lang.S(Lang.V.Load))))
 		{
 			FileDlg dlg = GetComponent<FileDlg>();
 			dlg.cbOnOK = OnLoadRobot;
@@ -210,22 +210,21 @@ public class MainUI : MonoBehaviour
 		go.tag = "Body";
 		go.name = "Body";
 		
-		BodyState btate = go.GetComponent<BodyState>();
+		BodyState bodyState = go.GetComponent<BodyState>();
 		
-		btate.Initial(be,Team.Blue,parts);
+		bodyState.Initial(be,Team.Blue,parts);
 		
 		Transform mainFrame = go.transform.Find("Foot");
 		mainFrame.GetComponent<BodyMove>().enabled=false;
 		//set The Shoulder as the focus
 		Transform shoulder = go.transform.Find("Shoulder");
 		GameObject.Find("/Main Camera").GetComponent<EditorCamera>().focus = shoulder;
-		AttachObj aObj = shoulder.GetComponent<AttachObj>();
-		BasicObj bObj = (BasicObj)aObj;
-		BasicObj.mousepickObj = bObj;
+		AttachObj attach = shoulder.GetComponent<AttachObj>();
+		BasicObj.mousepickObj = attach;
 		
-		btate.focusObj = bObj;
+		bodyState.focusObj = attach;
 		
-		btate.OnStructState();
+		bodyState.OnStructState();
 		state = State.Structure;
 	}
 }

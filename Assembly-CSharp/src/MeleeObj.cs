@@ -22,12 +22,12 @@ public class MeleeObj : GameObj {
 	private float jointAffectTimer; //持续计时，装饰关节断开后，用来限制还能打到身体的时间
 	private const float jointAffectMaxTime= 0.5f; //关节断开后，持续能打到身体的最大时间
 	
-	private TrailRenderer trial;
+	private TrailRenderer trail;
 	protected float needCoolDownTime = .2f;
 	protected override void Start()
 	{
 		base.Start();
-		trial = GetComponent<TrailRenderer>();
+		trail = GetComponent<TrailRenderer>();
 		cam = GameObject.Find("/Main Camera").transform;
 	}
 	
@@ -48,13 +48,13 @@ public class MeleeObj : GameObj {
 	
 	protected override void FixedUpdate() {
 		base.FixedUpdate();
-		if(trial!= null){
+		if(trail!= null){
 			if(member.boolSuper){
-				if(!trial.enabled)
-					trial.enabled = true;
+				if(!trail.enabled)
+					trail.enabled = true;
 			}else{
-				if(trial.enabled)
-					trial.enabled = false;
+				if(trail.enabled)
+					trail.enabled = false;
 			}
 		}
 	}

@@ -37,10 +37,10 @@ public class MeshCombiner : ScriptableObject {
 		
 		// GetComponentsInChildren includes the target itself, so its renderer may have been
 		// disabled above; it is re-enabled below.
-		MeshFilter filter2 = (MeshFilter)target.GetComponent( typeof( MeshFilter ) ) ;
-		if (filter2 == null) filter2 = (MeshFilter)target.AddComponent( typeof( MeshFilter ) );
+		MeshFilter targetFilter = (MeshFilter)target.GetComponent( typeof( MeshFilter ) ) ;
+		if (targetFilter == null) targetFilter = (MeshFilter)target.AddComponent( typeof( MeshFilter ) );
 		if (target.renderer == null) target.AddComponent( typeof( MeshRenderer ) );
-		filter2.mesh = MeshCombineUtility.Combine(intances.ToArray(), generateTriangleStrips);
+		targetFilter.mesh = MeshCombineUtility.Combine(intances.ToArray(), generateTriangleStrips);
 		 target.renderer.enabled = true;
 	}
 }

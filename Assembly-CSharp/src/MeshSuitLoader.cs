@@ -32,7 +32,7 @@ public class MeshSuitLoader:ScriptableObject {
 		ret.subMeshes=new List<Mesh>();
 
 		
-		byte[] sons;
+		byte[] data;
 		BECode bec=new BECode();
 		bec.Load("MeshSuit\\"+filename,false);
 		
@@ -40,10 +40,10 @@ public class MeshSuitLoader:ScriptableObject {
 		for (int i=0;i<bec.GetSonNum();i++){
 			bec.GetSon(i);
 			string tex_name=bec.GetName();
-			bec.Read(out sons);
+			bec.Read(out data);
 			// The 1x1 size is a placeholder; LoadImage resizes the texture to the decoded image.
 			Texture2D texture=new Texture2D(1,1,TextureFormat.DXT5,true);
-			texture.LoadImage(sons);
+			texture.LoadImage(data);
 			texture.name=tex_name;
 			ret.textures.Add(texture);
 			// Each child read descends one level, so the cursor must return to the list node
@@ -55,8 +55,8 @@ public class MeshSuitLoader:ScriptableObject {
 		bec.FindNode("mesh");
 		for (int i=0;i<bec.GetSonNum();i++){
 			bec.GetSon(i);
-			bec.Read(out sons);
-			Mesh mesh=MeshSerialize2.ReadMesh(sons);
+			bec.Read(out data);
+			Mesh mesh=MeshSerialize2.ReadMesh(data);
 			mesh.name=bec.GetName();
 			ret.meshes.Add(mesh);
 			bec.ToParent("mesh");

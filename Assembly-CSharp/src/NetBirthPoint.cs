@@ -31,7 +31,7 @@ public class NetBirthPoint : BirthPoint
 		//重置出生点位置
 		ResetPos();
 		//生成机器对象
-		body = (GameObject)Network.Instantiate(parts.bodyPrefab,transform.position+new Vector3(0,4,0),Quaternion.identity,1);
+		body = (GameObject)Network.Instantiate(parts.bodyPrefab,transform.position+new Vector3(0,4,0),Quaternion.identity,(int)NetworkGroup.Body);
 		
 		// Buffered so players joining later also run the robot's setup.
 		body.networkView.RPC ("RPCInitial",RPCMode.AllBuffered,this.networkView.viewID);
@@ -39,16 +39,16 @@ public class NetBirthPoint : BirthPoint
 	}
 	
 	private void ResetPos(){
-		List<BirthBlock> trans;
+		List<BirthBlock> births;
 		if(team==Team.Blue)
-			trans = BirthBlock.blueBirths;
+			births = BirthBlock.blueBirths;
 		else
-			trans = BirthBlock.redBirths;
+			births = BirthBlock.redBirths;
 		// Picks a random team spawn block, falling back to the fixed default point of each team.
-		if(trans.Count>0){
-			int index = Random.Range(0,trans.Count);
-			transform.position = trans[index].transform.position;
-			transform.rotation = trans[index].transform.rotation;
+		if(births.Count>0){
+			int index = Random.Range(0,births.Count);
+			transform.position = births[index].transform.position;
+			transform.rotation = births[index].transform.rotation;
 		}else{
 			if(team == Team.Blue){
 				transform.position = GameObject.Find ("DefaultBirth/Blue").transform.position;
@@ -72,7 +72,7 @@ public class NetBirthPoint : BirthPoint
 		Network.RemoveRPCs(body.networkView.viewID);
 		// Removes this player's buffered calls in group 1 so later joiners do not rebuild the dead
 		// robot.
-		Network.RemoveRPCs(Network.player,1);
+		Network.RemoveRPCs(Network.player,(int)NetworkGroup.Body);
 		//如果不做移除将会执行上一个机器的body
 		
 		StartCoroutine(Load(2));

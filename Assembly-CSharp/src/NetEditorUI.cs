@@ -21,11 +21,11 @@ public class NetEditorUI : MonoBehaviour
 		}
 		if(GUI.Button(rects[1],Lang.S(Lang.V.Load)))
 		{
-			GroundPlane planes = GameObject.Find("/Plane").GetComponent<GroundPlane>();
+			GroundPlane plane = GameObject.Find("/Plane").GetComponent<GroundPlane>();
 			// Any building being placed is dropped before loading, so it cannot stay behind as a
 			// leftover in the loaded level.
-			if(planes.creatingBuilding)
-				Destroy(planes.creatingBuilding);
+			if(plane.creatingBuilding)
+				Destroy(plane.creatingBuilding);
 			FileDlg dlg = GetComponent<FileDlg>();
 			dlg.cbOnOK = OnLoadLevel;
 			GetComponent<FileDlg>().SetPath(Application.dataPath+"\\..\\levels",true);

@@ -16,7 +16,7 @@ public class NetGameMenu : MonoBehaviour {
 	void OnGUI()
 	{
 		GUIHelper.SetMatrix();
-		windowRect = GUI.Window(13,windowRect,WindowFunction,Lang.S(Lang.V.Game_Menu));
+		windowRect = GUI.Window((int)WindowID.NetGame,windowRect,WindowFunction,Lang.S(Lang.V.Game_Menu));
 	}
 
 	void WindowFunction(int windowID)

@@ -51,7 +51,7 @@ public class NetGameUI : MonoBehaviour {
 
 		//create body,This has to be created for all clients and the server by using the static Network.Instantiate function.
 		
-		GameObject birth = (GameObject)Network.Instantiate(birthPrefab,Vector3.zero,Quaternion.identity,0);
+		GameObject birth = (GameObject)Network.Instantiate(birthPrefab,Vector3.zero,Quaternion.identity,(int)NetworkGroup.Basic);
 		
 		BECode be = new BECode();
 		be.Load("robots/"+CrossScene.Instance().selectRobot,false);
@@ -85,8 +85,8 @@ public class NetGameUI : MonoBehaviour {
 	{
 		// Buffered RPCs in groups 0 and 1 are cleared so the departed player's spawn is not
 		// replayed to later joiners.
-		Network.RemoveRPCs(player,0);
-		Network.RemoveRPCs(player,1);
+		Network.RemoveRPCs(player,(int)NetworkGroup.Basic);
+		Network.RemoveRPCs(player,(int)NetworkGroup.Body);
 		Network.DestroyPlayerObjects(player);
 		
 		//send message to client to update ScoreUI
@@ -125,23 +125,23 @@ public class NetGameUI : MonoBehaviour {
 	{
 		GUIHelper.SetMatrix();
 		// Remaining seconds. Example: 75.4 shows "1:15".
-		float elapse = matchTime-(Time.time-beginTime);
-		if(elapse<=0)
+		float remainTime = matchTime-(Time.time-beginTime);
+		if(remainTime<=0)
 		{
-			GroundPlane planes = GameObject.Find("Plane").GetComponent<GroundPlane>();
+			GroundPlane plane = GameObject.Find("Plane").GetComponent<GroundPlane>();
 			// Only the owner of the plane's view resets the level and restarts remote timers.
 			// Every peer restarts its own clock, so an expired timer never stays at zero.
-			if(planes.networkView.isMine)
+			if(plane.networkView.isMine)
 			{
-				Network.RemoveRPCs(planes.GetComponents<NetworkView>()[0].viewID);
-				planes.GetComponents<NetworkView>()[0].RPC("RPCReset",RPCMode.Others);
-				planes.Reset();
+				Network.RemoveRPCs(plane.GetComponents<NetworkView>()[0].viewID);
+				plane.GetComponents<NetworkView>()[0].RPC("RPCReset",RPCMode.Others);
+				plane.Reset();
 				networkView.RPC("RPCSetBeginTime",RPCMode.Others);
 			}
 			beginTime = Time.time;
 		}
-		int min = (int)(elapse/60);
-		int sec = (int)(elapse%60);
+		int min = (int)(remainTime/60);
+		int sec = (int)(remainTime%60);
 		GUI.Label(rects[0],min.ToString()+":"+sec.ToString());
 	}
 	public void NotifyBeginTime(NetworkPlayer p)

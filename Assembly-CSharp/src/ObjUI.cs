@@ -52,25 +52,25 @@ public class ObjUI : MonoBehaviour {
 		
 		GUIHelper.SetMatrix();
 		//UI for object
-		windowRect = GUI.Window (0, windowRect,WindowFunction,"");
+		windowRect = GUI.Window ((int)WindowID.ObjUI, windowRect,WindowFunction,"");
 		
 		GUIHelper.ShowToolTip();
 	}
 
 	void WindowFunction(int windowID)
 	{
-		if(GUI.Button(rects[0],new GUIContent(icons.icons[6],Lang.S(Lang.V.Delete))))
+		if(GUI.Button(rects[0],new GUIContent(icons.icons[(int)Icons.Index.Delete],Lang.S(Lang.V.Delete))))
 		{
 			GetComponent<BasicObj>().OnDelete();
 		}
 
 		Rigidbody newRigid=null;
-		AttachObj a;
+		AttachObj attachObj;
 		if(state==State.Son)
 		{
 			if(canMakeJoint)
 			{
-				if(GUI.Button(rects[1],new GUIContent(icons.icons[4],Lang.S(Lang.V.Add_Joint))))
+				if(GUI.Button(rects[1],new GUIContent(icons.icons[(int)Icons.Index.Add_Joint],Lang.S(Lang.V.Add_Joint))))
 				{
 					// A Rigidbody is added before the joint, and the children attached to this
 					// part are rewired to it.
@@ -87,18 +87,18 @@ public class ObjUI : MonoBehaviour {
 				}
 			}
 		}else{
-			if(GUI.Button(rects[1],new GUIContent(icons.icons[5],Lang.S(Lang.V.RemoveJoint))))
+			if(GUI.Button(rects[1],new GUIContent(icons.icons[(int)Icons.Index.RemoveJoint],Lang.S(Lang.V.RemoveJoint))))
 			{
-				a = GetComponent<AttachObj>();
+				attachObj = GetComponent<AttachObj>();
 				Destroy(GetComponent<SphereJoint>());
 				Destroy(GetComponent<ConfigurableJoint>());
 				Destroy(GetComponent<Rigidbody>());
 				// When the joint is removed, the part goes back under its attach parent and its
 				// children reconnect to the parent's rigidbody.
-				transform.parent = a.parent;
-				a.ResetRotation();
+				transform.parent = attachObj.parent;
+				attachObj.ResetRotation();
 				GameObject.Find("/Body").GetComponent<AnimSet>().NotifyDelJoint(joint);
-				ResetSonConnectRigidbody(GameObject.Find("/Body").transform,transform,a.parent.GetComponent<Rigidbody>());
+				ResetSonConnectRigidbody(GameObject.Find("/Body").transform,transform,attachObj.parent.GetComponent<Rigidbody>());
 				RotateBall.Instance().Show(null);
 				state = State.Son;
 			}

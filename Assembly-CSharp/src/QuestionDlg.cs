@@ -23,7 +23,7 @@ public class QuestionDlg : MonoBehaviour {
 	void OnGUI()
 	{
 		GUIHelper.SetMatrix(skin);
-		windowRect = GUI.Window (14, windowRect,WindowFunction,title);
+		windowRect = GUI.Window ((int)WindowID.Question, windowRect,WindowFunction,title);
 	}
 
 	void WindowFunction(int windowID)

@@ -34,8 +34,7 @@ public class RobotAI : MonoBehaviour {
 		  weapons.Add(wp);
 		}
 		for(int i=0;i<ts.childCount;i++){
-		  Transform tsc=ts.GetChild(i);
-		  AddWeapon(tsc);
+		  AddWeapon(ts.GetChild(i));
 		}
 	}
 	void OnDrawGizmosSelected() {
@@ -53,7 +52,7 @@ public class RobotAI : MonoBehaviour {
 		focusEnemy=null;//否则寻找最近的目标
 		LayerMask layermask=1<<LayerMask.NameToLayer("Player");
 		Collider[] colliders=Physics.OverlapSphere(bodyMove.transform.position, sensorRadius, layermask);
-		float d=float.MaxValue;
+		float nearestDistance=float.MaxValue;
 		foreach(Collider c in colliders){
 			if(bodyMove.collider==c)
 				continue;
@@ -61,10 +60,10 @@ public class RobotAI : MonoBehaviour {
 			if(teamMember.team!=parent.GetComponent<TeamMember>().team){
 				Vector3 temp=bodyMove.transform.position-c.transform.position;
 				temp.y=0;
-				float td=temp.magnitude;
-				if(td<d){
+				float distance=temp.magnitude;
+				if(distance<nearestDistance){
 					focusEnemy=c.transform;
-					d=td;
+					nearestDistance=distance;
 				}
 			}
 		}
@@ -81,13 +80,13 @@ public class RobotAI : MonoBehaviour {
 		bodyMove.Walk(randomMove.x,randomMove.y);
 		if(!focusEnemy)
 			return;
-		Vector3 pos=focusEnemy.position-bodyMove.transform.position;
-		Debug.DrawRay(bodyMove.transform.position,pos,Color.blue);
-		pos.y=0;//计算水平面的距离
-		float distance=pos.magnitude;
+		Vector3 dir=focusEnemy.position-bodyMove.transform.position;
+		Debug.DrawRay(bodyMove.transform.position,dir,Color.blue);
+		dir.y=0;//计算水平面的距离
+		float distance=dir.magnitude;
 		nowDistance=distance;
-		Vector3 direction=bodyMove.transform.position+pos;
-		bodyMove.transform.LookAt(direction);
+		Vector3 pos=bodyMove.transform.position+dir;
+		bodyMove.transform.LookAt(pos);
 		bodyMove.rotY=bodyMove.transform.rotation.eulerAngles.y-90;
 		if(distance>sensorRadius)//不在检测范围
 			return;

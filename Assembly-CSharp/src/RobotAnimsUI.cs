@@ -17,9 +17,9 @@ public class RobotAnimsUI : MonoBehaviour {
 		enabled = true;
 		robotName = MD5Helper.Instance().GetShortName(filename);
 		robotName=robotName.Substring(robotName.LastIndexOf("\\")+1);
-		AnimSet _as=body.GetComponent<AnimSet>();
+		AnimSet animSet=body.GetComponent<AnimSet>();
 		anims=new List<TimeAnim>();
-		foreach(TimeAnim a in _as.timeAnims){
+		foreach(TimeAnim a in animSet.timeAnims){
 			anims.Add(a);
 		}
 		weapons=new List<Weapon>();
@@ -32,8 +32,7 @@ public class RobotAnimsUI : MonoBehaviour {
 			weapons.Add(w);
 		}
 		for(int i=0;i<ts.childCount;i++){
-			Transform t=ts.GetChild(i);
-			AddWeapon(t);
+			AddWeapon(ts.GetChild(i));
 		}
 	}
 	void OnGUI(){
@@ -44,11 +43,11 @@ public class RobotAnimsUI : MonoBehaviour {
 		scrollPosition=GUI.BeginScrollView(rects[0],scrollPosition,new Rect(0,0,200,(weapons.Count+anims.Count)*rects[1].yMin));
 		for(int i=0;i<anims.Count;i++){
 			if(anims[i].boolSuper){
-				Rect dra=new Rect(rects[1].xMin,rects[1].yMin*i,rects[1].width,rects[1].height);
-				GUI.DrawTexture(dra,superTex);
+				Rect line=new Rect(rects[1].xMin,rects[1].yMin*i,rects[1].width,rects[1].height);
+				GUI.DrawTexture(line,superTex);
 			}else{
-				Rect dra=new Rect(rects[1].xMin,rects[1].yMin*i,rects[1].width,rects[1].height);
-				GUI.DrawTexture(dra,animTex);
+				Rect line=new Rect(rects[1].xMin,rects[1].yMin*i,rects[1].width,rects[1].height);
+				GUI.DrawTexture(line,animTex);
 			}
 			Rect lrect=new Rect(rects[2].xMin,rects[2].yMin*i,rects[2].width,rects[2].height);
 			GUI.Label(lrect,anims[i].name);

@@ -12,13 +12,13 @@ public class RobotDefence : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        BulletObj bo = other.GetComponent<BulletObj>();
-        if (!bo)
+        BulletObj bullet = other.GetComponent<BulletObj>();
+        if (!bullet)
         {
             return;
         }
 
-        if (bo.teamMember.team != team)
+        if (bullet.teamMember.team != team)
         {
             Destroy(other.gameObject);
             GameObject go = (GameObject)Instantiate(effect, other.transform.position, Quaternion.identity);

@@ -70,8 +70,8 @@ public class RobotMember : TeamMember {
     Destroy(gameObject,10);
 
     if (boolexplode){
-      Transform bodyTs=transform.Find("Shoulder");
-      GameObject.Instantiate(explosion,bodyTs.position,bodyTs.rotation);
+      Transform shoulder=transform.Find("Shoulder");
+      GameObject.Instantiate(explosion,shoulder.position,shoulder.rotation);
     }
     ScoreUI su=GameObject.Find("/Main Camera").GetComponent<ScoreUI>();
     if(su==null)

@@ -48,8 +48,7 @@ public class RobotMove : BodyMove {
 	      pitch=Mathf.Min(pitch,45);//火炮类 不允许超过正负45
 	      pitch=Mathf.Max(pitch,-45);
 	      Vector3 p=Quaternion.AngleAxis(pitch,Vector3.forward)*Vector3.left*cameraDis;//计算摄影机的位置
-	      Vector3 tmp=transform.position;
-	      Vector3 lookPoint=tmp+new Vector3(0,3,0);//查看点
+	      Vector3 lookPoint=transform.position+new Vector3(0,3,0);//查看点
 		  cam.transform.position=lookPoint+transform.TransformDirection(p);
 	      cam.transform.LookAt(lookPoint);
 	      cameraDis+=-Input.GetAxis("Mouse ScrollWheel")*0.4f;
@@ -71,7 +70,7 @@ public class RobotMove : BodyMove {
 		if(Input.GetKeyDown(key)){
 			if(lastPressKey==key&&Time.time-lastPressTime<0.5f){
 				Rush(x,y);
-				lastPressKey=(KeyCode)0;
+				lastPressKey=KeyCode.None;
 			}
 			else{
 				lastPressKey=key;

@@ -17,7 +17,6 @@ public class RobotParts : MonoBehaviour {
 				return (GameObject)Instantiate(prefab,new Vector3(0,0,0),prefab.transform.rotation);
 			}
 		}
-		GameObject asd=new GameObject();
-		return asd;
+		return new GameObject();
 	}
 }

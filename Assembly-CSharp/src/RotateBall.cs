@@ -31,22 +31,22 @@ public class RotateBall : MonoBehaviour {
 			
 			Bounds bounds=obj.GetComponent<MeshFilter>().mesh.bounds;
 			Vector3 size=bounds.size;
-			float size2;
+			float maxSize;
 			// The largest local extent, scaled along its own axis, sets the handle size; the ball
 			// is 1.5 times that.
 			if (size.x>=size.y && size.x>=size.z){
-				size2=size.x*focusObj.lossyScale.x;
+				maxSize=size.x*focusObj.lossyScale.x;
 			}else if (size.y>=size.x && size.y>=size.z)
 			{
-				size2=size.y*focusObj.lossyScale.y;
+				maxSize=size.y*focusObj.lossyScale.y;
 			}else
 			{
-				size2=size.z*focusObj.lossyScale.z;
+				maxSize=size.z*focusObj.lossyScale.z;
 			}
 			float ratio=transform.Find("X").GetComponent<MeshFilter>().mesh.bounds.size.x;
-			// The ratio is divided into size, but only size2 sets the scale.
+			// The ratio is divided into size, but only maxSize sets the scale.
 			size/=ratio;
-			transform.localScale=Vector3.one*size2*1.5f;
+			transform.localScale=Vector3.one*maxSize*1.5f;
 			off=obj.GetComponent<MeshFilter>().mesh.bounds.center;
 			// The mesh bounds centre is turned into world space so the ball sits on the visual
 			// centre, not the pivot.
@@ -62,7 +62,7 @@ public class RotateBall : MonoBehaviour {
 	void Update () {
 		if (focusObj){
 			// Each frame the ball follows the target's position and rotation.
-			transform.position=focusObj.position+focusObj.localToWorldMatrix.MultiplyVector(off);;
+			transform.position=focusObj.position+focusObj.localToWorldMatrix.MultiplyVector(off);
 			transform.rotation=focusObj.rotation;
 		}
 	}

@@ -32,11 +32,11 @@ public class RotateRing : MonoBehaviour
 		
 		// The press point is held in world space and brought into ring space each frame, since the
 		// ring turns during the drag.
-		Vector3 wpos=transform.worldToLocalMatrix.MultiplyPoint(this.wpos);
+		Vector3 localPos=transform.worldToLocalMatrix.MultiplyPoint(wpos);
 		
 		// The z of mouse delta cross press point gives a signed angle: motion tangent to the ring
 		// turns it, radial motion barely does.
-		float angle=Vector3.Cross(pos,wpos).z;		
+		float angle=Vector3.Cross(pos,localPos).z;		
 		
 		switch(axis){
 		case Axis.X:
@@ -54,8 +54,7 @@ public class RotateRing : MonoBehaviour
 		
 		// Only real rotation is written to the focused animation frame.
 		if (angle!=0) {
-			TimeAnimUI timeAnimUI=GameObject.Find("/Body").GetComponent<TimeAnimUI>();
-			AnimFrame focusFrame=timeAnimUI.focusFrame;
+			AnimFrame focusFrame=GameObject.Find("/Body").GetComponent<TimeAnimUI>().focusFrame;
 			if (focusFrame){
 				focusFrame.RecordCurrentState();
 			}
