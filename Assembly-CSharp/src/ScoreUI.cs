@@ -125,24 +125,22 @@ public class ScoreUI : MonoBehaviour {
 	void OnGUI(){
 		GUIHelper.SetMatrix();
 		GUI.Box(rects[0],"");
-        Color blue = new Color(0.0f, 0.0f, 1.0f);
-        GUI.contentColor = blue;
+        GUI.contentColor = Color.blue;
         DrawList(rects[1],topRects[0],blueTeam,ref blueScrollPosition);
-        Color red = new Color(1.0f, 0.0f, 0.0f);
-        GUI.contentColor = red;
+        GUI.contentColor = Color.red;
 		DrawList(rects[2],topRects[1],redTeam,ref redScrollPosition);
 	}
 	void DrawList(Rect rect, Rect top, List<PlayerInfor> list, ref Vector2 scrollPosition){
-		Rect r=new Rect(rects[3].xMin+top.xMin,rects[3].yMin+top.yMin,rects[3].width,rects[3].height);
-		GUI.Label(r,Lang.S(Lang.V.Name));
-		Rect p=new Rect(rects[4].xMin+top.xMin,rects[4].yMin+top.yMin,rects[4].width,rects[4].height);
-		GUI.Label(p,Lang.S(Lang.V.Ping));
-		Rect dea=new Rect(rects[5].xMin+top.xMin, rects[5].yMin+top.yMin, rects[5].width, rects[5].height);
-		GUI.Label(dea, Lang.S(Lang.V.Death));
-		Rect ki=new Rect(rects[6].xMin+top.xMin, rects[6].yMin+top.yMin, rects[6].width, rects[6].height);
-		GUI.Label(ki, Lang.S(Lang.V.Kill));
-		Rect sc=new Rect(rects[7].xMin+top.xMin, rects[7].yMin+top.yMin, rects[7].width, rects[7].height);
-		GUI.Label(sc, Lang.S(Lang.V.Score));
+		Rect nameTop=new Rect(rects[3].xMin+top.xMin,rects[3].yMin+top.yMin,rects[3].width,rects[3].height);
+		GUI.Label(nameTop,Lang.S(Lang.V.Name));
+		Rect pingTop=new Rect(rects[4].xMin+top.xMin,rects[4].yMin+top.yMin,rects[4].width,rects[4].height);
+		GUI.Label(pingTop,Lang.S(Lang.V.Ping));
+		Rect deathTop=new Rect(rects[5].xMin+top.xMin, rects[5].yMin+top.yMin, rects[5].width, rects[5].height);
+		GUI.Label(deathTop, Lang.S(Lang.V.Death));
+		Rect killTop=new Rect(rects[6].xMin+top.xMin, rects[6].yMin+top.yMin, rects[6].width, rects[6].height);
+		GUI.Label(killTop, Lang.S(Lang.V.Kill));
+		Rect scoreTop=new Rect(rects[7].xMin+top.xMin, rects[7].yMin+top.yMin, rects[7].width, rects[7].height);
+		GUI.Label(scoreTop, Lang.S(Lang.V.Score));
 		
 		scrollPosition=GUI.BeginScrollView(rect,scrollPosition,new Rect(0,0,1,list.Count*rects[4].yMin));
 		int ping;
@@ -192,14 +190,14 @@ public class ScoreUI : MonoBehaviour {
 	
 	[RPC]
 	void RPCKill(int killer, int deadone){
-		PlayerInfor pii = GetPlayer(killer);
-		pii.kills += 1;
-		pii.score += 1;
-		PlayerInfor pid = GetPlayer(deadone);
-		if(pii.team==Team.Blue)
-			GetComponent<Chat>().AddMessage(pii.name+" "+Lang.S(Lang.V.kills)+" "+pid.name,Color.blue);
+		PlayerInfor killerInfor = GetPlayer(killer);
+		killerInfor.kills += 1;
+		killerInfor.score += 1;
+		PlayerInfor deadInfor = GetPlayer(deadone);
+		if(killerInfor.team==Team.Blue)
+			GetComponent<Chat>().AddMessage(killerInfor.name+" "+Lang.S(Lang.V.kills)+" "+deadInfor.name,Color.blue);
 		else
-			GetComponent<Chat>().AddMessage(pii.name+" "+Lang.S(Lang.V.kills)+" "+pid.name,Color.red);
+			GetComponent<Chat>().AddMessage(killerInfor.name+" "+Lang.S(Lang.V.kills)+" "+deadInfor.name,Color.red);
 	}
 	
 	[RPC]

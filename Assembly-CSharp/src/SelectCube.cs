@@ -29,12 +29,12 @@ public class SelectCube : MonoBehaviour {
 			size.y*=obj.lossyScale.y;
 			size.z*=obj.lossyScale.z;
 			
-			Vector3 ret=GetComponent<MeshFilter>().mesh.bounds.size;
+			Vector3 cubeSize=GetComponent<MeshFilter>().mesh.bounds.size;
 			// Mesh extents are divided by the cube's own mesh size, so the cube's scale matches
 			// the target exactly.
-			size.x/=ret.x;
-			size.y/=ret.y;
-			size.z/=ret.z;
+			size.x/=cubeSize.x;
+			size.y/=cubeSize.y;
+			size.z/=cubeSize.z;
 			transform.localScale=size;
 			print("localScale="+transform.localScale);
 	

@@ -23,8 +23,7 @@ public class SelectLevelUI : MonoBehaviour {
 	void OnGUI(){
 		GUIHelper.SetMatrix(skin);
 		if (GUI.Button(rects[0],Lang.S(Lang.V.Load))){
-			FileDlg fd=GetComponent<FileDlg>();
-			fd.cbOnOK=OnLoadLevel;
+			GetComponent<FileDlg>().cbOnOK=OnLoadLevel;
 			GetComponent<FileDlg>().SetPath("levels",true);
 		}
 		if(CrossScene.Instance().selectLevel.Length>0&&GUI.Button(rects[1],Lang.S(Lang.V.Play))){

@@ -133,18 +133,18 @@ public class SphereJoint : MonoBehaviour
             joint.zMotion = ConfigurableJointMotion.Locked;
             joint.yMotion = ConfigurableJointMotion.Locked;
             joint.xMotion = ConfigurableJointMotion.Locked;
-            var sdd = joint.slerpDrive;
-            sdd.positionSpring = 0;
-            joint.slerpDrive = sdd;
+            var drive = joint.slerpDrive;
+            drive.positionSpring = 0;
+            joint.slerpDrive = drive;
         }
         else
         {
             joint.zMotion = ConfigurableJointMotion.Free;
             joint.yMotion = ConfigurableJointMotion.Free;
             joint.xMotion = ConfigurableJointMotion.Free;
-            var sdd = joint.slerpDrive;
-            sdd.positionSpring = 0;
-            joint.slerpDrive = sdd;
+            var drive = joint.slerpDrive;
+            drive.positionSpring = 0;
+            joint.slerpDrive = drive;
         }
     }
 
@@ -218,13 +218,13 @@ public class SphereJoint : MonoBehaviour
 
     private void OnNotifyChangeDensity()
     {
-        var b = GetComponent<AttachObj>();
-        if (!b || !b.parent)
+        var attachObj = GetComponent<AttachObj>();
+        if (!attachObj || !attachObj.parent)
         {
             return;
         }
 
-        var rb = b.parent.collider.attachedRigidbody;
+        var rb = attachObj.parent.collider.attachedRigidbody;
         if (rb.GetComponent<ShoulderObj>())
         {
             // Scales this body so its mass becomes one twelfth of the parent's under a shoulder,

@@ -52,8 +52,8 @@ public class TeamMember : MonoBehaviour {
     focusEnemy=null;
 	ScoreUI su=GameObject.Find("/Main Camera").GetComponent<ScoreUI>();
 	if(su){
-	print(((int)playerIndex).ToString()+" kill "+((int)other.playerIndex).ToString());
-	su.networkView.RPC("RPCKill",RPCMode.All,(int)playerIndex,(int)other.playerIndex);
+	print(playerIndex.ToString()+" kill "+other.playerIndex.ToString());
+	su.networkView.RPC("RPCKill",RPCMode.All,playerIndex,other.playerIndex);
 	}
   }
 
@@ -158,14 +158,14 @@ public class TeamMember : MonoBehaviour {
 	void RPCFreeze(int partIndex){
   		if(partIndex<0||partIndex>=gameObjs.Count)
     		return;
-  		GameObj bo=gameObjs[partIndex] as GameObj;
+  		GameObj bo=gameObjs[partIndex];
   		bo.Freeze();
 	}
 	[RPC]
 	void RPCDisFreeze(int partIndex){
   		if(partIndex<0||partIndex>=gameObjs.Count)
     		return;
-  		GameObj bo=gameObjs[partIndex] as GameObj;
+  		GameObj bo=gameObjs[partIndex];
   		bo.DisFreeze();
 	}
 	
@@ -245,8 +245,8 @@ public class TeamMember : MonoBehaviour {
       		return;
     	health=h;
       	if(ScoreUI.PlayerInfor.myIndex==playerIndex){
-      		BodyMove rm=transform.Find("Foot").GetComponent<BodyMove>();
-         	rm.Push(push/maxHealth*100);
+      		BodyMove bodyMove=transform.Find("Foot").GetComponent<BodyMove>();
+         	bodyMove.Push(push/maxHealth*100);
       	}
   	}
 #endregion

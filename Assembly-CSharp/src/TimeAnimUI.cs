@@ -28,7 +28,7 @@ public class TimeAnimUI : MonoBehaviour {
 			return;
 		
 		GUIHelper.SetMatrix (skin);
-		windowRect = GUI.Window(2,windowRect,WindowFunction, Lang.S (Lang.V.AnimEditor));
+		windowRect = GUI.Window((int)WindowID.TimeAnim,windowRect,WindowFunction, Lang.S (Lang.V.AnimEditor));
 		GUIHelper.ShowToolTip ();
 	}
 	
@@ -40,11 +40,11 @@ public class TimeAnimUI : MonoBehaviour {
 			return;
 		}
 		
-		if(GUI.Button(rects[0],new GUIContent(icons.icons[7],Lang.S (Lang.V.Play_Animation))))
+		if(GUI.Button(rects[0],new GUIContent(icons.icons[(int)Icons.Index.Play],Lang.S (Lang.V.Play_Animation))))
 		{
 			focusAnim.Play();
 		}
-		if(GUI.Button(rects[1],new GUIContent(icons.icons[6],Lang.S (Lang.V.Delete))))
+		if(GUI.Button(rects[1],new GUIContent(icons.icons[(int)Icons.Index.Delete],Lang.S (Lang.V.Delete))))
 		{
 			// Frame 0 is never deleted, because Show and DoAnim both rely on frames[0] existing.
 			if(focusFrame!=focusAnim.frames[0])
@@ -56,9 +56,9 @@ public class TimeAnimUI : MonoBehaviour {
 		GUI.Label(rects[2],Lang.S (Lang.V.Key));
 		if(GUI.Button(rects[3],new GUIContent(focusAnim.keyCode.ToString(),Lang.S(Lang.V.button_to_Play_this_anim_in_game))))
 		{
-			Component com= GameObject.Find("/Main Camera").GetComponent<KeyCodeUI>();
-			((KeyCodeUI)com).cbOnOK=OnRecordKey;
-			((KeyCodeUI)com).enabled=true;
+			KeyCodeUI keyCodeUI= GameObject.Find("/Main Camera").GetComponent<KeyCodeUI>();
+			keyCodeUI.cbOnOK=OnRecordKey;
+			keyCodeUI.enabled=true;
 		}
 		
 		//计算根据时间长度计算帧的宽度
@@ -116,7 +116,7 @@ public class TimeAnimUI : MonoBehaviour {
 			if(GUI.Button(rect,""))
 			{
 				focusAnim.frames[i].ResetAllJointToRecord();
-				focusFrame=focusAnim.frames[i];;
+				focusFrame=focusAnim.frames[i];
 			}
 			GUI.color=Color.white;
 			GUI.skin=GUIHelper.skin;
@@ -163,8 +163,8 @@ public class TimeAnimUI : MonoBehaviour {
 		GUI.DragWindow();
 		
 		
-		Rect rect2=new Rect(0,0,windowRect.width,windowRect.height);
-		if(rect2.Contains (Event.current.mousePosition))
+		Rect localWindowRect=new Rect(0,0,windowRect.width,windowRect.height);
+		if(localWindowRect.Contains (Event.current.mousePosition))
 		{
 			GUIHelper.tooltip=GUI.tooltip;
 		}

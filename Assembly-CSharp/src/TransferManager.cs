@@ -136,24 +136,24 @@ public class TransferManager : MonoBehaviour {
 		fs.Read(content, 0, (int)fs.Length);
 		fs.Close();
 		
-		MemoryStream ms2 = new MemoryStream();
-		BZip2OutputStream outs = new BZip2OutputStream ( ms2);
+		MemoryStream ms = new MemoryStream();
+		BZip2OutputStream outs = new BZip2OutputStream ( ms);
 		outs.Write (content, 0, content.Length);
 		outs.Close ();
-		byte[] encrypted = ms2.ToArray();
-		ms2.Close();
+		byte[] compressed = ms.ToArray();
+		ms.Close();
 		
-		string base64 = Convert.ToBase64String (encrypted, 0, encrypted.Length);
+		string base64 = Convert.ToBase64String (compressed, 0, compressed.Length);
 		
 		
 		networkView.RPC ("RPCSendFileInfor", player, filename, content.Length, base64.Length);
 		
-		int  woker = base64.Length ;
-		while (woker > 0) {
+		int  remaining = base64.Length ;
+		while (remaining > 0) {
 			//send file content
-			int send = woker >= blocklength ? blocklength : woker;
-			networkView.RPC("RPCSendFileContent", player, filename, base64.Substring (base64.Length-woker, send));
-			woker -= send;
+			int send = remaining >= blocklength ? blocklength : remaining;
+			networkView.RPC("RPCSendFileContent", player, filename, base64.Substring (base64.Length-remaining, send));
+			remaining -= send;
 		}
 
 	}
@@ -175,13 +175,13 @@ public class TransferManager : MonoBehaviour {
 		
 		if(recvinfor.base64.Length >= recvinfor.len)
 		{
-			byte[] encrypted = Convert.FromBase64String(recvinfor.base64);
-			MemoryStream ms1 = new MemoryStream(encrypted);
-			BZip2InputStream s= new BZip2InputStream(ms1);
+			byte[] compressed = Convert.FromBase64String(recvinfor.base64);
+			MemoryStream ms = new MemoryStream(compressed);
+			BZip2InputStream s= new BZip2InputStream(ms);
 			byte[] content = new byte[recvinfor.orilen];
 			s.Read (content, 0, content.Length);
 			s.Close ();
-			ms1.Close();
+			ms.Close();
 			
 			if(!IsInGameFolder(filename))
 			{

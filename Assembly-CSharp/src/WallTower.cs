@@ -42,29 +42,29 @@ public class WallTower : BuildingBase {
     public void Change()
     {
         Vector2 v = new Vector2();
-        Vector2 v1;
+        Vector2 pos;
         if (width >= 0)
         {
             v.x = (width+1) * this.defautScale.x;
-            v1.x = v.x/ 2 - 0.5f*this.defautScale.x;
+            pos.x = v.x/ 2 - 0.5f*this.defautScale.x;
         }
         else
         {
             v.x = -(width - 1) * this.defautScale.x;
-            v1.x = -v.x / 2 + 0.5f * this.defautScale.x;
+            pos.x = -v.x / 2 + 0.5f * this.defautScale.x;
         }
 
         if (height >= 0)
         {
             v.y = (height+1) * this.defautScale.y;
-            v1.y = v.y / 2 - 0.5f * this.defautScale.y;
+            pos.y = v.y / 2 - 0.5f * this.defautScale.y;
         }
         else
         {
             v.y = -(height - 1) * this.defautScale.y;
-            v1.y = -v.y / 2 + 0.5f * this.defautScale.y;
+            pos.y = -v.y / 2 + 0.5f * this.defautScale.y;
         }
         transform.localScale = new Vector3(v.x,v.y,this.defautScale.z);
-        transform.localPosition = new Vector3(v1.x, 0, v1.y);
+        transform.localPosition = new Vector3(pos.x, 0, pos.y);
     }
 }

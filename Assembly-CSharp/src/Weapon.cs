@@ -29,37 +29,37 @@ public class Weapon : BodyObj{
 			
 		}
 		//根据发射口的位置向量算出发射出生点的向量
-		Vector3 vec=transform.localToWorldMatrix.MultiplyPoint(new Vector3(0,0,2*GetComponent<MeshFilter>().mesh.bounds.size.z)); 
+		Vector3 bulletPos=transform.localToWorldMatrix.MultiplyPoint(new Vector3(0,0,2*GetComponent<MeshFilter>().mesh.bounds.size.z)); 
 		
 		//向服务端发送开火请求，服务端发送开火指令，禁止被执行者再次发送，采用条件的执行代码块
 		if(bodyMove.boolControl)
 			if(CrossScene.Instance().boolOnline)
-				net.RPC("RPCFire",RPCMode.Others,partIndex,vec,transform.rotation);
+				net.RPC("RPCFire",RPCMode.Others,partIndex,bulletPos,transform.rotation);
 		
-		return Fire(vec,transform.rotation);
+		return Fire(bulletPos,transform.rotation);
 	}
 
 	public virtual GameObject Fire(Vector3 pos,Quaternion rot)
 	{
 		//实例化子弹
-		GameObject rtn=(GameObject)Instantiate(bulletType,pos,rot);
+		GameObject bullet=(GameObject)Instantiate(bulletType,pos,rot);
 		// Keeps the new bullet from hitting its own weapon.
-		Physics.IgnoreCollision(rtn.collider,collider);
+		Physics.IgnoreCollision(bullet.collider,collider);
 		
 		//对子弹施加向前推动力
 		
-		rtn.GetComponent<Rigidbody>().AddRelativeForce(new Vector3(0,0,bulletSpeed),ForceMode.VelocityChange);
+		bullet.GetComponent<Rigidbody>().AddRelativeForce(new Vector3(0,0,bulletSpeed),ForceMode.VelocityChange);
 	
 	//对该武器的father施加反作用力		
 		collider.attachedRigidbody.AddRelativeForce(new Vector3(0,0,-strength),ForceMode.Acceleration);
 	
 		//追加炮弹的基础系数,设置队伍
-		BulletObj bulletObj=rtn.GetComponent<BulletObj>();
+		BulletObj bulletObj=bullet.GetComponent<BulletObj>();
 		// The bullet keeps the shooter's team and damage rate for its hit checks.
 		bulletObj.teamMember=member;
 		bulletObj.damageRate=damageRate;
 		
-		return rtn;
+		return bullet;
 	}
 	
 	//监控按键操作，按下指定键，调用开火系统发射炮弹

@@ -8,6 +8,6 @@ public class WeaponBuilding : BuildingBase
     public override void Plant()
     {
         base.Plant();
-        ((WeaponBuildingAI)transform.parent.GetComponent<WeaponBuildingAI>()).enabled = true;
+        transform.parent.GetComponent<WeaponBuildingAI>().enabled = true;
     }
 }

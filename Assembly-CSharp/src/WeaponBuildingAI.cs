@@ -35,8 +35,8 @@ public class WeaponBuildingAI : MonoBehaviour {
 		
 		//调整感应器的大小为sensorRadius
 		Transform sensor = transform.Find("Sphere").transform;
-		Vector3 focus = new Vector3(sensorRadius,sensorRadius/20,sensorRadius);
-		sensor.localScale = focus * 2 / 3;//方法未知。不过经过我的计算，所得到的sphere是实际直径的3/2，那么缩放因子应当为2/3
+		Vector3 sensorSize = new Vector3(sensorRadius,sensorRadius/20,sensorRadius);
+		sensor.localScale = sensorSize * 2 / 3;//方法未知。不过经过我的计算，所得到的sphere是实际直径的3/2，那么缩放因子应当为2/3
 		
 		// A random start phase keeps many turrets from all scanning on the same physics step.
 		changeMindTimer=Random.Range(0f,1);
@@ -79,10 +79,10 @@ public class WeaponBuildingAI : MonoBehaviour {
 		if (focusEnemy){
 			// Ballistic elevation for flat ground: sin(2θ)=d·g/v², so θ=asin(d·g/v²)/2. With d=20,
 			// g=9.81, v=20 this gives asin(0.49)/2 ≈ 14.7°.
-			float trueSpeed=minDis*-Physics.gravity.y/bulletSpeed/bulletSpeed;
+			float sin2Theta=minDis*-Physics.gravity.y/bulletSpeed/bulletSpeed;
 			// The clamp to 1 keeps Asin defined for targets beyond maximum range, aiming at 45°
 			// instead of producing NaN.
-			float degX=Mathf.Asin(Mathf.Min(trueSpeed,1))*Mathf.Rad2Deg/2;
+			float degX=Mathf.Asin(Mathf.Min(sin2Theta,1))*Mathf.Rad2Deg/2;
 			jointWeapon.angle=new Vector3(degX,0,0);
 			
 			// Firing is checked only when ChangeMind runs, about once a second, so the real

@@ -21,14 +21,13 @@ public class WeaponRack : MonoBehaviour {
 		robot.tag="Body";
 		robot.name="Body";
 		BodyState bs=robot.GetComponent<BodyState>();
-		Transform obj=robot.transform.Find("Shoulder");
+		Transform shoulder=robot.transform.Find("Shoulder");
 		
-		GameObject.Find("/Main Camera").GetComponent<EditorCamera>().focus=obj;
+		GameObject.Find("/Main Camera").GetComponent<EditorCamera>().focus=shoulder;
 		
-		AttachObj ao=obj.GetComponent<AttachObj>();
-		BasicObj baseObj=ao;
-		BasicObj.mousepickObj=baseObj;
-		bs.focusObj=baseObj;
+		AttachObj ao=shoulder.GetComponent<AttachObj>();
+		BasicObj.mousepickObj=ao;
+		bs.focusObj=ao;
 		bs.OnStructState();
 	}
 	public RobotParts ChangeRobotType(){

@@ -160,12 +160,12 @@ namespace BECodeLib
             public byte[] SerializeExact(object anything)
             {
                 int rawsize = Marshal.SizeOf(anything);
-                IntPtr rawdatas = Marshal.AllocHGlobal(rawsize);
+                IntPtr buffer = Marshal.AllocHGlobal(rawsize);
 
-                Marshal.StructureToPtr(anything, rawdatas, false);
+                Marshal.StructureToPtr(anything, buffer, false);
                 byte[] bytes = new byte[rawsize];
-                Marshal.Copy(rawdatas, bytes, 0, rawsize);
-                Marshal.FreeHGlobal(rawdatas);
+                Marshal.Copy(buffer, bytes, 0, rawsize);
+                Marshal.FreeHGlobal(buffer);
                 return bytes;
             }
 
