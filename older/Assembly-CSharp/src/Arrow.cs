@@ -8,7 +8,7 @@ public class Arrow : BulletObj
     protected void Start()
     {
         base.Start();
-        // Tags this melee object as an axe.
+        // Tags this bullet object as an arrow.
         objtype = GameObjType.Arrow;
         // An arrow that never hits anything is removed after 15 seconds.
         Destroy(this.gameObject, 15);

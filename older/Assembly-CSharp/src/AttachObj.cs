@@ -164,10 +164,10 @@ public class AttachObj : BasicObj {
             default:
                 var c = gameObject.AddComponent<CapsuleCollider>();
                 c.direction = 2;
-                MeshFilter mesh = GetComponent<MeshFilter>();
-				Vector3 meshSuitBound = mesh.mesh.bounds.size;
-                c.radius = meshSuitBound.x / 2;
-                c.height = meshSuitBound.z;
+                MeshFilter meshFilter = GetComponent<MeshFilter>();
+				Vector3 boundsSize = meshFilter.mesh.bounds.size;
+                c.radius = boundsSize.x / 2;
+                c.height = boundsSize.z;
                 break;
         }
     }

@@ -114,7 +114,7 @@ public class BodyState : MonoBehaviour
 	public void Load(BECodeLib.BECode be)
 	{			
 		AttachObj root=transform.Find("Shoulder").GetComponent<AttachObj>();
-		BECodeLib.BECode.Node node=be.GetSon("meshSuitName");
+		be.GetSon("meshSuitName");
 		be.Read<string>(ref meshSuitName);
 
 		//取得meshSuit
@@ -122,7 +122,7 @@ public class BodyState : MonoBehaviour
 	
 		MeshSuit suit=MeshSuitLoader.Instance().Load(meshSuitName);
 	
-			node=be.GetSon("obj");
+			be.GetSon("obj");
 
 			root.Load(be,null,suit);
 

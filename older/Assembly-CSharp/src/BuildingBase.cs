@@ -76,9 +76,7 @@ public class BuildingBase : MonoBehaviour
 
         if (CrossScene.Instance().state != CrossScene.State.Game)
         {
-            Transform ts = GameObject.Find("/SelectArrow").transform;
-            Vector3 pos = new Vector3(0, 100000, 0);
-            ts.position = pos;
+            GameObject.Find("/SelectArrow").transform.position = new Vector3(0, 100000, 0);
         }
     }
 

@@ -33,8 +33,7 @@ public class BuildingMember : TeamMember
 		if(GetComponent<WeaponBuildingAI>())
 			GetComponent<WeaponBuildingAI>().enabled=false;
 		BuildingBase bb=transform.Find("Base").GetComponent<BuildingBase>();
-		var gmap=GameObject.Find("/Plane").GetComponent<GroundPlane>();
-		gmap.DelBuilding(bb);
+		GameObject.Find("/Plane").GetComponent<GroundPlane>().DelBuilding(bb);
 		bb.OnDie();
 		bb.enabled=false;
 		

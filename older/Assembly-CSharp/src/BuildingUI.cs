@@ -45,12 +45,8 @@ public class BuildingUI : MonoBehaviour
 			
 			Destroy(transform.parent.gameObject);
 			
-			Transform t = GameObject.Find("/SelectArrow").transform;
-			
 			// This moves the selection arrow far out of view rather than hiding it.
-			Vector3 v= new Vector3(0, 100000, 0);
-			
-			t.position = v;
+			GameObject.Find("/SelectArrow").transform.position = new Vector3(0, 100000, 0);
 		}
 		
 		// The label shows the maximum health, not the current health.

@@ -62,8 +62,7 @@ public class CannonBall : BulletObj
 			    {
 			        // Damage divides by distance plus 0.1, so a direct hit does ten times the
 			        // rates product.
-			        bool die = bo.OnDamage(this.teamMember.damageRate * this.damageRate/(0.1f + d), (c.transform.position - transform.position).normalized);
-			        if (die)
+			        if (bo.OnDamage(this.teamMember.damageRate * this.damageRate/(0.1f + d), (c.transform.position - transform.position).normalized))
 			        {
 			            teamMember.AddKillScore(body.GetComponent<TeamMember>());
 			        }

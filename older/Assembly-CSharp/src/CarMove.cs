@@ -138,14 +138,12 @@ public class CarMove : BodyMove {
             slip += wheelSlip;
 
             WheelHit wh;
-            WheelCollider wc = wd.coll;
-            if (wc.GetGroundHit(out wh))
+            if (wd.coll.GetGroundHit(out wh))
             {
 
-                Transform t = wd.graphic;
                 // Moves the wheel graphic along the car's up axis so it rests on the ground
                 // contact point.
-                t.localPosition -= new Vector3(0, Vector3.Dot(wd.graphic.position - wh.point, transform.up) - wd.coll.radius, 0);
+                wd.graphic.localPosition -= new Vector3(0, Vector3.Dot(wd.graphic.position - wh.point, transform.up) - wd.coll.radius, 0);
 
                 if (wheelSlip > 0.5f && wh.collider.tag == "Dusty" && groundDustEffect)
                 {
@@ -247,25 +245,25 @@ public class CarMove : BodyMove {
         Vector3 engineForce = direction * CalcEngine();
 
 
-        float brakeTemp = brake + handbrake * 0.5f;
-        if (brakeTemp > 1.0f)
-            brakeTemp = 1.0f;
+        float totalBrake = brake + handbrake * 0.5f;
+        if (totalBrake > 1.0f)
+            totalBrake = 1.0f;
         // Brake force is deceleration times mass, so braking feels the same for any car mass.
-        Vector3 brakeForce = -velocity.normalized * brakeTemp * rigidbody.mass * maxBrakeAccel;
+        Vector3 brakeForce = -velocity.normalized * totalBrake * rigidbody.mass * maxBrakeAccel;
 
         direction *= velocity.magnitude;
         direction = Quaternion.AngleAxis(steer * 30, Vector3.up) * direction;
         direction *= rev;
 
-        float driveVelocity = (velocity - direction).magnitude;
-        float accellook = maxCornerAccel;
-        if (accellook > driveVelocity)
-            accellook = driveVelocity;
+        float velCornerDif = (velocity - direction).magnitude;
+        float cornerAccel = maxCornerAccel;
+        if (cornerAccel > velCornerDif)
+            cornerAccel = velCornerDif;
         // Pushes sideways velocity toward the steered heading, limited to maxCornerAccel.
-        Vector3 cornerForce = -(velocity - direction).normalized * accellook * rigidbody.mass;
+        Vector3 cornerForce = -(velocity - direction).normalized * cornerAccel * rigidbody.mass;
 
         // Corner slip is the cube of the used fraction: at half of maxCornerAccel it is 0.125.
-        cornerSlip = Mathf.Pow((accellook / maxCornerAccel), 3);
+        cornerSlip = Mathf.Pow((cornerAccel / maxCornerAccel), 3);
         rigidbody.AddForceAtPosition(
             brakeForce + engineForce + cornerForce,
             transform.position + transform.up * wheelY
@@ -360,9 +358,7 @@ public class CarMove : BodyMove {
 
             Vector3 v = Quaternion.AngleAxis(pitch, Vector3.right) * Vector3.back * cameraDis;
             v = Quaternion.AngleAxis(twist, Vector3.up) * v;
-            Vector3 pos = transform.position;
-
-            Vector3 camLook = pos + new Vector3(0, 2, 0);
+            Vector3 camLook = transform.position + new Vector3(0, 2, 0);
             cam.transform.position = camLook + v;
             cam.transform.LookAt(camLook);
 

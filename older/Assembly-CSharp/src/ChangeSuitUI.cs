@@ -25,9 +25,7 @@ public class ChangeSuitUI : MonoBehaviour {
 	void OnEnable()
 	{
 		// This is a relative path, so it resolves against the process working directory.
-		DirectoryInfo di = new DirectoryInfo("MeshSuit");
-		
-		fileInfos = di.GetFiles();
+		fileInfos = new DirectoryInfo("MeshSuit").GetFiles();
 	}
 
 	private void WindowFunction (int windowID)

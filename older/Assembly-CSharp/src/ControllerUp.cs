@@ -29,9 +29,9 @@ public class ControllerUp : MonoBehaviour
 		joint.targetRotation=q;
 		
 		float dist=Mathf.Min(line.magnitude,10);
-		float dy=(1-(dist-1)/9)*(downLimit-upLimit)+upLimit;
+		float target=(1-(dist-1)/9)*(downLimit-upLimit)+upLimit;
 
-		downJoint.targetPosition=new Vector3(0,0,dy);
+		downJoint.targetPosition=new Vector3(0,0,target);
 
 	}
 }

@@ -36,7 +36,7 @@ public class CoreTower : BuildingBase {
     public override void Plant()
     {
         base.Plant();
-        (transform.parent.Find("Sphere").GetComponent<CoreShereTrigger>() as CoreShereTrigger).gameObject.active = true;
+        transform.parent.Find("Sphere").GetComponent<CoreShereTrigger>().gameObject.active = true;
     }
 
     public override void SaveOther(BECode be)

@@ -42,8 +42,8 @@ public class CureTower : BuildingBase {
 
     void ChangeMind()
     {
-        LayerMask ly = 1 << LayerMask.NameToLayer("Player");
-        Collider[] colliders = Physics.OverlapSphere(transform.position, sensorRadius, ly);
+        LayerMask mask = 1 << LayerMask.NameToLayer("Player");
+        Collider[] colliders = Physics.OverlapSphere(transform.position, sensorRadius, mask);
         focusTransform = null;
         float dist = float.MaxValue;
         foreach (Collider col in colliders)

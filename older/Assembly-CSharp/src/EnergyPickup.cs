@@ -10,12 +10,12 @@ public class EnergyPickup : MonoBehaviour
         ShoulderObj shoulder = other.GetComponent<ShoulderObj>();
         if (shoulder)
         {
-            RobotMember body = shoulder.FindBody().GetComponent<RobotMember>();
+            RobotMember member = shoulder.FindBody().GetComponent<RobotMember>();
             // The pickup is used up only if energy is below 100; energy can go above 100 after
             // pickup.
-            if (body.energy < 100)
+            if (member.energy < 100)
             {
-                body.energy += point;
+                member.energy += point;
                 Destroy(transform.parent.gameObject);
             }
         }

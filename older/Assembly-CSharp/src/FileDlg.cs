@@ -112,38 +112,36 @@ public class FileDlg : MonoBehaviour {
 			bool isDirectory = (
 				( files[i].Attributes  & FileAttributes.Directory) == FileAttributes.Directory );
 			
-			string sr;
+			string name;
 			
 			if(isDirectory)
 			{
 				// Directory names are drawn in yellow, and the colour is reset to white at the end
 				// of each row.
-				Color myWhite = new Color(1.0F, 1.0F, 0.0F);
-
-				GUI.contentColor = myWhite;
+				GUI.contentColor = new Color(1.0F, 1.0F, 0.0F);
 				
-				sr = files[i].Name;
+				name = files[i].Name;
 			}
 			else
 			{
-				sr = MD5Helper.Instance().GetShortName(files[i].Name);
+				name = MD5Helper.Instance().GetShortName(files[i].Name);
 			}
 			
 			Rect r = new Rect(rects[3].xMin, rects[3].yMin *i ,rects[3].width, rects[3].height);
 			
 			if(selectIndex!=i)
 			{
-				if(GUI.Button(r, sr))
+				if(GUI.Button(r, name))
 				{
 					selectIndex = i;
 					
 					// Selecting an entry copies its shown name into the edit field.
-					stringToEdit = sr;
+					stringToEdit = name;
 				}
 			}
 			else
 			{
-				GUI.Box(r, sr);
+				GUI.Box(r, name);
 			}
 			
 			if(isDirectory)
@@ -202,13 +200,9 @@ public class FileDlg : MonoBehaviour {
 
 		selectIndex = -1;
 
-		string[] drivs = Directory.GetLogicalDrives();
-			
-		foreach(string driv in drivs)
+		foreach(string driv in Directory.GetLogicalDrives())
 		{
-			DirectoryInfo d = new  DirectoryInfo(driv);
-		
-			files.Add(d);
+			files.Add(new  DirectoryInfo(driv));
 		}
 		
 		return;

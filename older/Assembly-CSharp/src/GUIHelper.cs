@@ -19,11 +19,11 @@ class GUIHelper
 	static public void SetMatrix(GUISkin s)
 	{
 
-		Vector3 v1 = Vector3.zero;
-		var v2 = Quaternion.identity;
+		Vector3 pos = Vector3.zero;
+		var q = Quaternion.identity;
 		// On a 2048x1536 screen the scale is 2 on both axes.
-		Vector3 v3 = new Vector3(Screen.width/designWidth, Screen.height/designHeight, 1);
-		GUI.matrix = Matrix4x4.TRS(v1, v2, v3);
+		Vector3 scale = new Vector3(Screen.width/designWidth, Screen.height/designHeight, 1);
+		GUI.matrix = Matrix4x4.TRS(pos, q, scale);
 		
 		if(s)
 		{
@@ -62,7 +62,7 @@ class GUIHelper
         {
 			// Box height grows by 50 for each started block of 18 characters. A 40-character tip
 			// gets 3 rows, 150 pixels high.
-			int t=tip.Length/18 + 1;
+			int lineCount=tip.Length/18 + 1;
 			
             GUI.skin = skin;
 			
@@ -72,7 +72,7 @@ class GUIHelper
 			// then clamped to stay on screen.
 			GUI.matrix = Matrix4x4.identity;
 			
-			Rect r = new Rect(Input.mousePosition.x + 20, Screen.height - Input.mousePosition.y + 20, 400, 50*t);
+			Rect r = new Rect(Input.mousePosition.x + 20, Screen.height - Input.mousePosition.y + 20, 400, 50*lineCount);
 
 			if( r.xMax > Screen.width)
 			{

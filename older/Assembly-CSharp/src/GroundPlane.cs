@@ -97,8 +97,7 @@ public class GroundPlane : MonoBehaviour
         blockZ = (int)((localPos.z + (length.y / 2)) / delZ);
         if (buildings[blockX, 0, blockZ] != null)
         {
-            Vector3 pos = new Vector3(10000f, 10000f, 10000f);
-            return pos;
+            return new Vector3(10000f, 10000f, 10000f);
         }
 
         return GetWorldPos(blockX, 0, blockZ);
@@ -141,8 +140,7 @@ public class GroundPlane : MonoBehaviour
             ts.gameObject.layer = LayerMask.NameToLayer("Default");
         for (int i = 0; i < ts.transform.childCount; ++i)
         {
-            Transform tschild = ts.transform.GetChild(i);
-            ChangeLayerState(tschild, ignore);
+            ChangeLayerState(ts.transform.GetChild(i), ignore);
         }
     }
 

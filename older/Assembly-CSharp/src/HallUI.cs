@@ -134,8 +134,7 @@ public class HallUI : MonoBehaviour {
 					// hostData.
 					Network.useNat = hostData.useNat;
 					
-					string[] ar = hostData.ip;
-					foreach(string s in ar)
+					foreach(string s in hostData.ip)
 					{
 					print("connect to ip=" + s);
 					}

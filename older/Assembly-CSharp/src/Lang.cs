@@ -127,11 +127,11 @@ public class Lang
 		GameSave.Instance ();
 		BECode b = GameSave.Instance().be;
 		b.FindNode ("/lang");
-		int temp = 0;
-		b.Read<int>(ref temp);
+		int lang = 0;
+		b.Read<int>(ref lang);
 		// The saved integer maps to the order of LanguageType: 0 is English and 1 is
 		// Chinese_Simplified.
-		type = (LanguageType)temp;
+		type = (LanguageType)lang;
 		
 		// The order of the Fill calls does not matter, since each row is indexed by its enum
 		// value.

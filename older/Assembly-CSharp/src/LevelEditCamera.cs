@@ -15,10 +15,9 @@ public class LevelEditCamera : MonoBehaviour
 
     private void Start()
     {
-        Quaternion rotationYawQuaternion = Quaternion.AngleAxis(rotation.x, Vector3.up);
-        rotationYawQuaternion *= Quaternion.AngleAxis(rotation.y, Vector3.right);
-        Vector3 vector3 = new Vector3(0.0f, 0.0f, 1f);
-        lookDir = rotationYawQuaternion * vector3;
+        Quaternion q = Quaternion.AngleAxis(rotation.x, Vector3.up);
+        q *= Quaternion.AngleAxis(rotation.y, Vector3.right);
+        lookDir = q * new Vector3(0.0f, 0.0f, 1f);
     }
 
     void LateUpdate()

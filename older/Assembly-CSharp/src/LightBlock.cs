@@ -29,8 +29,7 @@ public class LightBlock : StoneBlock {
             be.Read(ref color);
             be.ToParent();
         }
-        Color c = new Color(color.x, color.y, color.z);
-        lightcolor = c;
+        lightcolor = new Color(color.x, color.y, color.z);
         if (be.GetSon("dis") != null) {
             float f = 0;
             be.Read(ref f);

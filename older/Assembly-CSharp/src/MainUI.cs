@@ -177,9 +177,8 @@ public class MainUI : MonoBehaviour {
         AttachObj attach = shoulder.GetComponent<AttachObj>();
 
         // The loaded robot is left focused on its Shoulder part in structure state.
-        BasicObj obj = attach;
-        BasicObj.mousepickObj = obj;
-        bodyState.focusObj = obj;
+        BasicObj.mousepickObj = attach;
+        bodyState.focusObj = attach;
 
         bodyState.OnStructState();
         state = MainUI.State.Structure;

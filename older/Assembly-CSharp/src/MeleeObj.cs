@@ -25,12 +25,12 @@ public class MeleeObj : GameObj {
 	
 	private float jointAffectTimer;
 	
-	private TrailRenderer trial;
+	private TrailRenderer trail;
 	
 	// Use this for initialization
 	protected void Start () {
 		base.Start();
-		trial = GetComponent<TrailRenderer>();
+		trail = GetComponent<TrailRenderer>();
 
 		cam = GameObject.Find("/Main Camera").transform;
 	}
@@ -58,12 +58,12 @@ public class MeleeObj : GameObj {
 	}
 	
 	void FixedUpdate() {
-		if (trial) {
-			if (member.boolSuper && !trial.enabled) {
-				trial.enabled = true;
+		if (trail) {
+			if (member.boolSuper && !trail.enabled) {
+				trail.enabled = true;
 			}
-			else if (!member.boolSuper && trial.enabled) {
-				trial.enabled = false;
+			else if (!member.boolSuper && trail.enabled) {
+				trail.enabled = false;
 			}
 		}
 	}

@@ -23,11 +23,11 @@ public class MeshSuitLoader : ScriptableObject {
                 return m;
         }
 
-        MeshSuit m1 = new MeshSuit();
-        m1.name = filename;
-        m1.textures = new List<Texture2D>();
-        m1.meshes = new List<Mesh>();
-        m1.subMeshes = new List<Mesh>();
+        MeshSuit ret = new MeshSuit();
+        ret.name = filename;
+        ret.textures = new List<Texture2D>();
+        ret.meshes = new List<Mesh>();
+        ret.subMeshes = new List<Mesh>();
 
         byte[] bs = null;
         BECodeLib.BECode be = new BECodeLib.BECode();
@@ -46,7 +46,7 @@ public class MeshSuitLoader : ScriptableObject {
             t.LoadImage(bs);
             t.name = name;
 
-            m1.textures.Add(t);
+            ret.textures.Add(t);
             be.ToParent("texs");
         }
         be.ToParent("root");
@@ -57,7 +57,7 @@ public class MeshSuitLoader : ScriptableObject {
             be.Read(ref bs);
             Mesh m = MeshSerialize2.ReadMesh(bs);
             m.name = be.GetName();
-            m1.meshes.Add(m);
+            ret.meshes.Add(m);
 
             be.ToParent("mesh");
         }
@@ -69,14 +69,14 @@ public class MeshSuitLoader : ScriptableObject {
             be.Read(ref bs);
             Mesh m = MeshSerialize2.ReadMesh(bs);
             m.name = be.GetName();
-            m1.subMeshes.Add(m);
+            ret.subMeshes.Add(m);
 
             be.ToParent("submesh");
         } 
         // Cached only once filled, so a load that throws is tried again next time.
-        suits.Add(m1);
+        suits.Add(ret);
         
-        return m1;
+        return ret;
     }
 
 }

@@ -20,17 +20,17 @@ public class NetBirthPoint : BirthPoint {
 	}
 	
 	void ResetPos() {
-		System.Collections.Generic.List<BirthBlock> bb;
+		System.Collections.Generic.List<BirthBlock> births;
 		if (team == Team.Blue) {
-			bb = BirthBlock.blueBirths;
+			births = BirthBlock.blueBirths;
 		}
 		else {
-			bb = BirthBlock.redBirths;
+			births = BirthBlock.redBirths;
 		}
-		if (bb.Count > 0) {
-			int index = Random.Range(0, bb.Count);
-			transform.position = bb[index].transform.position;
-			transform.rotation = bb[index].transform.rotation;
+		if (births.Count > 0) {
+			int index = Random.Range(0, births.Count);
+			transform.position = births[index].transform.position;
+			transform.rotation = births[index].transform.rotation;
 		}
 		else {
 			if (team == Team.Blue) {

@@ -54,18 +54,18 @@ public class NetEditorUI : MonoBehaviour
 
         GameObject.Find("Plane").GetComponent<GroundPlane>().Save(be);
 
-        string s;
+        string strFullFile;
         if (filename.Length > 0)
         {
-            s = filename;
+            strFullFile = filename;
         }
         else
         {
-            s = path + "\\" + word;
+            strFullFile = path + "\\" + word;
         }
-        be.Save(s);
+        be.Save(strFullFile);
 
-        MD5Helper.Instance().ChangeFileName(s);
+        MD5Helper.Instance().ChangeFileName(strFullFile);
     }
 
     private void OnLoadLevel(string path, string filename, string word)

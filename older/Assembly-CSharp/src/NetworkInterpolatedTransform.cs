@@ -70,9 +70,9 @@ public class NetworkInterpolatedTransform : MonoBehaviour {
             // attachments are reset, so they do not stretch across from the spawn point.
             if (boolFirstRead) {
                 boolFirstRead = false;
-                Transform t = transform.parent.Find("Shoulder");
-                t.localPosition = pos + new Vector3(0, 5, 0);
-                AttachObj.ResetPosition(t.GetComponent<AttachObj>());
+                Transform shoulder = transform.parent.Find("Shoulder");
+                shoulder.localPosition = pos + new Vector3(0, 5, 0);
+                AttachObj.ResetPosition(shoulder.GetComponent<AttachObj>());
             }
 
         }
@@ -108,9 +108,9 @@ public class NetworkInterpolatedTransform : MonoBehaviour {
         } else {
             // If no snapshot is newer than the target time, the latest is used without
             // extrapolation.
-            State s = m_BufferedState[0];
-            transform.localPosition = s.pos;
-            robotMove.rotY = s.rotY;
+            State latest = m_BufferedState[0];
+            transform.localPosition = latest.pos;
+            robotMove.rotY = latest.rotY;
         }
     }
 

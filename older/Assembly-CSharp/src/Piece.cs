@@ -10,8 +10,8 @@ public class Piece : MonoBehaviour {
     }
     void OnCollisionEnter(Collision collisionInfo) {
 
-        MeleeObj tm = collisionInfo.contacts[0].otherCollider.GetComponent<MeleeObj>();
-        if (!tm || CrossScene.Instance().state != CrossScene.State.Game)
+        MeleeObj o = collisionInfo.contacts[0].otherCollider.GetComponent<MeleeObj>();
+        if (!o || CrossScene.Instance().state != CrossScene.State.Game)
             return;
         // Contacts slower than this squared speed (about 7 units per second) do not shatter the
         // piece.

@@ -19,9 +19,9 @@ public class PlatformTrigger : MonoBehaviour {
         if (!boolReady)
             return;
         if (other.gameObject == GameObject.Find("/Body/Foot")) {
-            MainUI m = GameObject.Find("/Main Camera").GetComponent<MainUI>();
-            m.enabled = true;
-            m.toolbarInt = MainUI.State.Anim;
+            MainUI mainUI = GameObject.Find("/Main Camera").GetComponent<MainUI>();
+            mainUI.enabled = true;
+            mainUI.toolbarInt = MainUI.State.Anim;
 
             boolReady = false;
         }

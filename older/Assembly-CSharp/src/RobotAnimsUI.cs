@@ -35,8 +35,7 @@ public class RobotAnimsUI : MonoBehaviour
 
 		for(int c = 0;c < ts.childCount;c ++)
 		{
-			Transform t = ts.GetChild(c);
-			AddWeapon(t);
+			AddWeapon(ts.GetChild(c));
 		}
 	}
 

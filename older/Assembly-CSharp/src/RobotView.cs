@@ -24,7 +24,7 @@ public class RobotView : MonoBehaviour {
         body.tag = "Body";
         body.name = "Body";
 		body.GetComponent<BodyState>().Load(be);
-		Transform t = body.transform.FindChild("Shoulder");
+		Transform shoulder = body.transform.FindChild("Shoulder");
 
 
 
@@ -34,7 +34,7 @@ public class RobotView : MonoBehaviour {
         if (foot.GetComponent<CharacterController>())
         {
 
-            ConfigurableJoint shoulderJoint = t.GetComponent<ConfigurableJoint>();
+            ConfigurableJoint shoulderJoint = shoulder.GetComponent<ConfigurableJoint>();
             shoulderJoint.connectedBody = this.rigidbody;
 
             Destroy(body.transform.Find("Foot").GetComponent<Rigidbody>());
@@ -44,8 +44,8 @@ public class RobotView : MonoBehaviour {
         {
             foot.rigidbody.isKinematic = false;
 
-            FixedJoint f = foot.gameObject.AddComponent<FixedJoint>();
-            f.connectedBody = this.rigidbody;
+            FixedJoint fixedJoint = foot.gameObject.AddComponent<FixedJoint>();
+            fixedJoint.connectedBody = this.rigidbody;
 
         }
 

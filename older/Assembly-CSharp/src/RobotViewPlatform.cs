@@ -28,14 +28,14 @@ public class RobotViewPlatform : MonoBehaviour {
         {
             BECodeLib.BECode be = GameSave.Instance().be;
             be.FindNode("/robot");
-            string s = "";
-            be.Read(ref s);
+            string robotFocus = "";
+            be.Read(ref robotFocus);
             // A saved name not present in the folder leaves index 0.
-            if (s.Length > 0)
+            if (robotFocus.Length > 0)
             {
                 for (int i = 0; i < robotFiles.Count; i++)
                 {
-                    if (robotFiles[i].Name == s)
+                    if (robotFiles[i].Name == robotFocus)
                     {
                         focusFileIndex = i;
                     }

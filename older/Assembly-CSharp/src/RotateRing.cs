@@ -20,25 +20,25 @@ public class RotateRing : MonoBehaviour
 	{
 		// Stores the world point that was grabbed. The drag turns it into an angle against this
 		// point, so dragging near the ring's centre turns the joint less.
-		Ray mouseAxis = Camera.main.ScreenPointToRay(Input.mousePosition);
+		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 		RaycastHit mouseHit;
-		Physics.Raycast(mouseAxis, out mouseHit);
+		Physics.Raycast(ray, out mouseHit);
 		wpos = mouseHit.point;
 	}
 	
 	void OnMouseDrag() 
 	{
-		Matrix4x4 www = transform.worldToLocalMatrix;
-		Matrix4x4 ttt = Camera.main.cameraToWorldMatrix;
-		Vector3 movmov = new Vector3(Input.GetAxis("Mouse X") , Input.GetAxis("Mouse Y"), 0);
+		Matrix4x4 invrot = transform.worldToLocalMatrix;
+		Matrix4x4 rot = Camera.main.cameraToWorldMatrix;
+		Vector3 mouseDelta = new Vector3(Input.GetAxis("Mouse X") , Input.GetAxis("Mouse Y"), 0);
 		
 		// Turns the mouse delta from camera space into this ring's local space, so it can be
 		// compared with the grab point in the same frame.
-		Vector3 directdirect = www.MultiplyVector( ttt.MultiplyVector(movmov));
-		Vector3 PositionPosition = transform.worldToLocalMatrix.MultiplyPoint(wpos);
+		Vector3 localDelta = invrot.MultiplyVector( rot.MultiplyVector(mouseDelta));
+		Vector3 localPos = transform.worldToLocalMatrix.MultiplyPoint(wpos);
 		// The z of the cross product gives the signed size of the drag around the ring. The sign
 		// sets the direction of the turn.
-		float angle = Vector3.Cross(directdirect, PositionPosition).z;
+		float angle = Vector3.Cross(localDelta, localPos).z;
 		switch(axis)
 		{
 		case Axis.X:

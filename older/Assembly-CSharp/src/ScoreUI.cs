@@ -145,12 +145,10 @@ public class ScoreUI : MonoBehaviour
 	{
 		GUIHelper.SetMatrix();
 		GUI.Box(rects[0],"");
-		Color blue = new Color(0,0,1);
-		GUI.contentColor = blue;
+		GUI.contentColor = Color.blue;
 		DrawList(rects[1],topRects[0],blueTeam,ref blueScrollPosition);
 
-		Color red = new Color(1,0,0);
-		GUI.contentColor = red;
+		GUI.contentColor = Color.red;
 		DrawList(rects[2],topRects[1],redTeam,ref redScrollPosition);
 	}
 	
@@ -188,8 +186,8 @@ public class ScoreUI : MonoBehaviour
 				ping = Network.GetLastPing(list[i].player);
 			else
 				ping = list[i].ping;
-			Rect t = new Rect(rects[4].xMin,rects[4].yMin*i,rects[4].width,rects[4].height);
-			GUI.Label(t,ping.ToString());
+			Rect pr = new Rect(rects[4].xMin,rects[4].yMin*i,rects[4].width,rects[4].height);
+			GUI.Label(pr,ping.ToString());
 			
 			Rect dr = new Rect(rects[5].xMin,rects[5].yMin*i,rects[5].width,rects[5].height);
 			GUI.Label(dr,list[i].death.ToString());

@@ -34,16 +34,15 @@ public class SelectItem : MonoBehaviour
 		// Only one part can be pending at a time, so any earlier one is deleted first.
 		if(creatingObjsManage.creatingObj)
 			creatingObjsManage.creatingObj.OnDelete();
-		GameObject go = createObj;
 		// Spawned far above the scene, out of view, until it is placed.
-		GameObject temp = (GameObject)Instantiate(go,new Vector3(0, 10000,0),Quaternion.identity);
-		temp.name = createObj.name;
+		GameObject newObj = (GameObject)Instantiate(createObj,new Vector3(0, 10000,0),Quaternion.identity);
+		newObj.name = createObj.name;
 		// The prefab takes its look from the icon, so one prefab can serve every icon that points
 		// at it.
-		temp.renderer.material = (gameObject.renderer.material);
-		temp.GetComponent<MeshFilter>().mesh = gameObject.GetComponent<MeshFilter>().mesh;
-		AttachObj com_att = temp.GetComponent<AttachObj>();
-		com_att.meshIndex = meshIndex;
-		creatingObjsManage.creatingObj = com_att;
+		newObj.renderer.material = (gameObject.renderer.material);
+		newObj.GetComponent<MeshFilter>().mesh = gameObject.GetComponent<MeshFilter>().mesh;
+		AttachObj attachObj = newObj.GetComponent<AttachObj>();
+		attachObj.meshIndex = meshIndex;
+		creatingObjsManage.creatingObj = attachObj;
 	}
 }

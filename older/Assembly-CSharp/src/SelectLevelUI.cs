@@ -24,8 +24,7 @@ public class SelectLevelUI : MonoBehaviour {
 		
 		if(GUI.Button(rects[0],Lang.S(Lang.V.Load)))
 		{
-			FileDlg fileDlg = GetComponent<FileDlg>();
-			fileDlg.cbOnOK = OnLoadLevel;
+			GetComponent<FileDlg>().cbOnOK = OnLoadLevel;
 			GetComponent<FileDlg>().SetPath("levels",true);
 		}
 		

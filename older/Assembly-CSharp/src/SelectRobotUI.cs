@@ -25,14 +25,12 @@ public class SelectRobotUI : MonoBehaviour
 	void OnGUI()
 	{
 		GUIHelper.SetMatrix(skin);
-		Rect rect1 = new Rect(50,688,100,60);
-		if(GUI.Button(rect1,Lang.S(Lang.V.Back)))
+		if(GUI.Button(new Rect(50,688,100,60),Lang.S(Lang.V.Back)))
 		{
 			cbOnPre();
 		}
 		
-		Rect rect2 = new Rect(874,688,100,60);
-		if(GUI.Button(rect2,Lang.S(Lang.V.Next)))
+		if(GUI.Button(new Rect(874,688,100,60),Lang.S(Lang.V.Next)))
 		{
 			cbOnNext();
 		}

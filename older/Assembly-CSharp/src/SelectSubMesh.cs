@@ -22,14 +22,14 @@ public class SelectSubMesh : SelectItem
 		if(creatingObjsManage.creatingObj)
 			Destroy(creatingObjsManage.creatingObj.gameObject);
 		GameObject go = GameObject.Find("/CreatingObjs").GetComponent<CreateManage>().subMesh;
-		GameObject temp = (GameObject)Instantiate(go,new Vector3(0,10000,0), Quaternion.identity);
-		temp.GetComponent<MeshFilter>().mesh = gameObject.GetComponent<MeshFilter>().mesh;
-		temp.renderer.material = (gameObject.renderer.material);
+		GameObject newObj = (GameObject)Instantiate(go,new Vector3(0,10000,0), Quaternion.identity);
+		newObj.GetComponent<MeshFilter>().mesh = gameObject.GetComponent<MeshFilter>().mesh;
+		newObj.renderer.material = (gameObject.renderer.material);
 		// The collider is a trigger, so the pending piece can be hit by raycasts without pushing
 		// anything.
-		temp.AddComponent<MeshCollider>();
-		temp.collider.isTrigger = true;
-		SubMesh sub = temp.GetComponent<SubMesh>();
+		newObj.AddComponent<MeshCollider>();
+		newObj.collider.isTrigger = true;
+		SubMesh sub = newObj.GetComponent<SubMesh>();
 		sub.meshIndex = meshIndex;
 		creatingObjsManage.creatingObj = sub;	
 	}

@@ -13,8 +13,8 @@ public class SphereDefenceTower : CoreTower {
             return;
         if (bullet.teamMember.team != buildingMember.team) {
             Destroy(other.gameObject);
-            GameObject p = (GameObject)Object.Instantiate(effect, other.transform.position, Quaternion.identity);
-            Destroy(p, 0.5f);
+            GameObject go = (GameObject)Object.Instantiate(effect, other.transform.position, Quaternion.identity);
+            Destroy(go, 0.5f);
         }
 
     }

@@ -30,9 +30,9 @@ public class SubMesh : BasicObj
 				// trip.
 				be.AddNode<byte>("sons",(byte)sons.Count);
 				be.GetLastSon();
-					foreach(BasicObj brother in sons)
+					foreach(BasicObj son in sons)
 					{
-						brother.Save(be);
+						son.Save(be);
 					}
 				be.ToParent("mesh");
 			be.ToParent();

@@ -20,9 +20,9 @@ public class SubMeshUI : MonoBehaviour
 			Destroy(gameObject);
 		
 		GUI.Label(rects[1],Lang.S(Lang.V.Rot));
-		float result = submesh.rotationZ;
-		submesh.rotationZ = GUI.HorizontalSlider(rects[2],result,-180,180);
-		if(result != submesh.rotationZ) 
+		float oldRotationZ = submesh.rotationZ;
+		submesh.rotationZ = GUI.HorizontalSlider(rects[2],oldRotationZ,-180,180);
+		if(oldRotationZ != submesh.rotationZ) 
 			submesh.ResetRotation(submesh.rotationZ);
 		
 		GUI.DragWindow();

@@ -108,8 +108,8 @@ public class TimeAnimUI : MonoBehaviour
         }
         GUI.DragWindow();
         //更换tip
-        Rect r2 = new Rect(0, 0, windowRect.width, windowRect.height);
-        if (r2.Contains(Event.current.mousePosition))
+        Rect localWindowRect = new Rect(0, 0, windowRect.width, windowRect.height);
+        if (localWindowRect.Contains(Event.current.mousePosition))
             GUIHelper.tooltip = GUI.tooltip;
     }
     void OnRecordKey(KeyCode keycode)

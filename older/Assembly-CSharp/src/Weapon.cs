@@ -20,7 +20,7 @@ public class Weapon : BodyObj {
 		
 		Transform body = FindBody();
 		if (!body) {
-			body = GameObject.Find("/Body").transform;;
+			body = GameObject.Find("/Body").transform;
 		}
 		if (body && body.Find("Foot"))
 			robotMember = body.GetComponent<RobotMember>();

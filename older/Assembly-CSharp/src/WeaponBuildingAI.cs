@@ -41,24 +41,24 @@ public class WeaponBuildingAI : MonoBehaviour {
     void ChangeMind() {
         // Only colliders on the "Player" layer are considered, and each is assumed to have a
         // parent with a TeamMember.
-        LayerMask l = 1 << LayerMask.NameToLayer("Player");
-        Collider[] hs = Physics.OverlapSphere(transform.position, sensorRadius,l);
+        LayerMask mask = 1 << LayerMask.NameToLayer("Player");
+        Collider[] hs = Physics.OverlapSphere(transform.position, sensorRadius,mask);
 
-        float maxDis = float.MaxValue;
+        float minDis = float.MaxValue;
         focusEnemy = null;
         foreach (Collider h in hs) {
 
             if (building.collider == h)
                 continue;
-            Transform t2 = h.transform.parent;
-            if (teamMember.team != t2.GetComponent<TeamMember>().team) {
+            Transform bodyTrans = h.transform.parent;
+            if (teamMember.team != bodyTrans.GetComponent<TeamMember>().team) {
                 float dis = (building.transform.position - h.transform.position).magnitude;
                 // Enemies closer than sensorMinDis are ignored, since the lob cannot reach them.
                 if (dis < sensorMinDis)
                     continue;
-                if (dis < maxDis) {
+                if (dis < minDis) {
                     focusEnemy = h.transform;
-                    maxDis = dis;
+                    minDis = dis;
                 }
             }
         }
@@ -68,8 +68,8 @@ public class WeaponBuildingAI : MonoBehaviour {
             float theta;
             // Projectile range formula: R = v^2 sin(2θ)/g, so sin(2θ) = R g / v^2. The value is
             // clamped to 1, so targets out of range get the 45 degree maximum-range angle.
-            float s = maxDis * -Physics.gravity.y / bulletSpeed / bulletSpeed;
-            theta = Mathf.Asin(Mathf.Min(1, s)) * Mathf.Rad2Deg / 2;
+            float sin2Theta = minDis * -Physics.gravity.y / bulletSpeed / bulletSpeed;
+            theta = Mathf.Asin(Mathf.Min(1, sin2Theta)) * Mathf.Rad2Deg / 2;
             jointWeapon.angle = new Vector3(theta, 0, 0);
 
             // Firing happens only on a target check, so the real interval is fireElapse rounded up
@@ -89,12 +89,12 @@ public class WeaponBuildingAI : MonoBehaviour {
         lastFireTime += Time.fixedDeltaTime;
         if (!focusEnemy)
             return;
-        Vector3 v = focusEnemy.position - weapon.transform.position;
-        float f = Vector3.Angle(Vector3.forward, v);
+        Vector3 direct = focusEnemy.position - weapon.transform.position;
+        float deg = Vector3.Angle(Vector3.forward, direct);
         // Vector3.Angle is unsigned, so the sign of x picks the side of the yaw.
-        if (v.x < 0)
-            jointBase.angle = new Vector3(0, 0, 180 + f);
+        if (direct.x < 0)
+            jointBase.angle = new Vector3(0, 0, 180 + deg);
         else
-            jointBase.angle = new Vector3(0, 0, 180 - f);
+            jointBase.angle = new Vector3(0, 0, 180 - deg);
  }
 }

@@ -13,16 +13,16 @@ public class WeaponBuildingUI : BuildingUI
 	
 	protected override void OtherUI()
 	{
-		Rect rect1 = new Rect(265,60,20,30);
-		GUI.Label(rect1,"x");
-		Rect rect2 = new Rect(265,90,20,30);
-		GUI.Label(rect2,"y");
-		Rect rect3 = new Rect(275,65,200,30);
-		float angle = GUI.HorizontalSlider(rect3,jointWeapon.angle.x,0, 89);
+		Rect labX = new Rect(265,60,20,30);
+		GUI.Label(labX,"x");
+		Rect labY = new Rect(265,90,20,30);
+		GUI.Label(labY,"y");
+		Rect slidex = new Rect(275,65,200,30);
+		float angle = GUI.HorizontalSlider(slidex,jointWeapon.angle.x,0, 89);
 		jointWeapon.angle = new Vector3(angle,0,0);		
 
-		Rect rect4 = new Rect(275,95,200,30);
-		angle = GUI.HorizontalSlider(rect4,jointBase.angle.z,
+		Rect slidey = new Rect(275,95,200,30);
+		angle = GUI.HorizontalSlider(slidey,jointBase.angle.z,
 		                              -jointBase.maxAngle.z,jointBase.maxAngle.z);
 		jointBase.angle = new Vector3(0,0,angle);		
 	}

@@ -21,9 +21,8 @@ public class WeaponRack : MonoBehaviour
 		Transform shoulder = body.transform.Find("Shoulder");
 		GameObject.Find("/Main Camera").GetComponent<EditorCamera>().focus = shoulder;
 		AttachObj attachObj = shoulder.GetComponent<AttachObj>();
-		BasicObj basic = attachObj as BasicObj;
-		BasicObj.mousepickObj = basic as BasicObj;
-		bodyState.focusObj = basic as BasicObj;
+		BasicObj.mousepickObj = attachObj;
+		bodyState.focusObj = attachObj;
 		bodyState.OnStructState();
 		ChangeItem();
 		LoadMeshSuit("defaultsuit.besharp");
